@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CT_PlayFabEntity : MonoBehaviour {
+
+	private void CreatePlayFabFriendInviate()
+	{
+	}
+}
