@@ -14,7 +14,7 @@ public class BidButton : MonoBehaviour {
         // Outside the tutorial the button's interactable state is left untouched.
         if (PlayerProperties.TAKE_TUTORIAL)
         {
-            if (PlayerProperties.PlayerProp.currentTableLevel == (int)Game.TableLevel.Level_Rookie)
+            if (PlayerProperties.PlayerProp.currentTableLevel == (int)PlayerProperties.StoryLevel.CHAPTER_0)
             {
                 // We don't want to bid 14 or more tricks
 
@@ -61,7 +61,7 @@ public class BidButton : MonoBehaviour {
                 }
             }
             // Intermediate Table, 
-            else if (PlayerProperties.PlayerProp.currentTableLevel == (int)Game.TableLevel.Level_Amateur)
+            else if (PlayerProperties.PlayerProp.currentTableLevel == (int)PlayerProperties.StoryLevel.CHAPTER_1)
             {
                 // At the amateur table a bid of 14 is locked until past the nil-points stage;
                 // other bid values are never changed here.

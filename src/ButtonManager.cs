@@ -5,12 +5,9 @@ using UnityEngine.UI;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
 using System;
-using Dealer;
-using ScoreSheet;
-using Game;
-using PlayerTaunts;
-using Stores;
-using LocalNotifications;
+using static Dealer;
+using static Game;
+using static PlayerTaunts;
 
 public class ButtonManager : MonoBehaviour {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using PlayFab;
 using PlayFab.ClientModels;
-using PlayFabControls;
+using static PlayFabControls;
 
 #region Create Room
 

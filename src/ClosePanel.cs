@@ -1,5 +1,5 @@
 using UnityEngine;
-using CardSoundFX;
+using static CardSoundFX;
 
 public class ClosePanel : MonoBehaviour {
 

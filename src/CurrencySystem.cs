@@ -3,7 +3,7 @@ using System.Collections;
 using PlayFab.ClientModels;
 using PlayFab;
 using System.Collections.Generic;
-using CardSoundFX;
+using static CardSoundFX;
 using UnityEngine.UI;
 
 /// <summary>
@@ -135,7 +135,7 @@ public class CurrencySystem : MonoBehaviour {
             return "Wait for your play...";
         }
 
-        if (Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID].getMyBidType() == Player.MyBidTypes.BIDTYPE_BLIND_NIL)
+        if (Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID].getMyBidType() == Player.MyBidTypes.BIDTYPE_BLIND_NILL)
         {
             return "Gems can not be used on Blind bids.";
         }

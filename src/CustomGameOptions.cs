@@ -62,7 +62,7 @@ public class CustomGameOptions : MonoBehaviour {
 
 	void OnEnable(){
 		if (!PlayerProperties.CUSTOMGAMEUNLOCKED && !PlayerProperties.CUSTOMGAMEPURCHASED){
-			if (PlayerProperties.SINGLE_PLAYER_LEVEL < 1){
+			if ((int)PlayerProperties.SINGLE_PLAYER_LEVEL < 1){
 				StartGame.interactable = false;
 			}else {
 				StartGame.interactable = true;

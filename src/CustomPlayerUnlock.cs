@@ -15,7 +15,7 @@ public class CustomPlayerUnlock : MonoBehaviour {
 		randomAllowed = false;
 		if (needLevel > 0){		
 			if (!PlayerProperties.CUSTOMGAMEUNLOCKED && !PlayerProperties.CUSTOMGAMEPURCHASED){
-				if (PlayerProperties.SINGLE_PLAYER_LEVEL < needLevel){
+				if ((int)PlayerProperties.SINGLE_PLAYER_LEVEL < needLevel){
 					gameObject.transform.Find("UnlockedText").gameObject.SetActive(true);
 				}else if (!leaveDisabled){
 					gameObject.transform.Find("UnlockedText").gameObject.SetActive(false);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using CardSoundFX;
+using static CardSoundFX;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using PlayFab;
 using PlayFab.ClientModels;
-using Photon;
 using UnityEngine;
 
 

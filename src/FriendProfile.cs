@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UserProfile;
 
 /// <summary>
 /// One friend row. It keeps the friend's identity and last known status string, which decides the

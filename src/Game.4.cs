@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using PlayerTaunts;
+using static PlayerTaunts;
 
 public partial class Game : MonoBehaviour {
 
@@ -408,7 +408,7 @@ public partial class Game : MonoBehaviour {
 		// Only for hourly and five-minute online tourneys: after 40 seconds with no play, the
 		// master starts play again and the other clients only log it.
 		if (!PlayerProperties.SINGLE_PLAYER && !PhotonNetworkManager.PNM.NeedResync && !PlayerProperties.PlayerProp.RECONNECTING 
-			&& (PhotonNetworkManager.PNM.SelectedRankedTourneyType == PlayerProperties.RankedTourneyType.TOURNEY_CASUAL_HOUR || PhotonNetworkManager.PNM.SelectedRankedTourneyType == PlayerProperties.RankedTourneyType.TOURNEY_FIVE_MINUTE)
+			&& (PhotonNetworkManager.PNM.SelectedRankedTourneyType == PhotonNetworkManager.RankedTourneyType.TOURNEY_CASUAL_HOUR || PhotonNetworkManager.PNM.SelectedRankedTourneyType == PhotonNetworkManager.RankedTourneyType.TOURNEY_FIVE_MINUTE)
 			&& timeOfLastPlay > -1F && !IsTourneyOver()) {
 
 			if (Time.time > timeOfLastPlay + 40) {
@@ -544,7 +544,7 @@ public partial class Game : MonoBehaviour {
 		bool noAds = false;
 
 		if (PlayerProperties.TAKE_TUTORIAL && PlayerProperties.SINGLE_PLAYER) {
-			if (PlayerProperties.TUTORIAL_STAGE < PlayerProperties.TutorialStage.STORY1_FINISHED 
+			if (PlayerProperties.TUTORIAL_STAGE < Tutorial.TutorialStage.STORY1_FINISHED 
 				&& PP.currentTableLevel >= 0
 				&& PP.levelCompletes[PP.currentTableLevel] == (int)PlayerProperties.STORYBOARD.STORYBOARD_LOCKED) {
 				

@@ -3,11 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
-using PlayerProperties;
+using static PlayerProperties;
 using System.IO;
-using Kakera;
-using CardSoundFX;
-using PlayerTaunts;
+using static CardSoundFX;
+using static PlayerTaunts;
 public partial class Game : MonoBehaviour {
 
 	/// <summary>
@@ -103,23 +102,23 @@ public partial class Game : MonoBehaviour {
 				bool NotATutorialWinner = false;
 				// Tutorial stages can take over the end-of-hand flow. When a staged panel is
 				// shown, the usual summary is not opened.
-				if (PlayerProperties.PlayerProperties.SINGLE_PLAYER && PlayerProperties.PlayerProperties.TAKE_TUTORIAL) {
-					if (PlayerProperties.PlayerProperties.TUTORIAL_STAGE <= Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL0_BID) {
+				if (PlayerProperties.SINGLE_PLAYER && PlayerProperties.TAKE_TUTORIAL) {
+					if (PlayerProperties.TUTORIAL_STAGE <= Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL0_BID) {
 						if (!Tutorial.FirstHandOver) {
 							Tutorial.tutorialPanel.StagedTutorialFirstHand ();
 							NotATutorialWinner = true;
 						} 
-					} else if (PlayerProperties.PlayerProperties.TUTORIAL_STAGE == Tutorial.TutorialStage.TUTORIALSTAGE_WINNER) {
+					} else if (PlayerProperties.TUTORIAL_STAGE == Tutorial.TutorialStage.TUTORIALSTAGE_WINNER) {
 						if (!Tutorial.ThirdHand) {
 							Tutorial.tutorialPanel.StagedTutorialThirdHand ();
 							NotATutorialWinner = true;
 						}
-					} else if (PlayerProperties.PlayerProperties.TUTORIAL_STAGE == Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL0_FINISHED) {
+					} else if (PlayerProperties.TUTORIAL_STAGE == Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL0_FINISHED) {
 						if (!Tutorial.ThirdHand && CheckForGameTiedEndOfHand ()) {
 							Tutorial.tutorialPanel.StagedTutorialTie ();
 							NotATutorialWinner = true;
 						}
-					} else if (PlayerProperties.PlayerProperties.TUTORIAL_STAGE > Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL1_FINISHED) {
+					} else if (PlayerProperties.TUTORIAL_STAGE > Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL1_FINISHED) {
 						if (!Tutorial.PlayerSet && dealer.gamePlayers [Dealer.CardDealer.DEALER_LOCALPLAYERID].hasMadeBid(false) ==false) {
 							Tutorial.tutorialPanel.StagedTutorialPlayerSet (false, true);
 							NotATutorialWinner = true;
@@ -129,7 +128,7 @@ public partial class Game : MonoBehaviour {
 
 				// Online games show the summary at once. In single player the summary waits for
 				// queued bot taunts to finish.
-				if(PlayerProperties.PlayerProperties.SINGLE_PLAYER == false) {
+				if(PlayerProperties.SINGLE_PLAYER == false) {
 					showSummaryPanel ();
 
 				}
@@ -146,16 +145,16 @@ public partial class Game : MonoBehaviour {
 				Dealer.CardDealer.GAMESPLAYED ++;
 				bool NotATutorialWinner = false;
 				CheckEndGameRewards ();
-				if (PlayerProperties.PlayerProperties.SINGLE_PLAYER && PlayerProperties.PlayerProperties.TAKE_TUTORIAL) {
-					if (PlayerProperties.PlayerProperties.TUTORIAL_STAGE <= Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL0_FINISHED) {
+				if (PlayerProperties.SINGLE_PLAYER && PlayerProperties.TAKE_TUTORIAL) {
+					if (PlayerProperties.TUTORIAL_STAGE <= Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL0_FINISHED) {
 						if (!Tutorial.GameWinnerComplete) {
 							Tutorial.tutorialPanel.StagedTutorialWinner ();
 							NotATutorialWinner = true;
 						}
-					} else if (PlayerProperties.PlayerProperties.TUTORIAL_STAGE < Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL1_FINISHED) {
+					} else if (PlayerProperties.TUTORIAL_STAGE < Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL1_FINISHED) {
 						Tutorial.tutorialPanel.StagedIntroTutorialEnd ();
 						NotATutorialWinner = true;
-					} else if (PlayerProperties.PlayerProperties.TUTORIAL_STAGE > Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL1_FINISHED) {
+					} else if (PlayerProperties.TUTORIAL_STAGE > Tutorial.TutorialStage.TUTORIALSTAGE_LEVEL1_FINISHED) {
 						if (!Tutorial.PlayerSet && dealer.gamePlayers [Dealer.CardDealer.DEALER_LOCALPLAYERID].hasMadeBid(false) ==false) {
 							Tutorial.tutorialPanel.StagedTutorialPlayerSet (false, true);
 							NotATutorialWinner = true;
@@ -216,8 +215,8 @@ public partial class Game : MonoBehaviour {
 
 	private void CheckToSaveForDealer()
 	{		
-		if (PlayerProperties.PlayerProperties.SINGLE_PLAYER && IsTourneyOver()==false && GameFinished) {
-			SaveGameForDealer (true, false,string.Empty,false, PlayerProperties.PlayerProperties.SaveGameType.SAVEGAME_TODEALER);
+		if (PlayerProperties.SINGLE_PLAYER && IsTourneyOver()==false && GameFinished) {
+			SaveGameForDealer (true, false,string.Empty,false, SaveGameType.SAVEGAME_TODEALER);
 			Debug.Log ("Game.CardGame.SaveGameForDealer");
 		}
 	}
@@ -241,7 +240,7 @@ public partial class Game : MonoBehaviour {
 		CheckToSaveForDealer();
 		Debug.Log("loadChooseDealer");
 		ButtonManager.BM.ShowWaitingOnCallBack (true, false);
-		if (PlayerProperties.PlayerProperties.ADS_REMOVED) {
+		if (PlayerProperties.ADS_REMOVED) {
 			LevelManager.LM.LoadLevel ("ChooseDealer");
 		} else {
 			LevelManager.LM.LoadLevel ("ChooseDealer");
@@ -278,15 +277,15 @@ public partial class Game : MonoBehaviour {
 		} else {
 			SummaryPanel.GetComponent<Summary> ().setAllPlayerValues (Summary.EndGameType.NO_ENDGAME);
 		}
-		if (PlayerProperties.PlayerProperties.SINGLE_PLAYER) {
-			SaveGame (true, !PlayerProperties.PlayerProperties.SINGLE_PLAYER,string.Empty,true,PlayerProperties.PlayerProperties.SaveGameType.SAVEGAME_SUMMARY);
+		if (PlayerProperties.SINGLE_PLAYER) {
+			SaveGame (true, !PlayerProperties.SINGLE_PLAYER,string.Empty,true,SaveGameType.SAVEGAME_SUMMARY);
 		}
 	}
 
 	public void showEndGameSummary() {
 		if (!DebugMe) {
-			if (PlayerProperties.PlayerProperties.SINGLE_PLAYER) {
-				if (PlayerProperties.PlayerProperties.PlayerProp.isLeaderBoardGame) {
+			if (PlayerProperties.SINGLE_PLAYER) {
+				if (PlayerProperties.PlayerProp.isLeaderBoardGame) {
 					// Finished single-player games delete their save file, either the leaderboard
 					// state or the story or custom game.
 					if (File.Exists (Application.persistentDataPath + "/stateinfo.dat")) {
@@ -305,7 +304,7 @@ public partial class Game : MonoBehaviour {
 				endType = Summary.EndGameType.ENDGAME_WIN_TOURNEY;
 			} else {
 				if (!DebugMe) {
-					SaveGame (true, !PlayerProperties.PlayerProperties.SINGLE_PLAYER,string.Empty,true,PlayerProperties.PlayerProperties.SaveGameType.SAVEGAME_ENDSUMMARY);
+					SaveGame (true, !PlayerProperties.SINGLE_PLAYER,string.Empty,true,SaveGameType.SAVEGAME_ENDSUMMARY);
 				}
 				endType = Summary.EndGameType.ENDGAME_WIN;
 			}
@@ -317,7 +316,7 @@ public partial class Game : MonoBehaviour {
 				endType = Summary.EndGameType.ENDGAME_LOSE_TOURNEY;
 			} else {
 				if (!DebugMe) {
-					SaveGame (true, !PlayerProperties.PlayerProperties.SINGLE_PLAYER,string.Empty,true,PlayerProperties.PlayerProperties.SaveGameType.SAVEGAME_ENDSUMMARY);
+					SaveGame (true, !PlayerProperties.SINGLE_PLAYER,string.Empty,true,SaveGameType.SAVEGAME_ENDSUMMARY);
 				}
 				endType = Summary.EndGameType.ENDGAME_LOSE;
 			}
@@ -375,7 +374,7 @@ public partial class Game : MonoBehaviour {
 
 	public void clickResetForNextHand(){
 		CardSoundFX.SoundFXPlayer.stopPlayers ();
-		if (PlayerProperties.PlayerProperties.SINGLE_PLAYER) {
+		if (PlayerProperties.SINGLE_PLAYER) {
 			CurrencySystem.UsedGemsThisHand = false;
 			SinglePlayerReadyForReset ();
 		} else if (!PhotonNetwork.isMasterClient) {
@@ -600,18 +599,18 @@ public partial class Game : MonoBehaviour {
 				}
 				Debug.Log ("Check 3 swashMade: " + isSwashBuckling);
 				//determine the final result based on the Swashcounter valuess
-				if (PlayerProperties.PlayerProperties.PlayerProp.isLeaderBoardGame && strikeWinner == null) {
+				if (PlayerProperties.PlayerProp.isLeaderBoardGame && strikeWinner == null) {
 					// The current hand counts toward the winner's doublins (+1). Reaching
 					// DOUBLIN_WINS means the tourney ends, so best and average scores are reported
 					// to the leaderboard for the current tourney level.
 					if (WinningPlayer.getDoublins () + 1 >= Dealer.DOUBLIN_WINS) {
 						if (humanUpset == false) {
-							PlayerProperties.PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, WinningPlayer.IsHuman, true);
+							PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, WinningPlayer.IsHuman, true);
 						} else {
-							PlayerProperties.PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), true, false, false, false, true);
+							PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), true, false, false, false, true);
 						}
-						long highestScore = PlayerProperties.PlayerProperties.PlayerProp.GetBestLeaderBoardScore ();
-						long averageScore = PlayerProperties.PlayerProperties.PlayerProp.GetAverageLBGameScore ();
+						long highestScore = PlayerProperties.PlayerProp.GetBestLeaderBoardScore ();
+						long averageScore = PlayerProperties.PlayerProp.GetAverageLBGameScore ();
 						Debug.Log ("Final SCores bestScore: " + highestScore + " averageScore: " + averageScore);
 						if (LeaderBoardUI.MyTourneyLevel == LeaderBoardUI.TourneyLevel.TOURNEYLEVEL_CAPTAINS) {
 							LeaderBoardUI.LB.ReportScore (highestScore, LeaderBoardUI.CaptainsLBBest, false);
@@ -626,9 +625,9 @@ public partial class Game : MonoBehaviour {
 						ButtonManager.BM.ShowLBTourneyScoreList ();
 					} else {
 						if (humanUpset == false) {
-							PlayerProperties.PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, false, true);
+							PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, false, true);
 						} else {
-							PlayerProperties.PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), true, false, false, false, true);
+							PlayerProperties.PlayerProp.TallySwashScore (GetLocalHumanPlayer (), true, false, false, false, true);
 						}
 						ButtonManager.BM.DisplayLBHandScoreList ();
 					}
@@ -636,27 +635,27 @@ public partial class Game : MonoBehaviour {
 					// A strike win while the summary panel is hidden is shown as a forfeit instead
 					// of tallying XP.
 					if (strikeWinner != null && SummaryPanel.activeSelf == false) {
-						PlayerProperties.PlayerProperties.PlayerProp.ShowWinByForfiet ();
+						PlayerProperties.PlayerProp.ShowWinByForfiet ();
 					} else if (WinningPlayer.getDoublins () + 1 >= Dealer.DOUBLIN_WINS) {
 						if (humanUpset == false) {
-							PlayerProperties.PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, WinningPlayer.IsHuman, true);
+							PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, WinningPlayer.IsHuman, true);
 						} else {
-							PlayerProperties.PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), true, false, false, false, true);
+							PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), true, false, false, false, true);
 						}
 						ButtonManager.BM.DisplayLBHandScoreList ();
 					} else {
 						if (strikeWinner != null && SummaryPanel.activeSelf == false) {
-							PlayerProperties.PlayerProperties.PlayerProp.ShowWinByForfiet ();
+							PlayerProperties.PlayerProp.ShowWinByForfiet ();
 						} else if (humanUpset == false) {
-							PlayerProperties.PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, false, true);
+							PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), false, isSwashBuckling, WinningPlayer.IsHuman, false, true);
 						} else {
-							PlayerProperties.PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), true, false, false, false, true);
+							PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), true, false, false, false, true);
 						}
 						ButtonManager.BM.DisplayLBHandScoreList ();
 					}
 				}
 			} else {//Winning Player = null
-				if (PlayerProperties.PlayerProperties.SINGLE_PLAYER == false && PhotonNetworkManager.PNM.IsLoseByMinimumScore ()) {
+				if (PlayerProperties.SINGLE_PLAYER == false && PhotonNetworkManager.PNM.IsLoseByMinimumScore ()) {
 					List<int> losingIDs = new List<int> ();
 					int firstPlace = -1;
 					for (int i2 = 0; i2 < dealer.gamePlayers.Length; i2++) {
@@ -703,9 +702,9 @@ public partial class Game : MonoBehaviour {
 				//Tally Score or XP for multiplayer ranked matches
 				if (PhotonNetworkManager.PNM.IsMultiRankedMatch) {
 					if (humanUpset == false) {
-						PlayerProperties.PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), false, isSwashBuckling, false, false, false);
+						PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), false, isSwashBuckling, false, false, false);
 					} else {
-						PlayerProperties.PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), true, false, false, false, false);
+						PlayerProperties.PlayerProp.TallyXPEarned (GetLocalHumanPlayer (), true, false, false, false, false);
 					}
 					ButtonManager.BM.DisplayLBHandScoreList ();
 
@@ -713,7 +712,7 @@ public partial class Game : MonoBehaviour {
 				// Online, the first bot always speaks. In single player the first bot speaks only
 				// at random or when it missed its bid; otherwise the next bot is forced to speak.
 				// At most one bot comments.
-				bool firstTime = PlayerProperties.PlayerProperties.SINGLE_PLAYER == false ? true : false;
+				bool firstTime = PlayerProperties.SINGLE_PLAYER == false ? true : false;
 				i = 0;
 				for (; i < PlayerMessage.Length; i++) {
 					if (dealer.gamePlayers [i].IsHuman == false) {
@@ -782,10 +781,10 @@ public partial class Game : MonoBehaviour {
 	/// Health duels apply only in single player at table level 6.
 	/// </summary>
 	bool IsUsingPlayerHealth() {
-		if (PlayerProperties.PlayerProperties.SINGLE_PLAYER == false) {
+		if (PlayerProperties.SINGLE_PLAYER == false) {
 			return false;
 		}
-		if (PlayerProperties.PlayerProperties.PlayerProp.currentTableLevel == 6) {
+		if (PlayerProperties.PlayerProp.currentTableLevel == 6) {
 			return true;
 		}
 		return false;
@@ -799,8 +798,8 @@ public partial class Game : MonoBehaviour {
 	bool CheckForSwashbuckle(bool playerSet, int humanSwashBags, bool tourneyContinues, bool capturedAward) {
 		Debug.Log ("CheckForSwashbuckle playerSet: " + playerSet + " humanSwashBags: " + humanSwashBags + " capturedAward: " + capturedAward);
 		if (playerSet) {//Player was set don't change SWASHCounter unless stopped swashbuckling because only called once								
-			if (PlayerProperties.PlayerProperties.PlayerProp.WATCHED_RECALL_AD == false && tourneyContinues) {
-				PlayerProperties.PlayerProperties.SHOW_UNITY_AD = true;
+			if (PlayerProperties.PlayerProp.WATCHED_RECALL_AD == false && tourneyContinues) {
+				PlayerProperties.SHOW_UNITY_AD = true;
 			}
 		} else {
 			if (SWASHBUCKLING != -1) {
@@ -814,10 +813,10 @@ public partial class Game : MonoBehaviour {
 
 				if (tourneyContinues) {
 					if (SWASHBUCKLING > 0) {//show Ads unless swashbuckling, resets to false at start of hand
-						PlayerProperties.PlayerProperties.SHOW_UNITY_AD = false;
+						PlayerProperties.SHOW_UNITY_AD = false;
 					} else {
-						if (PlayerProperties.PlayerProperties.PlayerProp.WATCHED_RECALL_AD == false) {
-							PlayerProperties.PlayerProperties.SHOW_UNITY_AD = true;
+						if (PlayerProperties.PlayerProp.WATCHED_RECALL_AD == false) {
+							PlayerProperties.SHOW_UNITY_AD = true;
 						}
 					}
 				}
@@ -832,9 +831,9 @@ public partial class Game : MonoBehaviour {
 				return SWASHBUCKLING > 0 ? true : false;
 			} else {
 				//show Ads after player Set if skipped Ad during handover
-				if(PlayerProperties.PlayerProperties.PlayerProp.WATCHED_RECALL_AD == false && tourneyContinues)
+				if(PlayerProperties.PlayerProp.WATCHED_RECALL_AD == false && tourneyContinues)
 				{
-					PlayerProperties.PlayerProperties.SHOW_UNITY_AD = true;
+					PlayerProperties.SHOW_UNITY_AD = true;
 
 				}
 			}

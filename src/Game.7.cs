@@ -201,7 +201,7 @@ public partial class Game : MonoBehaviour
                     PlayFabControls.PFC.UpdatePlayerStatistic(PlayerProperties.PlayerProp.myStats.streakWins, "SW");
                 }
                 // check for daily ach complete
-                PlayFabControls.PFC.CheckUserDailyAchs();
+                PlayFabControls.PFC.CheckUserDailyAchs(true);
                 // add the cash awards
                 PlayFabControls.PFC.AddRankedAwardPlayCurrency();
             }           

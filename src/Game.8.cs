@@ -503,7 +503,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
           if (trickWinner.getCardPlayed ().isBid () || trickWinner.getCardPlayed ().isPotentialBid ()) {
             if (ShouldMakeComment (PlayerTaunts.TauntType.NO_TAUNTTYPE)) {
               UnityEngine.Debug.Log ("Made Bid Comment: changeTricks1: " + name);
-              playAIComment (pos, pVoice, PlayerTaunts.TauntType.TAUNTTYPE_MADE_BID);
+              playAIComment (pos, pVoice, PlayerTaunts.TauntType.TAUNTTYPE_MADE_BID, false);
               commentMade = true;
               return commentMade;
             }

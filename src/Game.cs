@@ -14,6 +14,8 @@ using Facebook.Unity;
 */ 
 public partial class Game : MonoBehaviour
 {
+	public const int PLAYER0 = 0; //the first seat
+	public const int FIRST_TURN = 1; //the turn a hand starts on
 	public int TOTAL_BID;  //total amount of tricks being bid
 	public int DealerID;  //the dealer's ID in gamePlayers
 

@@ -182,7 +182,7 @@ void Awake(){
     {
         if (PlayerProperties.SINGLE_PLAYER )
         {
-            StartPlay();
+            StartCoroutine(StartPlay());
         }
         else
         {
@@ -295,7 +295,7 @@ void Awake(){
             p.GameStartSortCards();
         }
         AllPlayersConnected = 1;
-        Game.CardGame.startPlay();
+        Game.CardGame.startPlay(false);
     }
 
     /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using System.Collections;using CardSoundFX;
+using System.Collections;using static CardSoundFX;
 
 /// <summary>
 /// An inventory entry showing its locked state and setting the profile deck or avatar when chosen.

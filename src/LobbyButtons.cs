@@ -3,7 +3,7 @@ using System.IO;
 using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using CardSoundFX;
+using static CardSoundFX;
 
 /// <summary>
 /// Lobby menu controller: opens and closes menu panels, resumes a saved ranked match, fills rules,

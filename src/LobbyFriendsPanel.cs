@@ -217,7 +217,7 @@ public class LobbyFriendsPanel : MonoBehaviour
         if (!string.IsNullOrEmpty(pfID))
         {
             PlayFabClientAPI.RemoveFriend(new PlayFab.ClientModels.RemoveFriendRequest { FriendPlayFabId = pfID }, RemoveFriendResult, RemoveFriendError);
-            LobbyButtons.LB.ToggleSocialSignIn("Removing friend...");
+            LobbyButtons.LB.ToggleSocialSignIn(true, "Removing friend...");
         }
     }
 

@@ -1297,7 +1297,7 @@ public class MultiLobbyButtons : MonoBehaviour
             {
                 gameName = gameName.Substring(0, 30) + "...";
             }
-            if (data.saveGameType != (int)CutthroatSaveType.TYPE_MULTI)
+            if (data.saveGameType != (int)SaveGameType.SAVEGAME)
             {
                 gameName += "\n(Autosave)";
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
-using CardGameDefines;
-using CardSoundFX;
+using static CardSoundFX;
 
 /// <summary>
 /// Persistent singleton that plays per-table background tracks with a gap between them, plus an

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using CardSoundFX;
+using static CardSoundFX;
 
 /// <summary>
 /// Toggles every help bubble and plays a click sound.

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using PlayFab;
 using UnityEngine.Purchasing;
 using PlayFab.ClientModels;
-using CardSoundFX;
+using static CardSoundFX;
 
 
 public class PlayFabControls : MonoBehaviour

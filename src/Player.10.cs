@@ -19,7 +19,10 @@ public partial class Player : MonoBehaviour
         /// Shares value 2 with BIDTYPE_FACE_VALUE. The first two types, blind nil and blind six,
         /// fall below it.
         /// </summary>
-        NUM_NILL_BIDTYPES = 2
+        NUM_NILL_BIDTYPES = 2,
+        BIDTYPE_SPADES = BIDTYPE_BLIND_NILL,
+        BIDTYPE_UNKNOWN = BIDTYPE_NOBID,
+        BIDTYPE_NONE = BIDTYPE_NOBID
     };
 
     public enum PlayType
@@ -51,8 +54,12 @@ public partial class Player : MonoBehaviour
         STRATEGY_ONLY_BID,
         STRATEGY_BARLEY_BLIND_SIX,
         STRATEGY_TAKE_ALL,
-        STRATEGY_CROSSFIRE
+        STRATEGY_CROSSFIRE,
+        STRATEGY_SUPERHUMAN,
+        STRATEGY_AGRUMENTATIVE
     }
+
+    public static class AttributeTypes { public const int PLAYER_SKILL_2 = (int)PlayerProperties.AttributeSkill.SKILL_2; }
 
     bool AI_ShouldBagOutPlayer(Player opponent, int mybid)
     {

@@ -1108,7 +1108,7 @@ public partial class Player : MonoBehaviour
 			return false;
 		}
 
-		if (PlayerProperties.TAKE_TUTORIAL && PlayerProperties.TUTORIAL_STAGE <= TutorialGameManager.Stages.STAGE_3 )
+		if (PlayerProperties.TAKE_TUTORIAL && PlayerProperties.TUTORIAL_STAGE <= Tutorial.TutorialStage.TUTORIALSTAGE_WINNER )
 		{
 			return true;
 		}

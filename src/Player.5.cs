@@ -1,5 +1,5 @@
 using System;
-using PlayerTaunts;
+using static PlayerTaunts;
 using UnityEngine;
 
 
@@ -1049,7 +1049,7 @@ public partial class Player : MonoBehaviour {
             // most 13-2-5=6, a middle bidder at most 13-4-5=4, and the first bidder at most 5. The
             // lower clamp of 2 is applied after the upper one, so it wins if the cap drops below
             // 2.
-            if(PlayerProperties.SINGLE_PLAYER && PlayerProperties.TAKE_TUTORIAL && (int)PlayerProperties.TUTORIAL_STAGE < (int)PlayerProperties.TutorialStages.TUTORIAL_STAGE_MENACE_BAG)
+            if(PlayerProperties.SINGLE_PLAYER && PlayerProperties.TAKE_TUTORIAL && (int)PlayerProperties.TUTORIAL_STAGE < (int)Tutorial.TutorialStage.TUTORIAL_STAGE_MENACE_BAG)
             {
 			    float maxBidValue = 0;
 
@@ -1482,7 +1482,7 @@ public partial class Player : MonoBehaviour {
 
         if (humanBid == false)
         {
-            if(PlayerProperties.SINGLE_PLAYER && PlayerProperties.TAKE_TUTORIAL && (int)PlayerProperties.TUTORIAL_STAGE < (int)PlayerProperties.TutorialStages.TUTORIAL_STAGE_MENACE_BAG)
+            if(PlayerProperties.SINGLE_PLAYER && PlayerProperties.TAKE_TUTORIAL && (int)PlayerProperties.TUTORIAL_STAGE < (int)Tutorial.TutorialStage.TUTORIAL_STAGE_MENACE_BAG)
             {
                 float maxBidValue = 0;
 

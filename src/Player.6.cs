@@ -812,7 +812,7 @@ public partial class Player : MonoBehaviour
 		
 		if(isLeadPlayer()) //First player to play their card
 		{
-			if(willLoseAward(card))
+			if(willLoseAward(card, false))
 				return -(int)Dealer.MAXCARDS_INHAND;
 			
 			if(!card.isHighCardOfSuit())
@@ -843,7 +843,7 @@ public partial class Player : MonoBehaviour
 			if(!isPowerful && hasCatchAward())
 				return (int)Dealer.MAXCARDS_INHAND*2;
 			
-			if(willLoseAward(card))
+			if(willLoseAward(card, getHandCatchAward() != 0))
 				return -(int)Dealer.MAXCARDS_INHAND;
 			
 			if(!hasCatchAward())

@@ -1,4 +1,3 @@
-using PlayerCardLib;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -579,7 +578,7 @@ public partial class Player : MonoBehaviour
     private bool AI_shouldBidTwoForty()
     {
 
-        int stratValue = AI_getTwoFortySuitValue(false);
+        float stratValue = AI_getTwoFortySuitValue(false);
         if (stratValue > getTwoFortyStratValue())
         {
             return true;
@@ -1163,7 +1162,7 @@ public partial class Player : MonoBehaviour
     private bool AI_shouldBidNill()
     {
         Debug.Log("Testing if should bid nil");
-        int stratValue = AI_getTwoFortySuitValue(true);
+        float stratValue = AI_getTwoFortySuitValue(true);
         if (stratValue > getNillStratValue())
         {
             return true;
@@ -1173,7 +1172,7 @@ public partial class Player : MonoBehaviour
 
     private bool AI_shouldBidOneFifty()
     {
-        int stratValue = AI_getTwoFortySuitValue(false);
+        float stratValue = AI_getTwoFortySuitValue(false);
         if (stratValue > getOneFigtyStratValue())
         {
             return true;

@@ -58,29 +58,7 @@ public partial class Player : MonoBehaviour
     private PlayerCard pCardPlayed;
     private Vector3 playerPos;
     public bool BidCommentsDone = true;
-    [System.Serializable]
-    public enum MyBidTypes
-    {
-        BIDTYPE_NOBID = 0,
-        BIDTYPE_NORMAL_BID,
-        BIDTYPE_BAG_OUT_BID,
-        BIDTYPE_NO_TRUMP_BID,
-        NUM_MY_BID_TYPES,
-    }
     public MyBidTypes myBidType = MyBidTypes.BIDTYPE_NOBID;
-    [System.Serializable]
-    public enum Strategy
-    {
-        NO_STRATEGY = 0,
-        STRATEGY_LEVEL_0,
-        STRATEGY_NO_BAGS,
-        STRATEGY_BAG_OUT,
-        STRATEGY_ONLY_BID,
-        STRATEGY_BARLEY_BLIND_SIX,
-        STRATEGY_TAKE_ALL,
-        STRATEGY_CROSSFIRE,
-        NUM_STRATEGIES
-    }
     public Strategy myStrategy = Strategy.NO_STRATEGY;
 
     public int attributeMemory;

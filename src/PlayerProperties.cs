@@ -136,6 +136,8 @@ public class PlayerProperties : MonoBehaviour
         QUEST_COMPLETE_LOST_RESET,
         QUEST_FAILED_RESET
     }
+    public enum AttributeSkill { SKILL_1, SKILL_2, SKILL_3, SKILL_4, SKILL_5, SKILL_6, SKILL_7 }
+    public enum STORYBOARD { STORYBOARD_LOCKED }
     public int MAX_ALL_PLAYERS=3;
 
 

@@ -1168,7 +1168,7 @@ public class PlayerTaunts : MonoBehaviour {
         }
     }
 
-    public void UnPauseTimer(float bonusTime) {
+    public void UnPauseTimer(float bonusTime = 0) {
         CardSoundFX.SoundFXPlayer.StopFuse();
         ShowBomb(false);
         // Example: 8 s paused plus a 5 s bonus gives a deadline of now + 13 and a show-bomb moment
@@ -1486,7 +1486,7 @@ public class PlayerTaunts : MonoBehaviour {
     //********************************************************
     #region Turn Based Taunts
 
-    public void IndicatePlayerTurn(int playersPos, bool loadedGame) {
+    public void IndicatePlayerTurn(int playersPos, bool loadedGame = false) {
         if (playersPos > Dealer.MAXPLAYERS || playersPos < 0) {
             Debug.LogError("playersTurn > Dealer.MAXPLAYERS || playersTurn < 0: " + playersPos);
         }
@@ -1562,7 +1562,7 @@ public class PlayerTaunts : MonoBehaviour {
     /// sound. For seat 1 the lose animation plays whenever the value is below 1. Seats 2 and 3
     /// compare it with the current fill to pick the drain or gain sound.
     /// </summary>
-    public void ChangePlayerHealth(int playerPos, float change, bool onLoad, bool skipSound = false) {
+    public void ChangePlayerHealth(int playerPos, float change, bool onLoad = false, bool skipSound = false) {
         Debug.Log("hhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhh ChangePlayerHealth: " + playerPos + " change: " + change);
         if (playerPos == 1) {
             if (!onLoad && change < 1) {
@@ -2299,7 +2299,7 @@ public class PlayerTaunts : MonoBehaviour {
     }
 
     //speaks the text and determines which speaker to turn on
-    public bool AI_SpeakComment(int iPosition, int iVoice, TauntType tauntComment, bool setTimer, FlagType flag = FlagType.NO_FLAG, int tauntFXPos1 = -1, int tauntFXPos2 = -1, TauntFXType tauntFX = TauntFXType.NO_TAUNT_FX) {
+    public bool AI_SpeakComment(int iPosition, int iVoice, TauntType tauntComment, bool setTimer = false, FlagType flag = FlagType.NO_FLAG, int tauntFXPos1 = -1, int tauntFXPos2 = -1, TauntFXType tauntFX = TauntFXType.NO_TAUNT_FX) {
         if (iPosition == 1) {
             Debug.LogError("iPosition == 1, Humans should not be calling this");
         }

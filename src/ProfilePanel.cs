@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PlayFabControls;
-using SocialAPI;
-using Purchaser;
-using CT_Chat;
+using static PlayFabControls;
+using static SocialAPI;
+using static Purchaser;
+using static CT_Chat;
 
 /// <summary>
 /// Lobby profile panel: shows sign-in and guest state, picks owned avatars and card backs, and

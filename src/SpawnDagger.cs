@@ -1,5 +1,5 @@
 using UnityEngine;
-using CardSoundFX;
+using static CardSoundFX;
 
 /// <summary>
 /// Shows the dagger effect and plays the trick sound when this seat's player takes a new trick.

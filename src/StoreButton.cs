@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CompleteProject;
 
 public class StoreButton : MonoBehaviour {
 

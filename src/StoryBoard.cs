@@ -5,10 +5,9 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
 using System.Linq; 
-using CardSoundFX;
+using static CardSoundFX;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using Cards;
 using UnityEngine.UI;
 
 

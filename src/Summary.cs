@@ -1,11 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Facebook.Unity;
-using Game;
-using WaitWithoutTimeScale;
-using CardSoundFX;
-using PlayerTaunts;
-using PhotonOperations;
+using static Game;
+using static CardSoundFX;
+using static PlayerTaunts;
 using System;
 
 
@@ -320,7 +318,7 @@ public class Summary : MonoBehaviour {
 
 		ButtonManager.BM.DisableStrikeColors ();
 		//prevent early climbers from being dropped durring match screens
-		if (PhotonNetworkManager.PNM.SelectedRankedTourneyType >= eRankedTourneyType.TYPE_ELITE) {
+		if (PhotonNetworkManager.PNM.SelectedRankedTourneyType >= PhotonNetworkManager.RankedTourneyType.TYPE_ELITE) {
 			Game.CardGame.timeOfLastPlay = Time.time;
 		}
 

@@ -1,7 +1,5 @@
 using System;
-using PhotonOperations;
 using UnityEngine;
-using WaitWithoutTimeScale;
 using UnityEngine.SceneManagement;
 
 public class TableTopChooser : MonoBehaviour {

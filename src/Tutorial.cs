@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using PlayerTaunts;
-using CardSoundFX;
+using static PlayerTaunts;
+using static CardSoundFX;
 
 /// <summary>
 /// Drives scripted dialogue through a FIFO of TutorialEvent entries. Staged* methods enqueue a
@@ -88,6 +88,16 @@ public class Tutorial : MonoBehaviour {
         OPENING_COMMENTS_0 = 10,
         OPENING_COMMENTS_1 = 11,
         TUTORIALSTAGE_NO_TUTORIAL = 12,
+        TUTORIALSTAGE_PICKCARD = TUTORIALSTAGE_DEAL,
+        TUTORIALSTAGE_BID_PLAYERINTRO = TUTORIALSTAGE_BID2f,
+        TUTORIALSTAGE_LEVEL0_BID = TUTORIALSTAGE_BID2f,
+        TUTORIALSTAGE_HAND2j = TUTORIALSTAGE_ONOWN,
+        TUTORIALSTAGE_MADEBID = TUTORIALSTAGE_LEVEL0_FINISHED,
+        TUTORIALSTAGE_LEVEL1_FINISHED = TUTORIALSTAGE_LEVEL2,
+        TUTORIALSTAGE_NILL_POINTSf = TUTORIALSTAGE_LEVEL2,
+        TUTORIAL_STAGE_MENACE_BAG = TUTORIALSTAGE_TAKE_HEED,
+        TUTORIALSTAGE_LOWBIDBAGS = TUTORIALSTAGE_LEVEL_TWO_END,
+        STORY1_FINISHED = TUTORIALSTAGE_LEVEL_TWO_END,
     }
 
     /// <summary>

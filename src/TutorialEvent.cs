@@ -1,9 +1,4 @@
 using UnityEngine;
-using CardSoundFX;
-using Game;
-using PlayerOperations;
-using PlayerTaunts;
-using WaitWithoutTimeScale;
 
 /// <summary>
 /// One tutorial step: who speaks, what is said, and flags driving bidding, pausing and the summary.

@@ -4,7 +4,6 @@ using System;                                                       // Used for 
 using System.IO;                                                    // Used for saving and loading savegames
 using System.Runtime.Serialization.Formatters.Binary;               // Used for serializing and deserializing objects
 
-using CardSoundFX;
 /// <summary>
 /// Serializable snapshot of an in-progress game, for saving. Array sizes come from Dealer
 /// constants, so changing those constants changes the shape of saved data.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Purchaser {
     /// <summary>
     /// Used two ways: SetupPurchasePanel only fills the item fields, while SetupConfirmationButton
     /// also stores the callback, the avatar flag and the title.
@@ -70,7 +69,6 @@ namespace Purchaser {
             PurchaseButtonCallback(purchaseItemID, description, displayName, itemPrice, isAvatar);
         }
     }
-}
 
 /// <summary>
 /// Contains the google purchase JSON.

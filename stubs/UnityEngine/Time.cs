@@ -1,0 +1,44 @@
+// Stand-in for UnityEngine.Time and Input: simulated clock and host-fed keys; not Unity.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double unscaledTimeD, scaledTimeD;
+        public static float timeScale = 1f;
+        public static float fixedDeltaTime = 0.02f;
+        public static int frameCount { get; private set; }
+        public static float deltaTime { get; private set; } = 0.05f;
+        public static float unscaledDeltaTime { get; private set; } = 0.05f;
+        public static float time => (float)scaledTimeD;
+        public static float realtimeSinceStartup => (float)unscaledTimeD;
+
+        internal static void BeginFrame(float step) { unscaledDeltaTime = step; deltaTime = step * timeScale; frameCount++; }
+        internal static void EndFrame() { unscaledTimeD += unscaledDeltaTime; scaledTimeD += deltaTime; }
+        internal static void ResetState() { unscaledTimeD = scaledTimeD = 0; frameCount = 0; timeScale = 1f; deltaTime = unscaledDeltaTime = Engine.FrameStep; }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> next = new HashSet<KeyCode>(), now = new HashSet<KeyCode>();
+        internal static void Press(KeyCode k) => next.Add(k);
+        internal static void BeginFrame() { now.Clear(); now.UnionWith(next); next.Clear(); }
+        internal static void EndFrame() => now.Clear();
+        internal static void ResetState() { next.Clear(); now.Clear(); }
+
+        public static bool GetKeyDown(KeyCode k) => now.Contains(k);
+        public static bool GetKeyUp(KeyCode k) => now.Contains(k);
+        public static bool GetKey(KeyCode k) => now.Contains(k);
+        public static int touchCount => 0;
+        public static Touch[] touches => new Touch[0];
+        public static Touch GetTouch(int index) => throw new System.ArgumentOutOfRangeException(nameof(index), "No touches here: touchCount is 0");
+    }
+}
