@@ -6,36 +6,17 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string SPLASH = "Splash";
 
     public static void Register()
     {
         SceneManager.RegisterBuilder(SPLASH, BuildSplash);
-        SceneManager.RegisterBuilder("ForwardStart", BuildStartScreen);
+        SceneManager.RegisterBuilder("ForwardStart", BuildForwardStart);
         SceneManager.RegisterBuilder(LevelManager.STARTSCREEN, BuildStartScreen);
-    }
-
-    // The first scene also holds the objects that are kept across scenes.
-    static void BuildSplash()
-    {
-        Make("PlayerProperties", typeof(PlayerProperties));
-        Make("LevelManager", typeof(LevelManager));
-        Make("PhotonNetworkManager", typeof(PhotonNetworkManager));
-        Make("PlayFabControls", typeof(PlayFabControls));
-        Make("CT_Chat", typeof(CT_Chat));
-        Make("MusicPlayer", typeof(MusicPlayer));
-        Make("CardSoundFX", typeof(CardSoundFX));
-        Make("CtAnalytics", typeof(CtAnalytics));
-        Make("SplashScreen", typeof(CTSplashScreen));
-    }
-
-    static void BuildStartScreen()
-    {
-        Make("Canvas");
-        Make("LobbyManager", typeof(CTLobbyManager), typeof(Lexic.NameGenerator));
-        Make("LobbyButtons", typeof(LobbyButtons));
+        SceneManager.RegisterBuilder("ChooseDealer", BuildChooseDealer);
+        SceneManager.RegisterBuilder(LevelManager.CUTTHROAT, BuildTable);
     }
 
     static GameObject Make(string name, params Type[] components)

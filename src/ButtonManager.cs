@@ -569,7 +569,7 @@ public class ButtonManager : MonoBehaviour {
 			StrikeColors.GetComponentInChildren<Text>().text = "Forfeit the Game";
 		}
 
-		StrikeColors.GetComponentInChildren<Button>().interactable = shouldStrike;
+		StrikeColors.GetComponentInChildren<Button>(true).interactable = shouldStrike;
 
 		StrikeColors.SetActive(shouldStrike);
 	}
@@ -703,7 +703,7 @@ public class ButtonManager : MonoBehaviour {
 	public void DisableStrikeColors()
 	{
 
-		StrikeColors.GetComponentInChildren<Button>().interactable = false;
+		StrikeColors.GetComponentInChildren<Button>(true).interactable = false;
 
 	}
     #endregion // GameState panels

@@ -1123,6 +1123,7 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 
 	private void DisplayPlayFabFriends(PlayFab.ClientModels.GetFriendsListResult result)
 	{
+		statusOfFriends.Clear();
 		for (int i = 0; i < result.Friends.Count; i++) {
 			statusOfFriends.Add (new ChatFriend {
 

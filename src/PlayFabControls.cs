@@ -739,7 +739,7 @@ public class PlayFabControls : MonoBehaviour
 
     void LinkAndroidFailed(PlayFabError error)
     {
-        HelpBubbles.HB.DebugPrintErrorMessage("error.ErrorMessage");
+        HelpBubbles.HB.DebugPrintErrorMessage(error.ErrorMessage);
         Debug.Log(error.ErrorMessage);
         if (error.Error == PlayFabErrorCode.LinkedDeviceAlreadyClaimed)
         {
@@ -755,7 +755,7 @@ public class PlayFabControls : MonoBehaviour
 
     void ForceLinkFalled(PlayFabError error)
     {
-        HelpBubbles.HB.DebugPrintErrorMessage("error.ErrorMessage");
+        HelpBubbles.HB.DebugPrintErrorMessage(error.ErrorMessage);
         Debug.Log(error.ErrorMessage);
         HelpBubbles.HB.SetErrorInfoOpenCreateAccountHelp(error.Error.ToString()); 
     }
@@ -817,7 +817,7 @@ public class PlayFabControls : MonoBehaviour
             else if (rankedType == PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_LONG)
             {
                 storeID = "LongGame";
-                itemInCoins = multiplayerMatches["ShortGame"].matchPrice;
+                itemInCoins = multiplayerMatches["LongGame"].matchPrice;
             }
             else if(rankedType == PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_FRIENDLY)
             {
@@ -1379,12 +1379,12 @@ public class PlayFabControls : MonoBehaviour
 
     public void LogResultCreatedNameSuccess(UpdateUserTitleDisplayNameResult result)
     {
+        PlayerProperties.PlayerProp.myName = result.DisplayName;
         if (CT_Chat.ChatInstance.CanConnectToChat(true))
         {
             CT_Chat.ChatInstance.ConnectToChat();
         }
 
-        PlayerProperties.PlayerProp.myName = result.DisplayName;
         PlayerProperties.PlayerProp.SavePlayerInfo();
 
         Debug.Log("User Name created as: " + result.DisplayName);
@@ -2039,7 +2039,7 @@ public class PlayFabControls : MonoBehaviour
                     int matchReward = Convert.ToInt32(result.Catalog[i].Tags[0]);
                     int multiWinsAward = Convert.ToInt32(result.Catalog[i].Tags[1]);
 
-                    multiplayerMatches.Add(result.Catalog[i].ItemId, new MultiMatchClass(matchPrice, matchReward, multiWinsAward));
+                    multiplayerMatches[result.Catalog[i].ItemId] = new MultiMatchClass(matchPrice, matchReward, multiWinsAward);
 
                     Debug.Log("CurrencySystem.PCPriceList.Add: " +result.Catalog[i].ItemId);
                     CurrencySystem.PCPriceList.Add(result.Catalog[i].ItemId, result.Catalog[i].VirtualCurrencyPrices["PC"].ToString());

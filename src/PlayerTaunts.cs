@@ -1225,7 +1225,7 @@ public class PlayerTaunts : MonoBehaviour {
                 AIPlayerChats(text, Pos);
             }
             else {
-                LeftAdjustingChat.GetComponentInChildren<Text>().text = string.Empty;
+                LeftAdjustingChat.GetComponentInChildren<Text>(true).text = string.Empty;
                 // Any other emote value indexes emoteArray directly, so it must be below
                 // emoteArray.Length. The bubble text is cleared so an old line doesn't show behind
                 // the emote.
@@ -1250,7 +1250,7 @@ public class PlayerTaunts : MonoBehaviour {
                 AIPlayerChats(text, Pos);
             }
             else {
-                RightAdjustingChat.GetComponentInChildren<Text>().text = string.Empty;
+                RightAdjustingChat.GetComponentInChildren<Text>(true).text = string.Empty;
                 EmotePos3.GetComponent<Image>().sprite = emoteArray[emote];
                 EmotePos3.SetActive(true);
                 showSpeaker = false;

@@ -655,7 +655,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
                     // This entry is what ProcessPurchase later finds by product id. The amount
                     // comes from the bundle, the price from "RM", and the last argument records
                     // which currency the bundle grants.
-                    PlayFabControls.storedMarketData.Add(productID, new PurchaseData(result.Catalog[i].ItemId, (int)result.Catalog[i].Bundle.BundledVirtualCurrencies["PC"], (int)result.Catalog[i].VirtualCurrencyPrices["RM"], "PC"));
+                    PlayFabControls.storedMarketData[productID] = new PurchaseData(result.Catalog[i].ItemId, (int)result.Catalog[i].Bundle.BundledVirtualCurrencies["PC"], (int)result.Catalog[i].VirtualCurrencyPrices["RM"], "PC");
                     Debug.Log(" Product added to storedMarketData- productID: "+ productID+" ItemId: "+ result.Catalog[i].ItemId+" amount: "+ amount+" price: "+ (int)result.Catalog[i].VirtualCurrencyPrices["RM"]);
                     newButton.GetComponent<StoreButton>().SetupCurrency(result.Catalog[i].Tags[0], BuyProductFromStore, result.Catalog[i].Description, "Diamonds", amount,
                                                                         (int)result.Catalog[i].VirtualCurrencyPrices["RM"], StoreSprites[1]);
@@ -666,7 +666,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
                     string amount = result.Catalog[i].Bundle.BundledVirtualCurrencies["VC"].ToString();
 
-                    PlayFabControls.storedMarketData.Add(productID, new PurchaseData(result.Catalog[i].ItemId, (int)result.Catalog[i].Bundle.BundledVirtualCurrencies["VC"], (int)result.Catalog[i].VirtualCurrencyPrices["RM"], "VC"));
+                    PlayFabControls.storedMarketData[productID] = new PurchaseData(result.Catalog[i].ItemId, (int)result.Catalog[i].Bundle.BundledVirtualCurrencies["VC"], (int)result.Catalog[i].VirtualCurrencyPrices["RM"], "VC");
                     Debug.Log(" Product added to storedMarketData- productID: " + productID + " ItemId: " + result.Catalog[i].ItemId + " amount: " + amount + " price: " + (int)result.Catalog[i].VirtualCurrencyPrices["RM"]);
                     newButton.GetComponent<StoreButton>().SetupCurrency(result.Catalog[i].Tags[0], BuyProductFromStore, result.Catalog[i].Description, "Spades", amount,
                                                                         (int)result.Catalog[i].VirtualCurrencyPrices["RM"], StoreSprites[0]);

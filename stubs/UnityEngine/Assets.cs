@@ -50,8 +50,10 @@ namespace UnityEngine
         public float volume = 1f, time;
         public bool mute, loop;
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
-        public bool isPlaying => playing && enabled;
-        public void Play() { playing = clip != null; time = 0f; }
+        float startedAt;
+        // A clip that is not looped stops playing after its length.
+        public bool isPlaying => playing && enabled && clip != null && (loop || Time.time - startedAt < clip.length);
+        public void Play() { playing = clip != null; time = 0f; startedAt = Time.time; }
         public void PlayOneShot(AudioClip c) => oneShots.Add(c);
         public void PlayOneShot(AudioClip c, float volumeScale) => oneShots.Add(c);
         public void Stop() { playing = false; time = 0f; }
@@ -83,7 +85,8 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
     }
     public class SpriteRenderer : Renderer { public Sprite sprite = new Sprite { name = "Sprite" }; public Color color = Color.white; }
-    public class Collider2D : Behaviour { }
+    // A box: size and offset in the object's scaled units; a trigger sends OnTriggerEnter2D/Exit2D.
+    public class Collider2D : Behaviour { public bool isTrigger; public Vector2 size = Vector2.one; public Vector2 offset; }
     public class TextMesh : Component { public string text = ""; }
     public static class TouchScreenKeyboard { public static bool visible => false; }
 

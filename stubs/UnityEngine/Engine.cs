@@ -38,6 +38,7 @@ namespace UnityEngine
             Input.ResetState();
             PlayerPrefs.Reload();
             Resources.ResetState();
+            Triggers.ResetState();
             QuitRequested = false;
         }
 
@@ -55,11 +56,14 @@ namespace UnityEngine
             Input.BeginFrame();
             int n = later.Count;
             for (int i = 0; i < n && later.Count > 0; i++) Guard(later.Dequeue());
+            // What the host or a callback destroyed since the last frame is gone before a scene loads, as in Unity.
+            ProcessDestroys();
             SceneManager.ProcessPending();
             foreach (var c in live.ToArray())
                 if (c is Behaviour b && !b.destroyed && !b.started && b.enabled && b.notifiedEnabled)
                 { b.started = true; Send(b, "Start"); }
             inFixed = true; Call("FixedUpdate"); ResumeCoroutines(); inFixed = false;
+            Triggers.Step();
             Call("Update");
             RunInvokes();
             ResumeCoroutines();

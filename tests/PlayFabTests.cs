@@ -1,0 +1,95 @@
+using Xunit;
+
+// The PlayFab jobs from the start screen, on the stand-in title.
+[Collection("engine")]
+public class PlayFabTests
+{
+    const string Form = "set Canvas/HelpBubbles/HelpBubblePanel/CreateAccountPanel/";
+
+    [Fact]
+    public void AGuestLoginCreatesTheAccountAndTheNextLoginFindsIt()
+    {
+        LobbyTests.StartAsGuest();
+        string id = PlayFabControls.PFC.PlayFabID, name = PlayerProperties.PlayerProp.myName;
+        Assert.Equal(16, id.Length);
+        Assert.Equal(name, CT_Chat.ChatInstance.playerChatID);
+
+        Host.Run("call PlayFabControls.DefaultPlayFabLogIn");
+        Host.Run("wait 2");
+        Assert.Equal(id, PlayFabControls.PFC.PlayFabID);
+        Assert.Equal(name, PlayerProperties.PlayerProp.myName);
+    }
+
+    [Fact]
+    public void BuyingAnAvatarWithSpadesMovesTheBalanceAndTheInventoryUnlessItIsShort()
+    {
+        LobbyTests.StartAsGuest();
+        Assert.Equal(250, PlayerProperties.PlayerProp.myStats.vanityCurrency);
+        Host.Run("call Purchaser.BuyVanityInventoryItem Grandfather - Grandfather 100 true");
+        Host.Run("wait 2");
+        Assert.Equal(150, PlayerProperties.PlayerProp.myStats.vanityCurrency);
+        Assert.True(PlayerProperties.PlayerProp.HasItemInInventory("Grandfather"));
+
+        Host.Run("call Purchaser.BuyVanityInventoryItem Mortimer - Mortimer 500 true");
+        Host.Run("wait 2");
+        Assert.Equal(150, PlayerProperties.PlayerProp.myStats.vanityCurrency);
+        Assert.False(PlayerProperties.PlayerProp.HasItemInInventory("Mortimer"));
+        Assert.Contains("not enough Spades", Host.Run("texts"));
+    }
+
+    [Fact]
+    public void AWrongPasswordShowsTheInvalidPasswordMessage()
+    {
+        LobbyTests.StartAsGuest();
+        LobbyTests.BackToStartScreen();
+        Host.Run("call HelpBubbles.ToggleCreateNewAccount");
+        Host.Run(Form + "UserName Rover");
+        Host.Run(Form + "UserPassword secret99");
+        Host.Run(Form + "UserEmail rover@example.com");
+        Host.Run("call HelpBubbles.SendCreateUserAccount");
+        Host.Run("wait 3");
+        Assert.Contains("Welcome Rover!", Host.Run("texts"));
+
+        Host.Run("call HelpBubbles.StartHelpCallback");
+        Host.Run("call HelpBubbles.TogglePreviousUserAccount true");
+        Host.Run(Form + "UserName Rover");
+        Host.Run(Form + "UserPassword wrong99");
+        Host.Run("call HelpBubbles.SendCreateUserAccount");
+        Host.Run("wait 3");
+        Assert.Contains("Invalid user name or password.", Host.Run("texts"));
+    }
+
+    // The 500-point ranked match was charged at the 200-point price, which the title refuses.
+    [Fact]
+    public void TheLongRankedMatchIsChargedItsOwnFee()
+    {
+        LobbyTests.StartAsGuest();
+        Host.Run("call PlayFabControls.PurchaseMultiplayerMatch RANKEDTOURNEY_LONG");
+        Host.Run("wait 2");
+        Assert.Equal(100 - PlayFabControls.multiplayerMatches["LongGame"].matchPrice, PlayerProperties.PlayerProp.myStats.playCurrency);
+    }
+
+    // A second account befriends the first; the friends list is read again after each change.
+    [Fact]
+    public void FriendsAreAddedListedAndRemovedBetweenTwoAccounts()
+    {
+        LobbyTests.StartAsGuest();
+        string first = PlayerProperties.PlayerProp.myName, firstId = PlayFabControls.PFC.PlayFabID;
+        Host.Run("call HelpBubbles.UnLinkAccountCreateNew");
+        Host.Run("wait 4");
+        Assert.NotEqual(firstId, PlayFabControls.PFC.PlayFabID);
+
+        Host.Run("call PlayFabControls.AddFriendByDisplayName " + first);
+        Host.Run("wait 2");
+        Host.Run("call CT_Chat.SetUpFriends true");
+        Host.Run("wait 2");
+        Assert.Equal(firstId, Assert.Single(CT_Chat.ChatInstance.statusOfFriends).PlayFabID);
+
+        Host.Run("call ProfilePanel.OpenFriendProfilePanel " + first + " " + firstId + " false");
+        Host.Run("call LobbyFriendsPanel.RemoveFriend");
+        Host.Run("wait 2");
+        Host.Run("call CT_Chat.SetUpFriends true");
+        Host.Run("wait 2");
+        Assert.Empty(CT_Chat.ChatInstance.statusOfFriends);
+    }
+}
