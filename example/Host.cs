@@ -77,9 +77,10 @@ public static class Host
 
     static void Set(GameObject go, string value)
     {
-        InputField field = go.GetComponent<InputField>();
+        // GetComponents: a lookup that does not add a blank component to a toggle or slider.
+        InputField field = go.GetComponents<InputField>().FirstOrDefault();
         if (field != null) { field.text = value; field.onEndEdit.Invoke(value); return; }
-        Toggle toggle = go.GetComponent<Toggle>();
+        Toggle toggle = go.GetComponents<Toggle>().FirstOrDefault();
         if (toggle != null) { toggle.isOn = bool.Parse(value); return; }
         go.GetComponent<Slider>().value = float.Parse(value, CultureInfo.InvariantCulture);
     }

@@ -16,7 +16,8 @@ public static partial class Scenes
         Make("CT_Chat", typeof(CT_Chat));
         Make("MusicPlayer", typeof(MusicPlayer));
         Make("CardSoundFX", typeof(CardSoundFX));
-        Make("CtAnalytics", typeof(CtAnalytics));
+        // Analytics as the released game has it: events are sent (DebugMode off).
+        Set(Make("CtAnalytics", typeof(CtAnalytics)).GetComponent<CtAnalytics>(), "DebugMode", false);
         Make("Dealer", typeof(Dealer));
         Make("LeaderBoardUI", typeof(LeaderBoardUI));
         Make("SplashScreen", typeof(CTSplashScreen));
@@ -83,6 +84,9 @@ public static partial class Scenes
         Set(help, "helpText", LobbyPart(LobbyPart(bubble, "HelpBubble", true), "HelpBubbleText", true, typeof(Text)).GetComponent<Text>());
         GameObject signIn = LobbyPart(canvas, "SocialSignIn", false, typeof(TimeOutControls));
 
+        // The card-deck prefabs that the inventory reads their card backs from: no deck art is
+        // here, so the one placeholder deck, with its CardModel.
+        LobbyPrefab("CardDecks", typeof(CardModel));
         Make("Inventory", typeof(CTInventory));
         Make("SocialAPI", typeof(SocialAPI));
         Make("Facebook", typeof(CTFacebook));
@@ -104,6 +108,8 @@ public static partial class Scenes
         Text wins = LobbyPart(multi.gameObject, "TourneyWins", true, typeof(Text)).GetComponent<Text>();
         wins.text = "3";
         Set(multi, "TourneyWins", wins);
+        MultiLobbyInputs(multi);
+        LobbyChat(multi);
 
         // The store: its panel, the item and confirmation buttons, and the two button prefabs.
         Purchaser store = Make("Purchaser", typeof(Purchaser)).GetComponent<Purchaser>();
@@ -120,6 +126,9 @@ public static partial class Scenes
         Set(profile.GetComponent<ProfilePanel>(), "ItemInventoryButton", LobbyPrefab("ItemInventoryButton", typeof(ItemInInventory)));
         GameObject friends = LobbyPart(profile, "FriendsPanel", false, typeof(LobbyFriendsPanel));
         Set(friends.GetComponent<LobbyFriendsPanel>(), "FriendProfile", LobbyPrefab("FriendProfile", typeof(FriendProfile)));
+        GameObject playerList = LobbyPart(friends, "PlayerList", true);
+        Engine.CodeMadeChildren(playerList);
+        Set(friends.GetComponent<LobbyFriendsPanel>(), "PlayerList", playerList);
         LobbyPart(canvas, "SetUpGui", true, typeof(SetUpGui));
 
         // The story board, the level select with its level buttons, and the custom game options

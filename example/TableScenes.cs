@@ -80,13 +80,13 @@ public static partial class Scenes
         game.SummaryPanel.SetActive(false);
         game.StoryBoardPanel = Child(Make("StoryCanvas"), "StoryBoardPanel", typeof(StoryBoard));
         game.StoryBoardPanel.SetActive(false);
-        // The last trick's cards, one image a seat.
         // Where the played cards stop, mid-table: a card of another seat ends its throw on touching it.
         game.cardStopper = Make("CardStopper", typeof(Collider2D));
         game.cardStopper.transform.position = new Vector3(11.5f, 6.5f, 0f);
         game.cardStopper.GetComponent<Collider2D>().isTrigger = true;
         Hidden(game, "bidpanel");
         Hidden(game, "blindbidpanel");
+        // The last trick's cards, one image a seat.
         game.lastCardImages = new GameObject[Dealer.MAXPLAYERS];
         for (int i = 0; i < Dealer.MAXPLAYERS; i++)
         {
@@ -99,14 +99,16 @@ public static partial class Scenes
         if (cardPlayer.GetComponent<Player>() == null) cardPlayer.AddComponent<Player>();
         gameObject.GetComponent<InitialManager>().CardPlayer = cardPlayer;
 
-        // The table's cards: the 51 that Dealer gathers by tag, under the deck art.
-        GameObject cardObjects = Make("CardObjects", typeof(CardModel));
+        // The table's cards: the 51 that Dealer gathers by tag, under the deck art that the
+        // CardDeckChooser holds as its child "_cardObjects".
+        CardDeckChooser chooser = Make("CardDeckChooser", typeof(CardDeckChooser)).GetComponent<CardDeckChooser>();
+        GameObject cardObjects = Child(chooser.gameObject, "_cardObjects", typeof(CardModel));
+        Set(chooser, "cardObjects", cardObjects);
         for (int i = 0; i < Dealer.MAX_NUM_CARDS; i++)
         {
             GameObject card = Child(cardObjects, "Card" + i, typeof(SpriteRenderer), typeof(Collider2D), typeof(PlayerCard));
             card.tag = "Card";
         }
-        Set(Make("CardDeckChooser", typeof(CardDeckChooser)).GetComponent<CardDeckChooser>(), "cardObjects", cardObjects);
 
         // Name plates and tourney coins of the three seats.
         PlayerTaunts taunts = Make("PlayerTaunts", typeof(PlayerTaunts)).GetComponent<PlayerTaunts>();
@@ -122,6 +124,14 @@ public static partial class Scenes
             Make("TourneyCoins" + (i + 1), typeof(WidgetCoins));
         }
         taunts.playerTurnIndicator = indicators;
+        // The seat widgets: the dealer's highlight and the turn marker at each seat, the local
+        // seat's turn animation.
+        for (int i = 0; i < Dealer.MAXPLAYERS; i++)
+        {
+            Child(plates, "LeadPlayer" + (i + 1), typeof(CanvasGroup), typeof(Animator), typeof(LeadPlayer)).GetComponent<LeadPlayer>().PositionID = i + 1;
+            Child(plates, "PlayerTurn" + (i + 1), typeof(PlayerTurn)).GetComponent<PlayerTurn>().PositionID = i + 1;
+        }
+        Child(plates, "AnimatePlayerTurn", typeof(CanvasGroup), typeof(Animator), typeof(AnimatePlayerTurn));
         // The turn-timer fuses, each in a holder that is hidden on tables without the timer.
         GameObject[] fuses = new GameObject[Dealer.MAXPLAYERS];
         for (int i = 0; i < fuses.Length; i++) fuses[i] = Child(Child(plates, "FuseHolder" + (i + 1)), "BombFuse");
@@ -148,8 +158,11 @@ public static partial class Scenes
         buttons.StrikeColors = Child(buttons.gameObject, "StrikeColors");
         Child(buttons.StrikeColors, "Button", typeof(Button));
         Make("ScoreKeeper", typeof(ScoreKeeper));
+        // The screen fade that an ad and a recall hint put behind them.
+        buttons.BackGroundFade = Child(buttons.gameObject, "BackGroundFade", typeof(Image), typeof(FadeIn));
         Make("UnityAds", typeof(CT_UnityAds));
-        Make("CurrencySystem", typeof(CurrencySystem));
+        // The gem store, opened from the menu.
+        Make("CurrencySystem", typeof(CurrencySystem)).SetActive(false);
         Hidden(Make("ChatButtons", typeof(ChatButtons)).GetComponent<ChatButtons>(), "ChatPanel");
         Make("SocialAPI", typeof(SocialAPI), typeof(CTAchievement));
     }

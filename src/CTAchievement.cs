@@ -38,7 +38,7 @@ public class CTAchievement : MonoBehaviour
     /// the ID_ constants below.
     /// </summary>
     public static MyAchievements[]  SinglePlayerAchievements;
-    public const int NUM_ACHIEVEMENTS = 10;
+    public const int NUM_ACHIEVEMENTS = 26;
     /// <summary>
     /// Indexes into SinglePlayerAchievements; they must match the case numbers in
     /// BuildAchievements.
@@ -125,6 +125,20 @@ public class CTAchievement : MonoBehaviour
                     SinglePlayerAchievements[i].percentID = "ACHIEVEMENT_ID_BAGS_AND_BEYOND";
                     // This goal is 100, while the description says 20 times.
                     SinglePlayerAchievements[i].totalGoal = 100;
+                    break;
+                case 22:
+                    SinglePlayerAchievements[i].title = "Achievement Posted";
+                    SinglePlayerAchievements[i].description = "Your achievement was posted to Google Play Games.";
+                    break;
+                case 23:
+                    SinglePlayerAchievements[i].title = "Achievement Not Posted";
+                    SinglePlayerAchievements[i].description = "Your achievement could not be posted to Google Play Games.";
+                    break;
+                case 24:
+                    SinglePlayerAchievements[i].title = "LB";
+                    break;
+                case 25:
+                    SinglePlayerAchievements[i].title = "FB";
                     break;
             }
         }   

@@ -88,7 +88,7 @@ public class CTRoomManager : MonoBehaviour
 		}
 
 		Debug.Log("Creating Room : " + roomName);
-		CreateRoom (roomName, isPrivate, maxPlayers, numAI, aiName); // Creates Default Room (has to be called after the lobby is joined)
+		PhotonNetworkManager.PNM.CreateRoom (roomName, isPrivate, maxPlayers, numAI, aiName, loadSaveName); // Creates Default Room (has to be called after the lobby is joined)
 	}
 
 	// Creates custom pun room

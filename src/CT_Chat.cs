@@ -486,6 +486,7 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 		}
 
 		Debug.Log ("<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<< Connected to Chat");
+		chatClient.Subscribe (new string[]{ GLOBALCHAT });
 
 		//Build and load list of friends playfab profiles
 		SetUpFriends (true);
@@ -840,7 +841,7 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 				}
 				else if (receipt.messageType == "FR") 
 				{
-					
+					conversingFriendID = senderID;
 					if (!LevelManager.LM.IsAtStartScreen) {
 						if(ButtonManager.BM != null)
 						{

@@ -514,7 +514,7 @@ public partial class Game : MonoBehaviour
 			if (PlayerProperties.PlayerProp.isLeaderBoardGame) {
 				saveName = "/stateinfo.dat";
 			}  else if (Multi) {
-				saveName = "/MultiPlayer_AutoSave.dat";
+				saveName = "/Multiplayer/MultiPlayer_AutoSave.dat";
 			} else {
 				saveName = "/game.dat";
 			}

@@ -334,7 +334,7 @@ public partial class Game : MonoBehaviour {
             if (PlayerProperties.PlayerProp.isLeaderBoardGame == true) {
                 tempGameName = "/stateinfo.dat";
             } else if(Multi == true) {   
-                tempGameName = "/MultiPlayer_AutoSave.dat";
+                tempGameName = "/Multiplayer/MultiPlayer_AutoSave.dat";
             } else {
                 tempGameName = "/game.dat";
             }

@@ -764,7 +764,7 @@ public partial class Game : MonoBehaviour
 			PP.SavePlayerInfo ();
 			if (!PlayerProperties.ADS_REMOVED) {
 
-				if (CT_UnityAds.UnityAds.ShowForcedAd ()) {
+				if (CT_UnityAds.UnityAds.ShowToMainMenuAd ()) {
 					
 					return;
 				} 

@@ -714,7 +714,7 @@ public partial class Game : MonoBehaviour
 				{
 					if (!PlayerProperties.SINGLE_PLAYER)
 					{
-						saveName = "/MultiPlayer_AutoSave.dat";
+						saveName = "/Multiplayer/MultiPlayer_AutoSave.dat";
 					}
 					else
 					{

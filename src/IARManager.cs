@@ -69,9 +69,8 @@ public class PurchaseData
 		this.itemID = iID;
 		this.amount = i;
 		this.itemType = t;
-		// This overload ignores p and always stores price 0; itemName is left null in the other
-		// overload.
-		this.price = 0;
+		// itemName is left null in the other overload.
+		this.price = p;
 	}
 	public PurchaseData(string iID, int i, int p, string t)
 	{

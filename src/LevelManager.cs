@@ -32,9 +32,10 @@ public class LevelManager : MonoBehaviour
         Debug.Log("LevelManager is Awake");
     }
 
+    // The splash opens the start screen as "ForwardStart"; it is loaded as STARTSCREEN later.
     public bool IsAtStartScreen
     {
-        get { return SceneManager.GetActiveScene().name == STARTSCREEN; }
+        get { return SceneManager.GetActiveScene().name == STARTSCREEN || SceneManager.GetActiveScene().name == "ForwardStart"; }
     }
 
     public bool IsAtCutthroat

@@ -23,16 +23,13 @@ public class MultiGameButton : MonoBehaviour
 
     public void SetSaveToLoad()
     {
-        // Clicking the save that is already chosen deselects it, and the callback then gets
-        // "NoFile".
+        // Clicking the save that is already chosen deselects it.
         if (MultiLobbyButtons.MULTI_SAVE_FILE_NAME == multiSaveName)
         {
             ColorBlock cb = gameObject.GetComponentInChildren<Button>().colors;
             cb.normalColor = Color.white;
             gameObject.GetComponentInChildren<Button>().colors = cb;
 
-            // This button's own name is cleared, so the next click always counts as a select.
-            multiSaveName = "NoFile";
             Debug.Log("SetSaveToLoad: Deselect and change to white");
 
         }

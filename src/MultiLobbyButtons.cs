@@ -1471,7 +1471,7 @@ public class MultiLobbyButtons : MonoBehaviour
                 }
                 Debug.Log("IF_MultiSaveRoomName.text: " + IF_MultiSaveRoomName.text + " data.MAX_HUMAN_PLAYERS: " + data.MAX_HUMAN_PLAYERS + " PlayerProperties.PlayerProp.NUM_AI_PLAYERS: " + PlayerProperties.PlayerProp.NUM_AI_PLAYERS + " AIOpponentsName : " + AIOpponentsName);
                 // The room is created as private, with "load" passed as the AI name.
-                PhotonNetworkManager.PNM.CreateRoom(IF_MultiSaveRoomName.text, true, data.MAX_HUMAN_PLAYERS, PlayerProperties.PlayerProp.NUM_AI_PLAYERS, "load");
+                PhotonNetworkManager.PNM.CreateRoom(IF_MultiSaveRoomName.text, true, data.MAX_HUMAN_PLAYERS, PlayerProperties.PlayerProp.NUM_AI_PLAYERS, "load", MULTI_SAVE_FILE_NAME);
                 Debug.Log("Loading Saved Game " + MULTI_SAVE_FILE_NAME);
             }
             else
@@ -1781,9 +1781,9 @@ public class MultiLobbyButtons : MonoBehaviour
         string tourneyName = "Free Game";
         if (tourneyType == PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_LONG)
         {
-            // The balance is compared with the "ShortGame" match price; a player below that price
-            // is sent to the store and no connection is attempted.
-            if (PlayerProperties.PlayerProp.myStats.playCurrency < PlayFabControls.multiplayerMatches["ShortGame"].matchPrice)
+            // A player below the "LongGame" match price is sent to the store and no connection is
+            // attempted.
+            if (PlayerProperties.PlayerProp.myStats.playCurrency < PlayFabControls.multiplayerMatches["LongGame"].matchPrice)
             {
                 GotoCurrencyMarket();
                 return;

@@ -157,13 +157,19 @@ public class PhotonNetworkManager : Photon.PunBehaviour
 
     /// <summary>
     /// Lists the open rooms as buttons that join them. onlyIfShown skips the work while the list
-    /// is hidden.
+    /// is hidden. Opening the list connects to the lobby, whose list update fills it again.
     /// </summary>
     public void RefreshRoomList(bool onlyIfShown)
     {
         if (onlyIfShown && !RoomListContent.gameObject.activeInHierarchy)
         {
             return;
+        }
+        if (!onlyIfShown && !PhotonNetwork.connected)
+        {
+            PhotonNetwork.autoJoinLobby = true;
+            SetLocalPlayersName();
+            PhotonNetwork.ConnectUsingSettings(GAME_VERSION);
         }
         foreach (Transform entry in RoomListContent)
         {
@@ -555,7 +561,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
             PhotonNetwork.LoadLevel(LevelManager.CUTTHROAT);
             return;
         }
-        if (LevelManager.LM.IsAtStartScreen)
+        if (!LevelManager.LM.IsAtCutthroat)
         {
             MultiLobbyButtons.MLB.ShowWaitingPanel();
         }
@@ -582,7 +588,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
             PlayerProperties.PlayerProp.RECONNECTING = false;
             ForgetMatch();
         }
-        if (!LevelManager.LM.IsAtStartScreen)
+        if (LevelManager.LM.IsAtCutthroat)
         {
             QuitToMainMenu("Failed to rejoin the match.\nThe match may have ended.");
             return;

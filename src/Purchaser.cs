@@ -714,8 +714,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
                     if (PlayFabControls.PFC.SetupCurrentPurchaseData(productId))
                     {
                         Debug.Log(string.Format("Purchasing product asychronously: '{0}'", product.definition.id));
-                        // ProcessPurchase switches this off again, and so does OnPurchaseFailed
-                        // when the player cancels.
+                        // ProcessPurchase switches this off again, and so does OnPurchaseFailed.
                         LobbyButtons.LB.ToggleSocialSignIn(true);
                         m_StoreController.InitiatePurchase(product);
                     }
@@ -869,10 +868,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             HelpBubbles.HB.ShowGenericMessage(failureReport);
         }
-        else
-        {
-            LobbyButtons.LB.ToggleSocialSignIn(false);
-        }
+        LobbyButtons.LB.ToggleSocialSignIn(false);
     }
 
     public Sprite GetStoreSprite(int indexID)

@@ -1,6 +1,5 @@
 // Stand-in for the Facebook SDK sample's menu base (Facebook.Unity.Example): not the real sample.
 // The sample draws its buttons with IMGUI; here nothing is drawn, and Press(label) is a tap on the button of that label.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Facebook.Unity.Example
@@ -41,11 +40,8 @@ namespace Facebook.Unity.Example
 
     public static class LogView
     {
-        public static readonly List<string> Lines = new List<string>();
-
         public static void AddLog(string line)
         {
-            Lines.Add(line);
             Debug.Log(line);
         }
     }

@@ -62,6 +62,9 @@ namespace ExitGames.Client.Photon.Chat
         public string UserId { get; private set; }
         public bool CanChat { get { return State == ChatState.ConnectedToFrontEnd; } }
 
+        // A fresh loopback server for a new run of the engine (Engine.Reset).
+        internal static void ResetServer() { online.Clear(); history.Clear(); }
+
         public ChatClient(IChatClientListener listener, ConnectionProtocol protocol = ConnectionProtocol.Udp)
         {
             this.listener = listener;
@@ -154,7 +157,8 @@ namespace ExitGames.Client.Photon.Chat
             CheckSerializable(message);
             string sender = UserId;
             incoming.Enqueue(() => listener.OnPrivateMessage(sender, message, sender + ":" + target));
-            if (online.TryGetValue(target, out ChatClient to))
+            // A message to one's own id arrives once, as the echo.
+            if (target != sender && online.TryGetValue(target, out ChatClient to))
                 to.incoming.Enqueue(() => to.listener.OnPrivateMessage(sender, message, target + ":" + sender));
             return true;
         }

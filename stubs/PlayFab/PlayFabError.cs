@@ -25,6 +25,7 @@ namespace PlayFab
         WrongVirtualCurrency,
         InvalidVirtualCurrency,
         InvalidReceipt,
+        ReceiptAlreadyUsed,
         CloudScriptNotFound,
         UsersAlreadyFriends
     }

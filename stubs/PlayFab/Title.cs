@@ -29,6 +29,7 @@ namespace PlayFab.Internal
             public Dictionary<string, string> TitleData = new Dictionary<string, string>();
             public List<CurrencyDef> VirtualCurrencies = new List<CurrencyDef>();
             public Dictionary<string, List<CatalogEntry>> Catalogs = new Dictionary<string, List<CatalogEntry>>();
+            public string PrimaryCatalog;
         }
 
         internal class CurrencyDef
@@ -65,10 +66,18 @@ namespace PlayFab.Internal
             public DateTime Sent;
         }
 
+        // A store receipt that granted its item, kept so that the same purchase grants once.
+        internal class Receipt
+        {
+            public string OrderId, PlayFabId, ItemId;
+            public uint? PurchasePrice;
+        }
+
         internal class State
         {
             public List<Account> Accounts = new List<Account>();
             public List<Mail> Outbox = new List<Mail>();
+            public List<Receipt> Receipts = new List<Receipt>();
             [JsonIgnore] public string Path;
             [JsonIgnore] public Account Me;
         }
@@ -428,13 +437,19 @@ namespace PlayFab.Internal
             if (balance < price)
                 throw Fail(PlayFabErrorCode.InsufficientFunds, "Insufficient funds: " + request.ItemId + " costs " + price + " " + code + ", the balance is " + balance);
             state.Me.Currencies[code] = balance - (int)price;
+            return new PurchaseItemResult { Items = new List<ItemInstance> { Copy(Grant(state.Me, item, price)) } };
+        }
+
+        // Gives a catalog item to the player: its bundled currencies, and the item itself unless it is consumable.
+        static ItemInstance Grant(Account a, CatalogEntry item, uint price)
+        {
             if (item.BundledVirtualCurrencies != null)
                 foreach (var kv in item.BundledVirtualCurrencies)
-                    Credit(state.Me, kv.Key, (int)kv.Value);
-            var bought = new ItemInstance { ItemId = item.ItemId, ItemClass = item.ItemClass, DisplayName = item.DisplayName, UnitPrice = price };
+                    Credit(a, kv.Key, (int)kv.Value);
+            var granted = new ItemInstance { ItemId = item.ItemId, ItemClass = item.ItemClass, DisplayName = item.DisplayName, UnitPrice = price };
             if (!item.Consumable)
-                state.Me.Inventory.Add(bought);
-            return new PurchaseItemResult { Items = new List<ItemInstance> { Copy(bought) } };
+                a.Inventory.Add(granted);
+            return granted;
         }
 
         internal static ModifyUserVirtualCurrencyResult AddUserVirtualCurrency(State state, AddUserVirtualCurrencyRequest request)
@@ -451,7 +466,30 @@ namespace PlayFab.Internal
         {
             if (string.IsNullOrEmpty(request.ReceiptJson) || string.IsNullOrEmpty(request.Signature))
                 throw Fail(PlayFabErrorCode.InvalidParams, "ReceiptJson and Signature are required");
-            throw Fail(PlayFabErrorCode.InvalidReceipt, "This stand-in title cannot verify a Google Play receipt with Google, so nothing was granted");
+            // The receipt must be signed with the app's Google Play key (the title's licence key).
+            bool signed;
+            using (RSA licenceKey = RSA.Create())
+            {
+                licenceKey.ImportSubjectPublicKeyInfo(Convert.FromBase64String(UnityEngine.Purchasing.GooglePlayKey.PublicKey), out _);
+                try { signed = licenceKey.VerifyData(Encoding.UTF8.GetBytes(request.ReceiptJson), Convert.FromBase64String(request.Signature), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1); }
+                catch (FormatException) { signed = false; }
+            }
+            if (!signed)
+                throw Fail(PlayFabErrorCode.InvalidReceipt, "The receipt's signature does not match the app's Google Play key");
+            var purchase = JsonConvert.DeserializeObject<Dictionary<string, object>>(request.ReceiptJson);
+            string orderId = purchase.TryGetValue("orderId", out object o) ? o as string : null;
+            string productId = purchase.TryGetValue("productId", out object p) ? p as string : null;
+            if (orderId == null || productId == null || !purchase.TryGetValue("purchaseState", out object ps) || Convert.ToInt32(ps) != 0)
+                throw Fail(PlayFabErrorCode.InvalidReceipt, "The receipt is not a completed purchase");
+            if (state.Receipts.Exists(r => r.OrderId == orderId))
+                throw Fail(PlayFabErrorCode.ReceiptAlreadyUsed, "Receipt " + orderId + " was already used");
+            // The item granted is the primary catalog's item whose id is the store's product id.
+            CatalogEntry item = Catalog(Definition.PrimaryCatalog).Find(e => e.ItemId == productId);
+            if (item == null)
+                throw Fail(PlayFabErrorCode.ItemNotFound, "No item " + productId + " in catalog " + Definition.PrimaryCatalog);
+            Grant(state.Me, item, 0);
+            state.Receipts.Add(new Receipt { OrderId = orderId, PlayFabId = state.Me.PlayFabId, ItemId = item.ItemId, PurchasePrice = request.PurchasePrice });
+            return new ValidateGooglePlayPurchaseResult();
         }
 
         static void Credit(Account a, string code, int amount)

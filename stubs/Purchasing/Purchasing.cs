@@ -1,8 +1,8 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a local store with no billing; not the real package.
 // Initialize answers on a later frame with the products asked for. Every purchase fails as unpaid
 // (PaymentDeclined) unless a test has called StandInStore.ApproveNextPurchase(); then that one purchase
-// reaches ProcessPurchase with a Google Play shaped receipt. A purchase left Pending is offered again at
-// the next Initialize, as the real store does.
+// reaches ProcessPurchase with a Google Play receipt signed by this run's GooglePlayKey. A purchase left
+// Pending is offered again at the next Initialize, as the real store does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -142,6 +142,20 @@ namespace UnityEngine.Purchasing
         }
     }
 
+    // Google Play's signing key for this run: the store signs each purchase json with it (SHA1withRSA, as
+    // Google Play does), and a title that validates receipts checks them against PublicKey, the app's licence key.
+    internal static class GooglePlayKey
+    {
+        static readonly RSA key = RSA.Create(2048);
+
+        internal static string PublicKey { get { return Convert.ToBase64String(key.ExportSubjectPublicKeyInfo()); } }
+
+        internal static string Sign(string json)
+        {
+            return Convert.ToBase64String(key.SignData(Encoding.UTF8.GetBytes(json), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
+        }
+    }
+
     // The store behind the stand-in: one local shop that takes no payment.
     public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
     {
@@ -218,8 +232,7 @@ namespace UnityEngine.Purchasing
                 { "orderId", order }, { "packageName", Application.identifier }, { "productId", product.definition.storeSpecificId },
                 { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }, { "purchaseState", 0 },
                 { "purchaseToken", Guid.NewGuid().ToString("N") } });
-            // No Google key exists here: the signature is the local SHA-256 of the purchase json.
-            string signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(json)));
+            string signature = GooglePlayKey.Sign(json);
             string payload = JsonConvert.SerializeObject(new Dictionary<string, string> { { "json", json }, { "signature", signature } });
             return JsonConvert.SerializeObject(new Dictionary<string, object> {
                 { "Store", StoreName }, { "TransactionID", order }, { "Payload", payload } });

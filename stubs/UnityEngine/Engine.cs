@@ -34,11 +34,13 @@ namespace UnityEngine
             objects.Clear(); live.Clear(); destroyQueue.Clear(); delayedDestroys.Clear();
             coroutines.Clear(); invokes.Clear(); later.Clear(); pendingNew.Clear(); pendingWake.Clear(); deferDepth = 0;
             SceneManager.ResetState();
+            PhotonNetwork.ResetState();
             Time.ResetState();
             Input.ResetState();
             PlayerPrefs.Reload();
             Resources.ResetState();
             Triggers.ResetState();
+            ExitGames.Client.Photon.Chat.ChatClient.ResetServer();
             QuitRequested = false;
         }
 
@@ -94,6 +96,9 @@ namespace UnityEngine
         }
 
         public static void KeyDown(KeyCode key) => Input.Press(key);
+
+        // Marks a list whose children only the code makes: Transform.Find of a missing one gives null.
+        public static void CodeMadeChildren(GameObject list) => list.transform.codeMadeChildren = true;
 
         public static void Quit()
         {

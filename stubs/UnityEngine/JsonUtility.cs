@@ -26,6 +26,15 @@ namespace UnityEngine
                     }
                 return list;
             }
+
+            // As Unity does, a class without a parameterless constructor is made without running one.
+            protected override JsonObjectContract CreateObjectContract(Type objectType)
+            {
+                var c = base.CreateObjectContract(objectType);
+                if (c.DefaultCreator == null && !objectType.IsAbstract && !objectType.IsInterface)
+                { c.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(objectType); c.DefaultCreatorNonPublic = false; }
+                return c;
+            }
         }
 
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings

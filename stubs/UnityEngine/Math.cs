@@ -89,7 +89,8 @@ namespace UnityEngine
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
         }
-        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; return MathF.Abs(a - 360f) < 1e-4f ? 0 : a; }
+        // Float noise near a whole degree is dropped, so an angle set to 90 reads back 90 as in Unity.
+        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; float r = MathF.Round(a); if (MathF.Abs(a - r) < 1e-4f) a = r; return a >= 360f ? 0 : a; }
         public static Quaternion LookRotation(Vector3 forward)
         {
             var f = forward.normalized; var r = Vector3.Cross(Vector3.up, f).normalized; if (r == Vector3.zero) r = Vector3.right; var u = Vector3.Cross(f, r);

@@ -12,6 +12,8 @@ namespace UnityEngine
     {
         internal Transform parentT;
         internal readonly List<Transform> kids = new List<Transform>();
+        // A list whose rows only the code makes (Engine.CodeMadeChildren): Find of a missing row is null, as in Unity.
+        internal bool codeMadeChildren;
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
@@ -92,6 +94,7 @@ namespace UnityEngine
                 var next = t.kids.FirstOrDefault(k => !k.destroyed && k.name == part);
                 if (next == null)
                 {
+                    if (t.codeMadeChildren) return null;
                     var child = new GameObject(part, t.go.isAsset);
                     child.transform.SetParent(t, false);
                     next = child.transform;

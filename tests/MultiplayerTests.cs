@@ -1,0 +1,125 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The multiplayer lobby on the game-server stand-in, where no second client joins: a table made
+// for more humans waits for them.
+[Collection("engine")]
+public class MultiplayerTests
+{
+    static string Run(params string[] lines)
+    {
+        string output = "";
+        foreach (string line in lines) output += Host.Run(line);
+        return output;
+    }
+
+    static object Prop(string key) => PhotonNetwork.room.CustomProperties[key];
+
+    [Fact]
+    public void ACreatedTableCarriesTheLobbysRulesInItsRoomPropertiesAndWaits()
+    {
+        LobbyTests.StartAsGuest();
+        Run("call MultiLobbyButtons.ToggleLobbyManager", "set MultiLobbyButtons/UserNameField Bobby", "call MultiLobbyButtons.ToggleCreateTablePanel",
+            "set MultiLobbyButtons/IF_NameTheRoom Table1", "set MultiLobbyButtons/T_SetPrivate true", "set MultiLobbyButtons/WinningScoreSlider 5",
+            "set MultiLobbyButtons/TourneyBagsSlider 1", "set MultiLobbyButtons/JackClubs true", "set MultiLobbyButtons/Blind6Slider 2",
+            "call MultiLobbyButtons.setOpponent2", "call MultiLobbyButtons.setOpponents 3", "call MultiLobbyButtons.CreateRoom", "wait 2");
+
+        Assert.Equal("Bobby", PhotonNetwork.playerName);
+        Assert.Equal("Table1", PhotonNetwork.room.Name);
+        Assert.Equal(2, PhotonNetwork.room.MaxPlayers);
+        Assert.False(PhotonNetwork.room.IsVisible);
+        Assert.Equal(new object[] { 500, 3, 5, "Jack_Clubs", "null", "null", false, 2 },
+            new[] { Prop("WS"), Prop("DW"), Prop("MB"), Prop("JC"), Prop("JD"), Prop("LB"), Prop("NB"), Prop("B6") });
+        Assert.Equal(new[] { "Bobby", null, "Ragnus" }, PhotonNetworkManager.PNM.gamePlayersNames);
+        Assert.Contains("Waiting on Players to Join", Run("texts"));
+        Assert.Equal("ForwardStart", SceneManager.GetActiveScene().name);
+
+        Run("call MultiLobbyButtons.CancelRoom", "wait 1");
+        Assert.False(PhotonNetwork.connected);
+        Assert.False(MultiLobbyButtons.MLB.IsWaitingPanelActive());
+    }
+
+    // A manual save of a table for two humans, as RpcManualSaveGame names it (seconds since 1970).
+    static string WriteSave()
+    {
+        saveGameData data = new saveGameData { saveGameType = (int)SaveGameType.SAVEGAME, MAX_HUMAN_PLAYERS = 2, multiTimeStamp = 1700000000 };
+        string[] names = { "Ann", "Bob", "Mico" };
+        for (int i = 0; i < names.Length; i++) data.playerData[i] = new savePlayerData { myName = names[i], ID = i, GuiPos = i + 1 };
+        data.customSavedInfo = new CustomGameSave { WINNING_SCORE = 400, DOUBLIN_WINS = 2, MAX_BAGS = 10, BAGOUT_PENALTY = -100, CATCH_AWARD_NAME0 = "null",
+            CATCH_AWARD_NAME1 = "Jack_Diamonds", LOSE_BAG_NAME0 = "Jack_Hearts", MAX_BLIND6 = 0 };
+        Directory.CreateDirectory(Application.persistentDataPath + "/Multiplayer");
+        string path = Application.persistentDataPath + "/Multiplayer/1700000000";
+        using (FileStream file = File.Create(path)) new BinaryFormatter().Serialize(file, data);
+        return path;
+    }
+
+    // Picking a save, taking it back and picking it again chose "NoFile", which then failed to load.
+    [Fact]
+    public void ASavedMultiplayerGameIsListedItsRulesLoadIntoARoomAndItCanBeDeleted()
+    {
+        LobbyTests.StartAsGuest();
+        string path = WriteSave();
+        Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.OpenLoadGamePanel");
+        Assert.Contains("Ann VS Bob VS Mico", Run("texts"));
+
+        Run("call MultiGameButton.SetSaveToLoad", "call MultiGameButton.SetSaveToLoad", "call MultiGameButton.SetSaveToLoad",
+            "set MultiLobbyButtons/IF_MultiSaveRoomName Saved1", "call MultiLobbyButtons.CreateSaveRoom", "wait 2");
+        Assert.Equal("Saved1", PhotonNetwork.room.Name);
+        Assert.Equal(2, PhotonNetwork.room.MaxPlayers);
+        Assert.Equal(new object[] { 400, 2, 10, "null", "Jack_Diamonds", "Jack_Hearts", 0, "1700000000" },
+            new[] { Prop("WS"), Prop("DW"), Prop("MB"), Prop("JC"), Prop("JD"), Prop("LB"), Prop("B6"), Prop("SN") });
+        Assert.Equal(-100, Dealer.BAGOUT_PENALTY);
+        Assert.True(PlayerProperties.PlayerProp.LOAD_MULTI_SAVED);
+        Assert.Equal(1, PlayerProperties.PlayerProp.NUM_AI_PLAYERS);
+
+        Run("call MultiLobbyButtons.CancelRoom", "wait 1", "call MultiLobbyButtons.OpenLoadGamePanel", "call MultiGameButton.SetSaveToLoad",
+            "call MultiLobbyButtons.DeleteSave", "wait 1");
+        Assert.False(File.Exists(path));
+        Assert.DoesNotContain("Ann VS Bob", Run("texts"));
+    }
+
+    // The long ranked match was let through on the short match's price.
+    [Fact]
+    public void RankedMatchmakingOpensARoomOfItsTypeUnlessTheBalanceIsBelowThatTypesFee()
+    {
+        LobbyTests.StartAsGuest();
+        PlayerProperties.PlayerProp.myStats.playCurrency = 7;
+        Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.SetRankedPlayText rank500", "call MultiLobbyButtons.StartRankedMatch", "wait 2");
+        Assert.False(PhotonNetwork.connected);
+        Assert.Contains("You need more Diamonds", Run("texts"));
+
+        Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.SetRankedPlayText rank200", "call MultiLobbyButtons.StartRankedMatch", "wait 2");
+        Assert.Equal((int)PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_SHORT, Prop("RP"));
+        Assert.Equal(3, PhotonNetwork.room.MaxPlayers);
+        Assert.True(PhotonNetwork.room.IsVisible);
+        Assert.Contains("Finding opponent", Run("texts"));
+    }
+
+    // The quick match's room was made by a copy of CreateRoom that never seated its creator.
+    [Fact]
+    public void AFriendsQuickMatchOpensAPrivateTableForTwoWithItsCreatorSeated()
+    {
+        LobbyTests.StartAsGuest();
+        Run("call CTRoomManager.QuickMatchWithFriends", "wait 2");
+        Assert.Equal(CT_Chat.ChatInstance.playerChatID, PhotonNetwork.room.Name);
+        Assert.Equal(2, PhotonNetwork.room.MaxPlayers);
+        Assert.False(PhotonNetwork.room.IsVisible);
+        Assert.Equal(new object[] { 300, "Jack_Clubs" }, new[] { Prop("WS"), Prop("JC") });
+        Assert.Equal(new[] { PlayFabControls.PFC.PlayFabID, null, "-1" }, PhotonNetworkManager.PNM.gamePlayersNetworkID);
+    }
+
+    // Opening the room list did not connect, so a join by name waited 30 s for a lobby that never
+    // came; and on the first start screen a failed join was told as a failed rejoin of a match.
+    [Fact]
+    public void JoiningATableByAMissingNameSaysThatItDoesNotExist()
+    {
+        LobbyTests.StartAsGuest();
+        Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.ToggleRoomList", "wait 1",
+            "set MultiLobbyButtons/PrivateRoomName NoSuchTable", "call MultiLobbyButtons.JoinPrivateRoom", "wait 1");
+        Assert.Contains("That table name does not exist", Run("texts"));
+        Assert.False(PhotonNetwork.inRoom);
+    }
+}

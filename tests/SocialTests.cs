@@ -1,0 +1,65 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+// Google Play Games (achievements reported by the game, the achievement pop-ups at the table),
+// the Facebook login on the start screen, and the analytics events.
+[Collection("engine")]
+public class SocialTests
+{
+    static IAchievement[] Recorded()
+    {
+        IAchievement[] got = null;
+        Social.LoadAchievements(a => got = a);
+        Host.Run("wait 1");
+        return got;
+    }
+
+    [Fact]
+    public void AnAchievementReportedWhileSignedOutIsSentAfterSignIn()
+    {
+        LobbyTests.StartAsGuest();
+        Host.Run("call SocialAPI.CheckSignInWithGoogle");
+        Assert.False(Social.localUser.authenticated);
+        Host.Run("call SocialAPI.ReportLevelAchievement 2");
+        Assert.True(PlayerProperties.PlayerProp.HasOfflineAchievement());
+
+        Host.Run("call SocialAPI.CheckSignInWithGoogle");
+        Host.Run("wait 2");
+        Assert.Empty(Recorded());
+        Host.Run("call SocialAPI.CheckOfflineAchievements");
+        Host.Run("wait 2");
+        Assert.False(PlayerProperties.PlayerProp.HasOfflineAchievement());
+        Assert.Equal(100.0, Recorded().Single(a => a.id == SocialAPI.Level_2_Complete).percentCompleted);
+    }
+
+    [Fact]
+    public void AFacebookLoginBringsTheNameAndIdToTheStartScreen()
+    {
+        LobbyTests.StartAsGuest();
+        Host.Run("call CTFacebook.FBLogin");
+        Host.Run("wait 2");
+        Assert.Equal(Facebook.Unity.AccessToken.CurrentAccessToken.UserId, SocialAPI.SocialMe.Facebook_ID);
+        Assert.Contains("Facebook/myProfileName: " + System.Environment.UserName, Host.Run("texts"));
+    }
+
+    [Fact]
+    public void UnlinkingTheDeviceRecordsAPotentialOrphanedAccount()
+    {
+        LobbyTests.StartAsGuest();
+        int before = UnityEngine.Analytics.Analytics.Events.Count(e => e.Key == "OrphanedAccount");
+        Host.Run("call HelpBubbles.UnLinkAccountCreateNew");
+        Host.Run("wait 4");
+        Assert.Equal(before + 1, UnityEngine.Analytics.Analytics.Events.Count(e => e.Key == "OrphanedAccount"));
+    }
+
+    // The pop-ups for the tourney scores (24) and for a failed sign-in (25) lay beyond a table of 10.
+    [Fact]
+    public void RetryingTheTourneyScoresShowsTheFailedSignInPopUp()
+    {
+        AdsTests.StartStoryTable();
+        Host.Run("call ButtonManager.ReActivateLeaderBoardPanel");
+        Assert.Contains("ButtonManager/AchievementTitle: Authentication Failed!", Host.Run("texts"));
+    }
+}

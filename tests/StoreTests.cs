@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// The currency store on the start screen: a pack bought through the billing stand-in, which declines
+// every purchase unless the test itself approves one.
+[Collection("engine")]
+public class StoreTests
+{
+    static void BuyDiamondPack(string pack)
+    {
+        Host.Run("call Purchaser.OpenPurchaseScreens");
+        Host.Run("call Purchaser.OpenNewStorePanel CurrencyStorePanel");
+        Transform packs = GameObject.Find("Canvas/PurchasePanel/CurrencyStorePanel/Scroll View/Viewport/Content").transform;
+        Enumerable.Range(0, packs.childCount).Select(i => packs.GetChild(i).GetComponent<StoreButton>())
+            .Single(b => b.purchaseItemID == pack).OpenPurchaseCurrencyPanel();
+        Host.Run("wait 3");
+    }
+
+    // The refusal left the wait overlay over the store: it was taken down only when the player cancelled.
+    [Fact]
+    public void AnUnpaidPurchaseIsRefusedCreditsNothingAndTakesDownTheWaitOverlay()
+    {
+        LobbyTests.StartAsGuest();
+        BuyDiamondPack("PurchasePlayCurrency0");
+        Assert.Contains("PaymentDeclined", Host.Run("texts"));
+        Assert.Null(GameObject.Find("Canvas/SocialSignIn"));
+        Assert.Equal(100, PlayerProperties.PlayerProp.myStats.playCurrency);
+    }
+
+    // The receipt went to the title with the price 0 (PurchaseData dropped it).
+    [Fact]
+    public void AnApprovedPurchaseIsValidatedAndCreditsThePackWithItsPrice()
+    {
+        LobbyTests.StartAsGuest();
+        UnityEngine.Purchasing.StandInStore.ApproveNextPurchase();
+        BuyDiamondPack("PurchasePlayCurrency1");
+        Assert.Contains("Successful purchase of 600 Diamonds.", Host.Run("texts"));
+        Assert.Equal(700, PlayerProperties.PlayerProp.myStats.playCurrency);
+
+        JObject title = JObject.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "playfab_title_state.json")));
+        JToken receipt = Assert.Single(title["Receipts"]);
+        Assert.Equal(499, (int)receipt["PurchasePrice"]);
+        Host.Run("call PlayFabControls.DefaultPlayFabLogIn");
+        Host.Run("wait 2");
+        Assert.Equal(700, PlayerProperties.PlayerProp.myStats.playCurrency);
+    }
+}
