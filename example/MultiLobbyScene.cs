@@ -32,7 +32,7 @@ public static partial class Scenes
         Set(multi, "MultiSaveGameButton", saveButton);
     }
 
-    static void RuleSlider(MultiLobbyButtons multi, string field, float min, float max, float value, Action changed)
+    static void RuleSlider(Component multi, string field, float min, float max, float value, Action changed)
     {
         Slider slider = LobbyPart(multi.gameObject, field, true, typeof(Slider)).GetComponent<Slider>();
         slider.minValue = min;
@@ -43,7 +43,7 @@ public static partial class Scenes
         Set(multi, field, slider);
     }
 
-    static void RuleToggle(MultiLobbyButtons multi, string field, Action changed)
+    static void RuleToggle(Component multi, string field, Action changed)
     {
         Toggle toggle = LobbyPart(multi.gameObject, field, true, typeof(Toggle)).GetComponent<Toggle>();
         toggle.onValueChanged.AddListener(on => changed());

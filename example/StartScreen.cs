@@ -124,6 +124,10 @@ public static partial class Scenes
         // The profile (found by SetUpGui beside it) with the friends list in it.
         GameObject profile = LobbyPart(canvas, "PlayerProfilePanel", false, typeof(ProfilePanel));
         Set(profile.GetComponent<ProfilePanel>(), "ItemInventoryButton", LobbyPrefab("ItemInventoryButton", typeof(ItemInInventory)));
+        // Its deck and avatar pickers, shut until chosen from the profile.
+        GameObject playerProfile = LobbyPart(profile, "PlayerProfile", true);
+        LobbyPart(playerProfile, "ChooseDeck", false);
+        LobbyPart(playerProfile, "ChooseAvatars", false);
         GameObject friends = LobbyPart(profile, "FriendsPanel", false, typeof(LobbyFriendsPanel));
         Set(friends.GetComponent<LobbyFriendsPanel>(), "FriendProfile", LobbyPrefab("FriendProfile", typeof(FriendProfile)));
         GameObject playerList = LobbyPart(friends, "PlayerList", true);
@@ -135,8 +139,13 @@ public static partial class Scenes
         // with one button for each opponent (two a story level).
         GameObject storyBoard = LobbyPart(canvas, "StoryBoardPanel", false, typeof(StoryBoard));
         GameObject levelSelect = LobbyPart(canvas, "LevelSelectPanel", false);
+        // Each level button is locked in the scene until its LBButtons unlocks it.
         for (int level = 0; level < 7; level++)
-            Set(LobbyPart(levelSelect, "Level" + level, true, typeof(Button), typeof(LBButtons)).GetComponent<LBButtons>(), "myLevel", level);
+        {
+            GameObject levelButton = LobbyPart(levelSelect, "Level" + level, true, typeof(Button), typeof(LBButtons));
+            Set(levelButton.GetComponent<LBButtons>(), "myLevel", level);
+            levelButton.GetComponent<Button>().interactable = false;
+        }
         GameObject custom = LobbyPart(canvas, "CustomOptionsPanel", false, typeof(CustomGameOptions));
         GameObject[] opponents = new GameObject[12];
         for (int i = 0; i < opponents.Length; i++)
@@ -145,6 +154,7 @@ public static partial class Scenes
             Set(opponents[i].GetComponent<CustomPlayerUnlock>(), "needLevel", i / 2);
         }
         Set(custom.GetComponent<CustomGameOptions>(), "OpponentButtons", opponents);
+        CustomGameInputs(custom.GetComponent<CustomGameOptions>());
 
         // The settings buttons: sound, music, voice, effects, fast bid, double tap, fast play.
         GameObject settings = LobbyPart(canvas, "Settings", true);

@@ -71,6 +71,18 @@ public static partial class Scenes
         Make("Canvas");
         Make("Dealer", typeof(Dealer));
 
+        // The tutorial's panels, which it destroys by their tag when it is over. The tutorial starts
+        // (and registers itself) before InitialManager starts play, which asks it for the first lines.
+        Tutorial tutorial = Make("Tutorial", typeof(Tutorial)).GetComponent<Tutorial>();
+        GameObject[] helpPanels = new GameObject[12];
+        for (int i = 0; i < helpPanels.Length; i++)
+        {
+            helpPanels[i] = Child(tutorial.gameObject, "HelpPanel" + i, typeof(Animator));
+            helpPanels[i].tag = "TapHere";
+        }
+        helpPanels[2].AddComponent<Button>();
+        Set(tutorial, "HelpPanels", helpPanels);
+
         // Game starts before InitialManager, which starts play with what Game.Start sets.
         GameObject gameObject = Make("Game", typeof(Game), typeof(InitialManager), typeof(FinalizeGame));
         Make("TableTop", typeof(SpriteRenderer), typeof(TableTopChooser));
@@ -85,6 +97,10 @@ public static partial class Scenes
         game.cardStopper.transform.position = new Vector3(11.5f, 6.5f, 0f);
         game.cardStopper.GetComponent<Collider2D>().isTrigger = true;
         Hidden(game, "bidpanel");
+        // The bid buttons, nil (0) to shoot the moon (14), each with the bid it shows, which the
+        // tutorial's limits read.
+        for (int bid = 0; bid <= Dealer.SHOOT_MOON_BID; bid++)
+            Set(Child(game.bidpanel, "Bid" + bid, typeof(Button), typeof(BidButton)).GetComponent<BidButton>(), "showBidValue", bid);
         Hidden(game, "blindbidpanel");
         // The last trick's cards, one image a seat.
         game.lastCardImages = new GameObject[Dealer.MAXPLAYERS];
@@ -141,19 +157,13 @@ public static partial class Scenes
         Child(Hidden(taunts, "LeftAdjustingChat"), "LeftAdjustingChatText", typeof(Text));
         Child(Hidden(taunts, "RightAdjustingChat"), "RightAdjustingChatText", typeof(Text));
 
-        // The tutorial's panels, which it destroys by their tag when it is over.
-        Tutorial tutorial = Make("Tutorial", typeof(Tutorial)).GetComponent<Tutorial>();
-        GameObject[] helpPanels = new GameObject[12];
-        for (int i = 0; i < helpPanels.Length; i++)
-        {
-            helpPanels[i] = Child(tutorial.gameObject, "HelpPanel" + i, typeof(Animator));
-            helpPanels[i].tag = "TapHere";
-        }
-        helpPanels[2].AddComponent<Button>();
-        Set(tutorial, "HelpPanels", helpPanels);
-
         ButtonManager buttons = Make("ButtonManager", typeof(ButtonManager), typeof(FriendOptions)).GetComponent<ButtonManager>();
         foreach (string menu in new[] { "InfoPanels", "ConnectionPanel", "StrikeConfirm", "LeaderBoardScoreList", "AchievementPanel" }) Hidden(buttons, menu);
+        TableOptions(buttons, buttons.transform.Find("InfoPanels").gameObject);
+        // The stats page of the info panels, with its text.
+        GameObject stats = Child(buttons.gameObject, "PlayerStats");
+        Child(stats, "StatsText", typeof(Text));
+        Set(buttons, "PlayerStats", stats);
         // The forfeit ("strike your colors") button, shown while a game is played.
         buttons.StrikeColors = Child(buttons.gameObject, "StrikeColors");
         Child(buttons.StrikeColors, "Button", typeof(Button));
@@ -161,8 +171,11 @@ public static partial class Scenes
         // The screen fade that an ad and a recall hint put behind them.
         buttons.BackGroundFade = Child(buttons.gameObject, "BackGroundFade", typeof(Image), typeof(FadeIn));
         Make("UnityAds", typeof(CT_UnityAds));
-        // The gem store, opened from the menu.
-        Make("CurrencySystem", typeof(CurrencySystem)).SetActive(false);
+        // The gem store, opened from the menu, with its raise and lower bid buttons.
+        GameObject gems = Make("CurrencySystem", typeof(CurrencySystem));
+        GameObject gemItems = Child(Child(Child(Child(gems, "CurrencyMenu"), "Scroll View"), "Viewport"), "Content");
+        foreach (string item in new[] { "RaiseBid", "LowerBid" }) Child(gemItems, item, typeof(Button));
+        gems.SetActive(false);
         Hidden(Make("ChatButtons", typeof(ChatButtons)).GetComponent<ChatButtons>(), "ChatPanel");
         Make("SocialAPI", typeof(SocialAPI), typeof(CTAchievement));
     }

@@ -292,7 +292,7 @@ public class ButtonManager : MonoBehaviour {
 		ContentPanel.transform.Find("RulesContent").gameObject.SetActive(false);
 		ContentPanel.transform.Find("OptionsContent").gameObject.SetActive(false);
 
-		PlayerStats.GetComponentInChildren<Text>().text = PlayerProperties.PlayerProp.GetStatsText();
+		PlayerStats.GetComponentInChildren<Text>(true).text = PlayerProperties.PlayerProp.GetStatsText();
 		ContentPanel.content = PlayerStats.GetComponent<RectTransform>();
 
 		PlayerStats.SetActive(true);

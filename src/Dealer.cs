@@ -119,9 +119,9 @@ public class Dealer : MonoBehaviour
 
     /// <summary>
     /// Seats the spawned players by ID. A new game also names them from PlayersName (indexed by
-    /// seat), brings back the duel health of a running table-6 tourney, sets up the deck and
-    /// deals; the caller sorts the hands. A loaded game keeps its cards; sortHands lays out the
-    /// hands of a save that holds no card positions.
+    /// seat) with each character's skill and table talk, brings back the duel health of a running
+    /// table-6 tourney, sets up the deck and deals; the caller sorts the hands. A loaded game keeps
+    /// its cards; sortHands lays out the hands of a save that holds no card positions.
     /// </summary>
     public void SetUpPlayersAndSuffle(bool loadedGame, bool sortHands)
     {
@@ -142,12 +142,17 @@ public class Dealer : MonoBehaviour
         {
             seat.setName(PlayerProperties.PlayerProp.PlayersName[seat.ID]);
             seat.setupGuiPosName();
+            seat.SetPlayerInfos();
             if (PlayerProperties.SINGLE_PLAYER && PlayerProperties.PlayerProp.currentTableLevel == 6 && GAMESPLAYED > 0 &&
                 (seat.ID == DEALER_LOCALPLAYERID || seat.GetCutthroatName() == CharacterNames.Name1Level6))
             {
                 seat.PlayerHealth = seat.ID == DEALER_LOCALPLAYERID ? LocalPlayerHealth : NextPlayerHealth;
                 PlayerTaunts.PlayerVoices.ChangePlayerHealth(seat.GuiPos, seat.PlayerHealth / 100f, true, false);
             }
+        }
+        if (PlayerProperties.SINGLE_PLAYER)
+        {
+            PlayerTaunts.PlayerVoices.SetUpSinglePlayerDialoque();
         }
         SetUpDeck(true);
         StartSuffleDeal(false);
@@ -233,7 +238,8 @@ public class Dealer : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when a seat wins a game of the tourney.
+    /// Called when a seat wins a game of the tourney. A leaderboard tourney keeps the same names and
+    /// wins in the profile, where the lobby, the dealer picker and the next game read them.
     /// </summary>
     public void StorePlayerNameWins()
     {
@@ -253,6 +259,12 @@ public class Dealer : MonoBehaviour
                 playerNameWins[2] = seat.GetCutthroatName();
                 playerNameWins[3] = seat.getDoublins().ToString();
             }
+        }
+        PlayerProperties profile = PlayerProperties.PlayerProp;
+        if (profile.isLeaderBoardGame)
+        {
+            System.Array.Copy(playerNameWins, profile.leaderBoardNameWins, profile.leaderBoardNameWins.Length);
+            profile.leaderBoardVictoryTokens = GetPlayerWins;
         }
     }
 

@@ -289,7 +289,7 @@ public partial class Game : MonoBehaviour {
 					// Finished single-player games delete their save file, either the leaderboard
 					// state or the story or custom game.
 					if (File.Exists (Application.persistentDataPath + "/stateinfo.dat")) {
-						PP.DeletLeaderBoardGame (false);
+						PP.DeletLeaderBoardGame (true);
 					}
 				} else if (File.Exists (Application.persistentDataPath + "/game.dat")) {
 					PP.DeleteStoryCustomGame (false);

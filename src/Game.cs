@@ -562,7 +562,7 @@ public partial class Game : MonoBehaviour
 
 		data.customSavedInfo = new CustomGameSave();
 
-		if (!PlayerProperties.SINGLE_PLAYER)
+		if (!PlayerProperties.SINGLE_PLAYER || PP.isCustomGame)
 		{
 			data.customSavedInfo.versionFlag = 0;
 
@@ -935,7 +935,7 @@ public partial class Game : MonoBehaviour
 
 		data.customSavedInfo = new CustomGameSave();
 
-		if (!PlayerProperties.SINGLE_PLAYER)
+		if (!PlayerProperties.SINGLE_PLAYER || PP.isCustomGame)
 		{
 			data.customSavedInfo.versionFlag = 0;
 

@@ -21,14 +21,11 @@ public class ScoreKeeper : MonoBehaviour
 
     private string lbHandScoreText = string.Empty;
 
+    // The sheet is cleared as the table wakes, before a resumed game (FinalizeGame.Start) fills it.
     void Awake()
     {
         gameScoreKeeper = this;
         Debug.Log("ScoreKeeper is Awake");
-    }
-
-    void Start()
-    {
         SetUpTableAndScore();
     }
 

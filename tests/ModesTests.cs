@@ -1,0 +1,332 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The single-player modes from the start screen: the tutorial, custom and tourney tables, resumed
+// games, the story board between games, the table's menus, forfeit and quit, gem bids, the AI's
+// comments and turn timer, and the profile.
+[Collection("engine")]
+public class ModesTests
+{
+    static Game Table => Game.CardGame;
+
+    static void Run(params string[] lines)
+    {
+        foreach (string line in lines) Assert.Equal("", Host.Run(line));
+    }
+
+    static void ToTheStoryTable(int chapter = 0)
+    {
+        LobbyTests.StartAsGuest();
+        Run("call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode " + chapter, "wait 5");
+        if (chapter == 0) Run("call DealerPicker.CloseInstructionBubble", "wait 2");
+        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+    }
+
+    static bool Interactable(string bidButton) => GameObject.Find("Game/bidpanel/" + bidButton).GetComponent<Button>().interactable;
+
+    [Fact]
+    public void TheFirstChapterTutorialPausesPlayUntilTappedAndStartsTheBidWithItsLimits()
+    {
+        ToTheStoryTable();
+        Assert.True(Table.tutorialPause);
+        Assert.Contains("you hold seventeen cards", Host.Run("texts"));
+        Run("wait 10");
+        Assert.False(Table.bidpanel.activeSelf);
+
+        // Three taps: the last line raises the stage and starts the bidding.
+        for (int i = 0; i < 3; i++) Run("call Tutorial.TurnOffPanels", "wait 1");
+        Assert.False(Table.tutorialPause);
+        Assert.Equal(Tutorial.TutorialStage.TUTORIALSTAGE_LEADPLAY, PlayerProperties.TUTORIAL_STAGE);
+        Assert.True(Play.Until(() => Table.bidpanel.activeSelf, 30));
+        // Grandfather's first hand: only six to eight.
+        Assert.Equal(new[] { 6, 7, 8 }, Enumerable.Range(0, 15).Where(b => Interactable("Bid" + b)));
+    }
+
+    // From the custom options (open to a player past the first chapter) through the dealer picker.
+    static void StartTheCustomGame(params string[] choices)
+    {
+        Run(choices);
+        Run("call CustomGameOptions.StartCustomGame", "wait 5");
+        Assert.Equal("ChooseDealer", SceneManager.GetActiveScene().name);
+        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+    }
+
+    static void ToTheCustomTable()
+    {
+        LobbyTests.StartAsGuest();
+        // The first chapter won: the story level the game then keeps in the profile.
+        PlayerProperties.SINGLE_PLAYER_LEVEL = PlayerProperties.StoryLevel.CHAPTER_1;
+        StartTheCustomGame("call CustomGameOptions.openCustomGame");
+    }
+
+    [Fact]
+    public void ACustomGameStartsBehindItsGateAndPlaysByTheRulesAndOpponentsPicked()
+    {
+        LobbyTests.StartAsGuest();
+        Run("call CustomGameOptions.openCustomGame");
+        Button start = GameObject.Find("Canvas/CustomOptionsPanel/StartGame").GetComponent<Button>();
+        Assert.False(start.interactable);
+        // The first chapter won: the story level the game then keeps in the profile.
+        PlayerProperties.SINGLE_PLAYER_LEVEL = PlayerProperties.StoryLevel.CHAPTER_1;
+        Run("call CustomGameOptions.closeCustomOptions", "call CustomGameOptions.openCustomGame");
+        Assert.True(start.interactable);
+
+        const string panel = "Canvas/CustomOptionsPanel/";
+        StartTheCustomGame("set " + panel + "WinningScoreSlider 2", "set " + panel + "BagToggle true", "set " + panel + "JackHearts true",
+            "call CustomGameOptions.setOpponent1", "call CustomGameOptions.setOpponents 4",
+            "call CustomGameOptions.setOpponent2", "call CustomGameOptions.setOpponents 9");
+        Assert.True(PlayerProperties.PlayerProp.isCustomGame);
+        Assert.Equal(new[] { "Akil", "Bat-Erdene" }, Dealer.CardDealer.gamePlayers.Where(p => !p.IsHuman).Select(p => p.GetCutthroatName()).OrderBy(n => n));
+        string screen = Host.Run("texts");
+        Assert.Contains("Winning Score: 200", screen);
+        Assert.Contains("CustomRulesPanel/NoBags/Text: -10", screen);
+        Assert.Equal("Jack_Hearts", Dealer.LOSE_BAG_NAME0);
+        Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf));
+        Assert.Equal(1, Table.HandsPlayed);
+    }
+
+    // A tourney (leaderboard) game: opponents as the tourney panel sets them, the Swabs rules, and
+    // every seat two wins into the three-win tourney, so this game ends it and posts its scores.
+    [Fact]
+    public void TheGameThatEndsATourneyTalliesItsScoreAndPostsItToTheLeaderboards()
+    {
+        LobbyTests.StartAsGuest();
+        Run("call LobbyButtons.openLeaderBoardGame", "call PlayerProperties.setupTableCustomNames Ami Zolin",
+            "call LeaderBoardUI.setupTableLeaderBoardGame 0 true");
+        PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { "Ami", "2", "Zolin", "2" };
+        PlayerProperties.PlayerProp.leaderBoardVictoryTokens = 2;
+        Run("call CTLobbyManager.SetUpPhotonForSinglePlayer", "call LobbyButtons.LoadScene ChooseDealer", "wait 5",
+            "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Assert.True(PlayerProperties.PlayerProp.isLeaderBoardGame);
+        Assert.All(Dealer.CardDealer.gamePlayers, p => Assert.Equal(2, p.getDoublins()));
+
+        Assert.True(Play.Until(() => Table.WinningPlayer != null));
+        Assert.Matches("Hand Total: |You were set", ScoreKeeper.gameScoreKeeper.GetLBHandScoreText());
+        // The best and the average game score go to the Swabs boards (the signed-in Google user's).
+        string boards = System.IO.File.ReadAllText(Application.persistentDataPath + "/social.json");
+        Assert.Contains("\"SwabsBest\": " + PlayerProperties.PlayerProp.GetBestLeaderBoardScore(), boards);
+        Assert.Contains("\"SwabsAverage\": " + PlayerProperties.PlayerProp.GetAverageLBGameScore(), boards);
+    }
+
+    static PlayerCard MyPlayableCard() =>
+        Dealer.CardDealer.Deck.FirstOrDefault(c => c.OwnerID == Dealer.CardDealer.DEALER_LOCALPLAYERID && c.CanClickOnCard() && c.canPlayCard(false));
+
+    // Each seat as the table holds it: name, place, score, bid, tricks, bags and its unplayed cards.
+    static string[] Seats() => Dealer.CardDealer.gamePlayers.Select(p => string.Join(" ", p.GetCutthroatName(), p.GuiPos, p.getPlayerScore(),
+        p.getMyBidString(), p.getTricks(), p.getBags(), string.Join(",", Dealer.CardDealer.Deck.Where(c => c.OwnerID == p.ID && !c.IsPlayed).Select(c => c.name).OrderBy(n => n)))).ToArray();
+
+    [Fact]
+    public void TheAutosaveResumesFromTheStartScreenWithTheSameHandScoresAndSeats()
+    {
+        ToTheStoryTable();
+        // Into the second hand, at the human's turn to play after two tricks.
+        Assert.True(Play.Until(() => Table.HandsPlayed == 1 && Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 2 && MyPlayableCard() != null));
+        string[] seats = Seats();
+        string sheet = Host.Run("texts").Split('\n').Where(l => l.StartsWith("ScoreKeeper/")).Aggregate("", (a, l) => a + l + "\n");
+        // A named save of the same moment, as a save button writes it (Before.dat).
+        Run("call Game.SaveGame false false Before");
+        Run("quit");
+
+        Host.Start();
+        Run("call CTLobbyManager.openSingleplayer");
+        Assert.Contains("Resume previous Story Mode tourney?", Host.Run("texts"));
+        Run("call CTLobbyManager.loadSinglePlayer", "wait 2");
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Assert.Equal(seats, Seats());
+        Assert.Equal(1, Table.HandsPlayed);
+        Assert.NotNull(MyPlayableCard());
+        Assert.Contains(sheet.Trim(), Host.Run("texts"));
+        // The last trick's cards are shown again (their rank labels were looked up while hidden).
+        Assert.All(Table.lastCardImages, image => Assert.True(image.activeSelf));
+
+        Run("call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.loadSinglePlayer Before.dat", "wait 2");
+        Assert.Equal(seats, Seats());
+        Assert.NotNull(MyPlayableCard());
+    }
+
+    // The first chapter's tourney to its end, from the table: each game's story board is read and
+    // closed, each next game dealt at the dealer picker; its first story board is returned.
+    static string PlayTheChapterToTheStartScreen()
+    {
+        string firstBoard = null;
+        for (int step = 0; step < 12 && SceneManager.GetActiveScene().name != LevelManager.STARTSCREEN; step++)
+        {
+            if (SceneManager.GetActiveScene().name == "ChooseDealer")
+            {
+                Run("click 7_Spades", "wait 3");
+                if (SceneManager.GetActiveScene().name == "ChooseDealer") Run("call DealerPicker.StartGame");
+                Run("wait 3");
+                continue;
+            }
+            Assert.True(Play.Until(() => SceneManager.GetActiveScene().name != LevelManager.CUTTHROAT || Table.StoryBoardPanel.activeSelf));
+            if (SceneManager.GetActiveScene().name != LevelManager.CUTTHROAT) continue;
+            firstBoard ??= string.Join("\n", Host.Run("texts").Split('\n').Where(l => l.StartsWith("StoryCanvas/StoryBoardPanel/StoryText")));
+            Run("call StoryBoard.closeStoryBoard", "wait 5");
+        }
+        return firstBoard;
+    }
+
+    [Fact]
+    public void TheStoryBoardFollowsAGameTheChapterEndAdvancesTheStoryAndTheStoryIsReread()
+    {
+        ToTheStoryTable();
+        string board = PlayTheChapterToTheStartScreen();
+        Assert.Contains("StoryText1: The first game is done.", board);
+        Assert.Equal(LevelManager.STARTSCREEN, SceneManager.GetActiveScene().name);
+        // Two games won by anyone end Grandfather's table: the next chapter opens.
+        Assert.Equal(PlayerProperties.StoryLevel.CHAPTER_1, PlayerProperties.SINGLE_PLAYER_LEVEL);
+        Assert.Equal(1, PlayerProperties.PlayerProp.levelCompletes[0]);
+        Run("call CTLobbyManager.openLevelSelect");
+        Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(l => GameObject.Find("Canvas/LevelSelectPanel/Level" + l).GetComponent<Button>().interactable));
+
+        // The story reread from its first page, one page on, and closed.
+        Run("call CTLobbyManager.closeLevelSelect", "call StoryBoard.SetUpReadStory");
+        string first = Host.Run("texts");
+        Assert.Matches("Canvas/StoryBoardPanel/StoryBoardAnimate/SkipButton/ProgressText: 1/", first);
+        GameObject.Find("Canvas/StoryBoardPanel/ForwardButton").GetComponent<Button>().onClick.Invoke();
+        Assert.Matches("ProgressText: 2/", Host.Run("texts"));
+        Run("call StoryBoard.CloseReadStoryBoard");
+        Assert.Null(GameObject.Find("Canvas/StoryBoardPanel"));
+    }
+
+    // A custom game quit with saving comes back with its hand and house rules; forfeited, the game
+    // goes to an opponent; quit then without saving, the next game resumes at the dealer picker.
+    [Fact]
+    public void QuitSavingResumesTheCustomGameAForfeitLosesItAndTheDealerPickerSaveKeepsTheWin()
+    {
+        ToTheCustomTable();
+        Assert.True(Play.Until(() => Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 1 && MyPlayableCard() != null));
+        string[] seats = Seats();
+        Run("call ButtonManager.quiteToMainMenu", "wait 5");
+        Assert.Equal(LevelManager.STARTSCREEN, SceneManager.GetActiveScene().name);
+        Run("call CTLobbyManager.openSingleplayer");
+        Assert.Contains("Resume previous Custom tourney?", Host.Run("texts"));
+        Run("call CTLobbyManager.loadSinglePlayer", "wait 2");
+        Assert.Equal(seats, Seats());
+        Assert.Equal((300, 3), (Dealer.WINNING_SCORE, Dealer.DOUBLIN_WINS));
+
+        Run("call ButtonManager.showStrikeConfirmation", "call ButtonManager.HumanStrikesColors", "wait 2");
+        Assert.True(Table.GameFinished);
+        Player winner = Table.WinningPlayer;
+        Assert.False(winner.IsHuman);
+        Assert.Equal(1, winner.getDoublins());
+
+        Run("call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.openSingleplayer");
+        Assert.Contains(winner.GetCutthroatName() + ": 1", Host.Run("texts"));
+        Run("call CTLobbyManager.loadSinglePlayer", "wait 5");
+        Assert.Equal("ChooseDealer", SceneManager.GetActiveScene().name);
+        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Assert.Equal(1, Dealer.CardDealer.gamePlayers.Single(p => p.GetCutthroatName() == winner.GetCutthroatName()).getDoublins());
+        Assert.True(PlayerProperties.PlayerProp.isCustomGame);
+    }
+
+    static string Sprite(string setting) => GameObject.Find("Canvas/Settings/" + setting).GetComponent<Image>().sprite?.name;
+
+    // The table's options and info pages, then the settings as the profile brings them back to the
+    // next run's start screen, where the music button turns the music on again.
+    [Fact]
+    public void TheTableOptionsChangeTheSettingsKeptInTheProfileAndTheInfoPagesShowTheirTexts()
+    {
+        ToTheStoryTable();
+        Run("call ButtonManager.toggleInfoPanels false");
+        Assert.True(ButtonManager.BM.isAnyMenuActive);
+        Run("set ButtonManager/InfoPanels/ToggleFastPlay true", "set ButtonManager/InfoPanels/ToggleSilenceMusic true");
+        Assert.Equal((true, 0.1f, true), (PlayerProperties.FASTPLAY, PlayerProperties.PLAYSPEED, PlayerProperties.MUSICMUTED));
+
+        foreach (var (page, text, resource) in new[] { ("DisplayRules", "ContentPanel/RulesContent/RulesHolder/RulesText", "RulesE"),
+            ("DisplayGuide", "GuideContent/Guide/Text", "GuideE"), ("DisplayCredits", "CreditsContent/Credits/Text", "CreditsE") })
+        {
+            Run("call ButtonManager." + page);
+            string firstLine = Resources.Load<TextAsset>(resource).text.Trim().Split('\n')[0].Trim();
+            Assert.Contains(firstLine, GameObject.Find("ButtonManager/" + text).GetComponent<Text>().text);
+        }
+        Run("call ButtonManager.DisplayStats");
+        Assert.StartsWith("\nPlayer Stats", GameObject.Find("ButtonManager/PlayerStats/StatsText").GetComponent<Text>().text);
+        Assert.Null(GameObject.Find("ButtonManager/CreditsContent"));
+        Run("call ButtonManager.toggleInfoPanels false", "call ButtonManager.quiteToMainMenu", "wait 5", "quit");
+
+        Host.Start();
+        Assert.Equal((true, true), (PlayerProperties.FASTPLAY, PlayerProperties.MUSICMUTED));
+        Assert.Equal(("FastPlayOn", "MusicOff"), (Sprite("Setting6"), Sprite("Setting1")));
+        GameObject.Find("Canvas/Settings/Setting1").GetComponent<ButtonImageManager>().toggleButton("MusicOn_MusicOff");
+        Run("call PlayerProperties.toggleMusicVolume");
+        Assert.Equal(("MusicOn", false), (Sprite("Setting1"), PlayerProperties.MUSICMUTED));
+        // The settings are statics of the one process that the other tests share.
+        (PlayerProperties.FASTPLAY, PlayerProperties.PLAYSPEED) = (false, 1f);
+    }
+
+    // A gem raise at the human's turn to play: bought from the guest's 100 gems (PlayFab's
+    // RaiseBid, 5 gems), once a hand.
+    [Fact]
+    public void AGemRaiseAtTheHumansTurnRaisesTheBidOnceAHandFromTheGemBalance()
+    {
+        ToTheStoryTable();
+        Assert.Equal(100, PlayerProperties.PlayerProp.myStats.playCurrency);
+        Assert.True(Play.Until(() => MyPlayableCard() != null));
+        Player me = Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID];
+        int bid = me.iBid;
+        const string items = "CurrencySystem/CurrencyMenu/Scroll View/Viewport/Content/";
+        Run("call CurrencySystem.ToggleCurrencyMenu");
+        Assert.True(GameObject.Find(items + "RaiseBid").GetComponent<Button>().interactable);
+        Run("call CurrencySystem.RaiseBid", "wait 1");
+        Assert.Equal((bid + 1, 95), (me.iBid, PlayerProperties.PlayerProp.myStats.playCurrency));
+        Assert.Contains("Player1Score: You: 0 / Bid: " + (bid + 1), Host.Run("texts"));
+
+        Run("call CurrencySystem.ToggleCurrencyMenu");
+        Assert.Equal("You have already used gems this hand.", GameObject.Find("CurrencySystem/FooterText").GetComponent<Text>().text);
+        Assert.False(GameObject.Find(items + "LowerBid").GetComponent<Button>().interactable);
+    }
+
+    // The opponents' table talk in their bubbles: a line of the character's own dialogue
+    // (CharacterDialogueXML) shows while the first chapter is played.
+    [Fact]
+    public void TheOpponentsSpeakLinesOfTheirOwnDialogueDuringPlay()
+    {
+        ToTheStoryTable();
+        var dialogue = CharacterDialogueXML.Load("CharacterDialogueXML").CharatersDialogueArray;
+        string Spoken(int pos)
+        {
+            string side = pos == 2 ? "Left" : "Right";
+            Text bubble = GameObject.Find("PlayerTaunts/" + side + "AdjustingChat/" + side + "AdjustingChatText")?.GetComponent<Text>();
+            string name = Dealer.CardDealer.gamePlayers.Single(p => p.GuiPos == pos).GetCutthroatName();
+            string line = bubble?.text.Trim();
+            return !string.IsNullOrEmpty(line) && dialogue.Single(c => c.CTName == name).Dialogue.Contains(line) ? name + ": " + line : null;
+        }
+        Assert.True(Play.Until(() => (Spoken(2) ?? Spoken(3)) != null, 1200));
+    }
+
+    // Chapter five plays with the turn timer: a human who lets it run out gets a bid of 4, and
+    // then a card played for him.
+    [Fact]
+    public void TheChapterFiveTimerBidsAndPlaysForAHumanWhoLetsItRunOut()
+    {
+        LobbyTests.StartAsGuest();
+        // The story reached chapter five: its level button is open.
+        (PlayerProperties.SINGLE_PLAYER_LEVEL, PlayerProperties.PlayerProp.levelCompletes[0]) = (PlayerProperties.StoryLevel.CHAPTER_5, 1);
+        Run("call CTLobbyManager.openLevelSelect");
+        Assert.True(GameObject.Find("Canvas/LevelSelectPanel/Level5").GetComponent<Button>().interactable);
+        Run("call CTLobbyManager.startStoryMode 5", "wait 5", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        for (int i = 0; i < 3; i++) Run("call Tutorial.TurnOffPanels", "wait 1");
+        Assert.True(PlayerTaunts.PlayerVoices.UsingPlayTimer);
+
+        Player me = Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID];
+        // Thirty seconds to bid (the blind bids offered meanwhile), then twenty to play.
+        for (int t = 0; t < 120 && Table.NextPlayerToBid != me.ID; t++) Run("wait 0.5");
+        Run("wait 25");
+        Assert.Equal(Player.MyBidTypes.BIDTYPE_NOBID, me.getMyBidType());
+        Run("wait 10");
+        Assert.Equal(4, me.getBid());
+
+        for (int t = 0; t < 240 && MyPlayableCard() == null; t++) Run("wait 0.5");
+        int held = Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed);
+        Run("wait 15");
+        Assert.Equal(held, Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed));
+        Run("wait 10");
+        Assert.Equal(held - 1, Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed));
+    }
+}
