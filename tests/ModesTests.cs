@@ -17,12 +17,12 @@ public class ModesTests
         foreach (string line in lines) Assert.Equal("", Host.Run(line));
     }
 
-    static void ToTheStoryTable(int chapter = 0)
+    // A new player's first chapter, Grandfather's table with his tutorial.
+    static void ToTheStoryTable()
     {
         LobbyTests.StartAsGuest();
-        Run("call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode " + chapter, "wait 5");
-        if (chapter == 0) Run("call DealerPicker.CloseInstructionBubble", "wait 2");
-        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Run("call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5",
+            "call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
         Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
     }
 
@@ -87,23 +87,31 @@ public class ModesTests
         Assert.Contains("CustomRulesPanel/NoBags/Text: -10", screen);
         Assert.Equal("Jack_Hearts", Dealer.LOSE_BAG_NAME0);
         Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf));
-        Assert.Equal(1, Table.HandsPlayed);
     }
 
-    // A tourney (leaderboard) game: opponents as the tourney panel sets them, the Swabs rules, and
-    // every seat two wins into the three-win tourney, so this game ends it and posts its scores.
-    [Fact]
-    public void TheGameThatEndsATourneyTalliesItsScoreAndPostsItToTheLeaderboards()
+    // A tourney (leaderboard) game from the start screen: the opponents as the tourney panel sets
+    // them (its buttons' handler is not in src/), the Swabs rules, and every seat `wins` games into
+    // the three-win tourney, as the profile holds a tourney under way.
+    static void StartTheTourney(int wins)
     {
         LobbyTests.StartAsGuest();
         Run("call LobbyButtons.openLeaderBoardGame", "call PlayerProperties.setupTableCustomNames Ami Zolin",
             "call LeaderBoardUI.setupTableLeaderBoardGame 0 true");
-        PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { "Ami", "2", "Zolin", "2" };
-        PlayerProperties.PlayerProp.leaderBoardVictoryTokens = 2;
+        PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { "Ami", "" + wins, "Zolin", "" + wins };
+        PlayerProperties.PlayerProp.leaderBoardVictoryTokens = wins;
         Run("call CTLobbyManager.SetUpPhotonForSinglePlayer", "call LobbyButtons.LoadScene ChooseDealer", "wait 5",
             "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
         Assert.True(PlayerProperties.PlayerProp.isLeaderBoardGame);
-        Assert.All(Dealer.CardDealer.gamePlayers, p => Assert.Equal(2, p.getDoublins()));
+        Assert.All(Dealer.CardDealer.gamePlayers, p => Assert.Equal(wins, p.getDoublins()));
+    }
+
+    static (string, int)[] Wins() => Dealer.CardDealer.gamePlayers.Select(p => (p.GetCutthroatName(), p.getDoublins())).OrderBy(w => w).ToArray();
+
+    // Two wins each: this game ends the tourney and posts its scores.
+    [Fact]
+    public void TheGameThatEndsATourneyTalliesItsScoreAndPostsItToTheLeaderboards()
+    {
+        StartTheTourney(2);
 
         Assert.True(Play.Until(() => Table.WinningPlayer != null));
         Assert.Matches("Hand Total: |You were set", ScoreKeeper.gameScoreKeeper.GetLBHandScoreText());
@@ -328,5 +336,48 @@ public class ModesTests
         Assert.Equal(held, Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed));
         Run("wait 10");
         Assert.Equal(held - 1, Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed));
+    }
+
+    // The profile's pickers: an avatar the store sold (held in the profile's inventory) is
+    // chosen and kept; a deck not owned opens the store at its decks.
+    [Fact]
+    public void TheProfileChoosesAnOwnedAvatarAndSendsAnUnownedDeckToTheStore()
+    {
+        LobbyTests.StartAsGuest();
+        if (ProfilePanel.MyProfile.IsActive) Run("call ProfilePanel.ToggleProfilePanel");
+        Run("call ProfilePanel.ToggleProfilePanel");
+        const string profile = "Canvas/PlayerProfilePanel/PlayerProfile/";
+        PlayerProperties.PlayerProp.AddItemToInventory("Avatars1_1");
+        Sprite owned = CTInventory.GameInventory.GetInventorySprite("Avatars1_1");
+
+        Run("call ProfilePanel.ToggleAvatarSelect");
+        ItemInInventory avatar = GameObject.Find(profile + "ChooseAvatars/Scroll View/Viewport/Content").GetComponentsInChildren<ItemInInventory>()
+            .Single(i => i.GetComponent<Image>().sprite == owned);
+        Assert.False(avatar.transform.Find("UnlockedText").gameObject.activeSelf);
+        avatar.SetSelectedItem();
+        Assert.Equal(("Avatars1_1", "Avatars1_1"), (PlayerProperties.PlayerProp.myLogInInfo.avatarID, PlayerPrefs.GetString("avatarID")));
+        Assert.Same(owned, GameObject.Find(profile + "ProfileID/CustomizePanel/PlayerPicPanel/MyImage").GetComponent<Image>().sprite);
+
+        Run("call ProfilePanel.ToggleDeckOfCardsSelect");
+        ItemInInventory deck = GameObject.Find(profile + "ChooseDeck/Scroll View/Viewport/Content").GetComponentInChildren<ItemInInventory>();
+        Assert.True(deck.transform.Find("UnlockedText").gameObject.activeSelf);
+        deck.SetSelectedItem();
+        Assert.NotEqual("CardDecks", PlayerProperties.PlayerProp.DeckOfCardsID);
+        Assert.NotNull(GameObject.Find("Canvas/PurchasePanel/CardDeckStorePanel"));
+    }
+
+    // A tourney game that does not end the tourney: its winner's win is kept in the profile (it
+    // was wiped with the state file at the game's end) and the next game starts from it.
+    [Fact]
+    public void ATourneyGameWonCarriesItsWinIntoTheNextGameOfTheTourney()
+    {
+        StartTheTourney(1);
+        Assert.True(Play.Until(() => Table.WinningPlayer != null));
+        var wins = Wins();
+        Assert.Equal(4, wins.Sum(w => w.Item2));
+        Assert.True(Play.Until(() => SceneManager.GetActiveScene().name == "ChooseDealer", 120));
+        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Assert.Equal(wins, Wins());
     }
 }

@@ -29,13 +29,14 @@ public static class Play
         {
             UnityEngine.Engine.RunSeconds(0.25f);
             Game table = UnityEngine.Object.FindObjectOfType<Game>();
-            if (done() || table == null) continue;
-            if (table.CardsPlayedThisTurn < Dealer.MAXPLAYERS && !table.CARD_ANIMATING) Host.Run("call Tutorial.ClickToTurnOffPanels");
-            if (table.blindbidpanel.activeSelf) Host.Run("call Game.clickShowCards");
-            if (table.bidpanel.activeSelf && !table.tutorialPause) { Host.Run("call Game.CloseBidPanels"); Host.Run("call Game.setClickedBid " + bid); }
-            PlayerCard card = Dealer.CardDealer.Deck?.FirstOrDefault(c => c.OwnerID == Dealer.CardDealer.DEALER_LOCALPLAYERID && c.CanClickOnCard() && c.canPlayCard(false));
+            // Every step runs frames, so done is checked again before each.
+            bool Go() => !done() && table != null;
+            if (Go() && table.CardsPlayedThisTurn < Dealer.MAXPLAYERS && !table.CARD_ANIMATING) Host.Run("call Tutorial.ClickToTurnOffPanels");
+            if (Go() && table.blindbidpanel.activeSelf) Host.Run("call Game.clickShowCards");
+            if (Go() && table.bidpanel.activeSelf && !table.tutorialPause) { Host.Run("call Game.CloseBidPanels"); Host.Run("call Game.setClickedBid " + bid); }
+            PlayerCard card = Go() ? Dealer.CardDealer.Deck?.FirstOrDefault(c => c.OwnerID == Dealer.CardDealer.DEALER_LOCALPLAYERID && c.CanClickOnCard() && c.canPlayCard(false)) : null;
             if (card != null) { Host.Run("click " + card.name); Host.Run("click " + card.name); }
-            if (table.SummaryPanel.activeSelf && !done()) { Host.Run("call Summary.clickToClose"); Host.Run("call Summary.closeSummary"); }
+            if (Go() && table.SummaryPanel.activeSelf) { Host.Run("call Summary.clickToClose"); Host.Run("call Summary.closeSummary"); }
         }
         return done();
     }
