@@ -11,48 +11,22 @@ public class AdsTests
     static Game Table => Game.CardGame;
     static int Me => Dealer.CardDealer.DEALER_LOCALPLAYERID;
 
-    // From the start screen into the first story chapter; chapterDone: as a player who has finished
-    // it (the lobby's tutorial-cancel button marks it complete).
-    internal static void StartStoryTable(bool chapterDone = false)
-    {
-        LobbyTests.StartAsGuest();
-        if (chapterDone) Host.Run("call LobbyButtons.DebugCancelTutorial");
-        foreach (string line in new[] { "call CTLobbyManager.startStoryMode 0", "wait 5", "call DealerPicker.CloseInstructionBubble", "wait 2",
-            "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3" })
-            Host.Run(line);
-        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
-    }
-
-    // Runs the table until done, tapping away the tutorial's bubbles as a player does.
-    static bool Until(Func<bool> done, float seconds = 60)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.25f)
-        {
-            Engine.RunSeconds(0.25f);
-            if (Table.CardsPlayedThisTurn < Dealer.MAXPLAYERS && !Table.CARD_ANIMATING) Host.Run("call Tutorial.ClickToTurnOffPanels");
-        }
-        return done();
-    }
-
-    static PlayerCard MyPlayableCard() =>
-        Dealer.CardDealer.Deck.FirstOrDefault(c => c.OwnerID == Me && c.CanClickOnCard() && c.canPlayCard(false));
-
     // Bids, then plays the human's cards until done or the hand's summary shows.
-    static void Play(int bid, Func<bool> done)
+    static void BidAndPlay(int bid, Func<bool> done)
     {
-        Assert.True(Until(() => Table.bidpanel.activeSelf && !Table.tutorialPause));
+        Assert.True(Play.Tapping(() => Table.bidpanel.activeSelf && !Table.tutorialPause));
         Host.Run("call Game.CloseBidPanels");
         Host.Run("call Game.setClickedBid " + bid);
-        while (!done() && Until(() => Table.SummaryPanel.activeSelf || MyPlayableCard() != null) && !Table.SummaryPanel.activeSelf)
+        while (!done() && Play.Tapping(() => Table.SummaryPanel.activeSelf || Play.MyPlayableCard() != null) && !Table.SummaryPanel.activeSelf)
         {
-            string card = MyPlayableCard().name;
+            string card = Play.MyPlayableCard().name;
             Host.Run("click " + card);
             Host.Run("click " + card);
         }
-        Assert.True(Until(() => done() && !Table.CARD_ANIMATING));
+        Assert.True(Play.Tapping(() => done() && !Table.CARD_ANIMATING));
     }
 
-    static void PlayHand(int bid) => Play(bid, () => Table.SummaryPanel.activeSelf);
+    static void PlayHand(int bid) => BidAndPlay(bid, () => Table.SummaryPanel.activeSelf);
 
     // A tap on the summary; the swashbuckling summary closes at the end of its animation.
     static void CloseSummary()
@@ -76,11 +50,11 @@ public class AdsTests
     [Fact]
     public void AForcedAdIsShownBetweenHandsAndTheNextHandStarts()
     {
-        StartStoryTable(chapterDone: true);
+        Play.ToTheStoryTable(chapterDone: true);
         PlayHand(12);
         Assert.True(PlayerProperties.SHOW_UNITY_AD);
         Assert.Contains("Ads: showing placement video", Printed(() => { CloseSummary(); Host.Run("wait 1"); }));
-        Assert.True(Until(() => Table.bidpanel.activeSelf));
+        Assert.True(Play.Tapping(() => Table.bidpanel.activeSelf));
         Assert.Equal(1, Table.HandsPlayed);
     }
 
@@ -88,13 +62,13 @@ public class AdsTests
     [Fact]
     public void QuittingAFinishedGameShowsAnAdAndReachesTheStartScreen()
     {
-        StartStoryTable();
+        Play.ToTheStoryTable();
         for (int hand = 0; hand < 12; hand++)
         {
             PlayHand(4);
             if (Table.GameFinished) break;
             CloseSummary();
-            Until(() => Table.StoryBoardPanel.activeSelf || Table.bidpanel.activeSelf, 10);
+            Play.Tapping(() => Table.StoryBoardPanel.activeSelf || Table.bidpanel.activeSelf, 10);
             if (Table.StoryBoardPanel.activeSelf) Host.Run("call StoryBoard.closeStoryBoard");
         }
         Assert.True(Table.GameFinished);
@@ -118,8 +92,8 @@ public class AdsTests
     [Fact]
     public void AFinishedRewardedAdFillsTheRecallPanelWithTheSuitCounts()
     {
-        StartStoryTable();
-        Play(4, () => Table.GameTurn >= CT_UnityAds.RECALL_WAIT);
+        Play.ToTheStoryTable();
+        BidAndPlay(4, () => Table.GameTurn >= CT_UnityAds.RECALL_WAIT);
         Host.Run("call CT_UnityAds.OpenWatchAdPanel");
         Assert.True(CT_UnityAds.UnityAds.RecallButtons[0].interactable);
 

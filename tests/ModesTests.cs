@@ -17,21 +17,12 @@ public class ModesTests
         foreach (string line in lines) Assert.Equal("", Host.Run(line));
     }
 
-    // A new player's first chapter, Grandfather's table with his tutorial.
-    static void ToTheStoryTable()
-    {
-        LobbyTests.StartAsGuest();
-        Run("call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5",
-            "call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
-        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
-    }
-
     static bool Interactable(string bidButton) => GameObject.Find("Game/bidpanel/" + bidButton).GetComponent<Button>().interactable;
 
     [Fact]
     public void TheFirstChapterTutorialPausesPlayUntilTappedAndStartsTheBidWithItsLimits()
     {
-        ToTheStoryTable();
+        Play.ToTheStoryTable();
         Assert.True(Table.tutorialPause);
         Assert.Contains("you hold seventeen cards", Host.Run("texts"));
         Run("wait 10");
@@ -121,9 +112,6 @@ public class ModesTests
         Assert.Contains("\"SwabsAverage\": " + PlayerProperties.PlayerProp.GetAverageLBGameScore(), boards);
     }
 
-    static PlayerCard MyPlayableCard() =>
-        Dealer.CardDealer.Deck.FirstOrDefault(c => c.OwnerID == Dealer.CardDealer.DEALER_LOCALPLAYERID && c.CanClickOnCard() && c.canPlayCard(false));
-
     // Each seat as the table holds it: name, place, score, bid, tricks, bags and its unplayed cards.
     static string[] Seats() => Dealer.CardDealer.gamePlayers.Select(p => string.Join(" ", p.GetCutthroatName(), p.GuiPos, p.getPlayerScore(),
         p.getMyBidString(), p.getTricks(), p.getBags(), string.Join(",", Dealer.CardDealer.Deck.Where(c => c.OwnerID == p.ID && !c.IsPlayed).Select(c => c.name).OrderBy(n => n)))).ToArray();
@@ -131,9 +119,9 @@ public class ModesTests
     [Fact]
     public void TheAutosaveResumesFromTheStartScreenWithTheSameHandScoresAndSeats()
     {
-        ToTheStoryTable();
+        Play.ToTheStoryTable();
         // Into the second hand, at the human's turn to play after two tricks.
-        Assert.True(Play.Until(() => Table.HandsPlayed == 1 && Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 2 && MyPlayableCard() != null));
+        Assert.True(Play.Until(() => Table.HandsPlayed == 1 && Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 2 && Play.MyPlayableCard() != null));
         string[] seats = Seats();
         string sheet = Host.Run("texts").Split('\n').Where(l => l.StartsWith("ScoreKeeper/")).Aggregate("", (a, l) => a + l + "\n");
         // A named save of the same moment, as a save button writes it (Before.dat).
@@ -147,14 +135,14 @@ public class ModesTests
         Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
         Assert.Equal(seats, Seats());
         Assert.Equal(1, Table.HandsPlayed);
-        Assert.NotNull(MyPlayableCard());
+        Assert.NotNull(Play.MyPlayableCard());
         Assert.Contains(sheet.Trim(), Host.Run("texts"));
         // The last trick's cards are shown again (their rank labels were looked up while hidden).
         Assert.All(Table.lastCardImages, image => Assert.True(image.activeSelf));
 
         Run("call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.loadSinglePlayer Before.dat", "wait 2");
         Assert.Equal(seats, Seats());
-        Assert.NotNull(MyPlayableCard());
+        Assert.NotNull(Play.MyPlayableCard());
     }
 
     // The first chapter's tourney to its end, from the table: each game's story board is read and
@@ -182,7 +170,7 @@ public class ModesTests
     [Fact]
     public void TheStoryBoardFollowsAGameTheChapterEndAdvancesTheStoryAndTheStoryIsReread()
     {
-        ToTheStoryTable();
+        Play.ToTheStoryTable();
         string board = PlayTheChapterToTheStartScreen();
         Assert.Contains("StoryText1: The first game is done.", board);
         Assert.Equal(LevelManager.STARTSCREEN, SceneManager.GetActiveScene().name);
@@ -208,7 +196,7 @@ public class ModesTests
     public void QuitSavingResumesTheCustomGameAForfeitLosesItAndTheDealerPickerSaveKeepsTheWin()
     {
         ToTheCustomTable();
-        Assert.True(Play.Until(() => Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 1 && MyPlayableCard() != null));
+        Assert.True(Play.Until(() => Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 1 && Play.MyPlayableCard() != null));
         string[] seats = Seats();
         Run("call ButtonManager.quiteToMainMenu", "wait 5");
         Assert.Equal(LevelManager.STARTSCREEN, SceneManager.GetActiveScene().name);
@@ -240,7 +228,7 @@ public class ModesTests
     [Fact]
     public void TheTableOptionsChangeTheSettingsKeptInTheProfileAndTheInfoPagesShowTheirTexts()
     {
-        ToTheStoryTable();
+        Play.ToTheStoryTable();
         Run("call ButtonManager.toggleInfoPanels false");
         Assert.True(ButtonManager.BM.isAnyMenuActive);
         Run("set ButtonManager/InfoPanels/ToggleFastPlay true", "set ButtonManager/InfoPanels/ToggleSilenceMusic true");
@@ -273,9 +261,9 @@ public class ModesTests
     [Fact]
     public void AGemRaiseAtTheHumansTurnRaisesTheBidOnceAHandFromTheGemBalance()
     {
-        ToTheStoryTable();
+        Play.ToTheStoryTable();
         Assert.Equal(100, PlayerProperties.PlayerProp.myStats.playCurrency);
-        Assert.True(Play.Until(() => MyPlayableCard() != null));
+        Assert.True(Play.Until(() => Play.MyPlayableCard() != null));
         Player me = Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID];
         int bid = me.iBid;
         const string items = "CurrencySystem/CurrencyMenu/Scroll View/Viewport/Content/";
@@ -295,7 +283,7 @@ public class ModesTests
     [Fact]
     public void TheOpponentsSpeakLinesOfTheirOwnDialogueDuringPlay()
     {
-        ToTheStoryTable();
+        Play.ToTheStoryTable();
         var dialogue = CharacterDialogueXML.Load("CharacterDialogueXML").CharatersDialogueArray;
         string Spoken(int pos)
         {
@@ -330,7 +318,7 @@ public class ModesTests
         Run("wait 10");
         Assert.Equal(4, me.getBid());
 
-        for (int t = 0; t < 240 && MyPlayableCard() == null; t++) Run("wait 0.5");
+        for (int t = 0; t < 240 && Play.MyPlayableCard() == null; t++) Run("wait 0.5");
         int held = Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed);
         Run("wait 15");
         Assert.Equal(held, Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed));

@@ -13,10 +13,7 @@ public class RulesTests
 
     static void ToTheTable()
     {
-        LobbyTests.StartAsGuest();
-        foreach (string line in new[] { "call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5",
-            "call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3" })
-            Assert.Equal("", Host.Run(line));
+        Play.ToTheStoryTable();
         // Held as a tutorial bubble holds it, so no seat bids or plays on its own.
         Table.tutorialPause = true;
     }

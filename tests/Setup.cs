@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine is one per process: tests that drive it run one at a time, each in its own data folder.
@@ -23,6 +24,33 @@ public static class TestData
 // legal card twice (raise, play) and closes each hand's summary (its animation's end included).
 public static class Play
 {
+    // From the start screen into the first story chapter, Grandfather's table with his tutorial;
+    // chapterDone: as a player who has finished it (the lobby's tutorial-cancel button marks it).
+    public static void ToTheStoryTable(bool chapterDone = false)
+    {
+        LobbyTests.StartAsGuest();
+        if (chapterDone) Host.Run("call LobbyButtons.DebugCancelTutorial");
+        foreach (string line in new[] { "call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5",
+            "call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3" })
+            Assert.Equal("", Host.Run(line));
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+    }
+
+    public static PlayerCard MyPlayableCard() =>
+        Dealer.CardDealer.Deck.FirstOrDefault(c => c.OwnerID == Dealer.CardDealer.DEALER_LOCALPLAYERID && c.CanClickOnCard() && c.canPlayCard(false));
+
+    // Runs the table until done, tapping a tutorial bubble when one shows while no trick is
+    // being gathered (as a player taps it once the cards have settled).
+    public static bool Tapping(Func<bool> done, float seconds = 60)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.25f)
+        {
+            UnityEngine.Engine.RunSeconds(0.25f);
+            if (Game.CardGame.CardsPlayedThisTurn < Dealer.MAXPLAYERS && !Game.CardGame.CARD_ANIMATING) Host.Run("call Tutorial.ClickToTurnOffPanels");
+        }
+        return done();
+    }
+
     public static bool Until(Func<bool> done, float seconds = 3600, int bid = 4)
     {
         for (float t = 0; t < seconds && !done(); t += 0.25f)

@@ -58,7 +58,7 @@ public class SocialTests
     [Fact]
     public void RetryingTheTourneyScoresShowsTheFailedSignInPopUp()
     {
-        AdsTests.StartStoryTable();
+        Play.ToTheStoryTable();
         Host.Run("call ButtonManager.ReActivateLeaderBoardPanel");
         Assert.Contains("ButtonManager/AchievementTitle: Authentication Failed!", Host.Run("texts"));
     }

@@ -13,47 +13,21 @@ public class TableTests
     static Game Table => Game.CardGame;
     static int Me => Dealer.CardDealer.DEALER_LOCALPLAYERID;
 
-    // From the start screen into the first chapter: the story board's last page, the dealer
-    // picker's instruction bubble, a drawn card and the deal button.
-    static void ToTheTable()
-    {
-        LobbyTests.StartAsGuest();
-        foreach (string line in new[] { "call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5",
-            "call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3" })
-            Assert.Equal("", Host.Run(line));
-        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
-    }
-
-    // Runs the table until done, tapping a tutorial bubble when one shows while no trick is
-    // being gathered (as a player taps it once the cards have settled).
-    static bool Until(Func<bool> done, float seconds = 60)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.25f)
-        {
-            Engine.RunSeconds(0.25f);
-            if (Table.CardsPlayedThisTurn < Dealer.MAXPLAYERS && !Table.CARD_ANIMATING) Host.Run("call Tutorial.ClickToTurnOffPanels");
-        }
-        return done();
-    }
-
     static bool MyBidTurn() => Table.bidpanel.activeSelf && !Table.tutorialPause;
-
-    static PlayerCard MyPlayableCard() =>
-        Dealer.CardDealer.Deck.FirstOrDefault(c => c.OwnerID == Me && c.CanClickOnCard() && c.canPlayCard(false));
 
     [Fact]
     public void AStoryHandFromTheDealerPickEndsInTheHandSummary()
     {
-        ToTheTable();
+        Play.ToTheStoryTable();
         Assert.Equal(Dealer.MAX_NUM_CARDS, Dealer.CardDealer.Deck.Length);
         Assert.All(Dealer.CardDealer.gamePlayers, p => Assert.Equal(Dealer.MAXCARDS_INHAND, Dealer.CardDealer.Deck.Count(c => c.OwnerID == p.ID)));
 
-        Assert.True(Until(MyBidTurn));
+        Assert.True(Play.Tapping(MyBidTurn));
         Assert.Equal("", Host.Run("call Game.CloseBidPanels"));
         Assert.Equal("", Host.Run("call Game.setClickedBid 4"));
-        while (Until(() => Table.SummaryPanel.activeSelf || MyPlayableCard() != null) && !Table.SummaryPanel.activeSelf)
+        while (Play.Tapping(() => Table.SummaryPanel.activeSelf || Play.MyPlayableCard() != null) && !Table.SummaryPanel.activeSelf)
         {
-            string card = MyPlayableCard().name;
+            string card = Play.MyPlayableCard().name;
             Host.Run("click " + card);
             Host.Run("click " + card);
         }
@@ -68,16 +42,16 @@ public class TableTests
     [Fact]
     public void ABidAndACardPlayGoThroughTheRelay()
     {
-        ToTheTable();
-        Assert.True(Until(MyBidTurn));
+        Play.ToTheStoryTable();
+        Assert.True(Play.Tapping(MyBidTurn));
         Host.Run("call Game.setClickedBid 3");
         Assert.Equal("CmdSetNextBidPlayerReady", PhotonNetworkManager.PNM.lastRPCRecieved);
         Assert.Equal(3, Dealer.CardDealer.gamePlayers[Me].getBid());
 
         // The two computer bids, then the human's turn to play; his card goes through the relay
         // as the turn timer sends it.
-        Assert.True(Until(() => MyPlayableCard() != null));
-        PlayerCard card = MyPlayableCard();
+        Assert.True(Play.Tapping(() => Play.MyPlayableCard() != null));
+        PlayerCard card = Play.MyPlayableCard();
         int played = Table.CardsPlayedThisTurn;
         PhotonNetworkManager.PNM.HumanPlaysCard(card.DeckID, Me, Table.GameTurn, PhotonTargets.All);
         Assert.Equal("RpcHuman_PlayCard", PhotonNetworkManager.PNM.lastRPCRecieved);
@@ -90,7 +64,7 @@ public class TableTests
     [Fact]
     public void AHandResetAndASummaryCloseFindTheForfeitButtonHidden()
     {
-        ToTheTable();
+        Play.ToTheStoryTable();
         Assert.Equal("", Host.Run("call ButtonManager.singlePlayerStrike false"));
         Assert.False(ButtonManager.BM.StrikeColors.activeSelf);
         Assert.Equal("", Host.Run("call ButtonManager.singlePlayerStrike false"));
