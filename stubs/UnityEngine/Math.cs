@@ -91,15 +91,6 @@ namespace UnityEngine
         }
         // Float noise near a whole degree is dropped, so an angle set to 90 reads back 90 as in Unity.
         static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; float r = MathF.Round(a); if (MathF.Abs(a - r) < 1e-4f) a = r; return a >= 360f ? 0 : a; }
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            var f = forward.normalized; var r = Vector3.Cross(Vector3.up, f).normalized; if (r == Vector3.zero) r = Vector3.right; var u = Vector3.Cross(f, r);
-            float m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z, tr = m00 + m11 + m22;
-            if (tr > 0) { float s = MathF.Sqrt(tr + 1f) * 2; return new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s); }
-            if (m00 > m11 && m00 > m22) { float s = MathF.Sqrt(1f + m00 - m11 - m22) * 2; return new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s); }
-            if (m11 > m22) { float s = MathF.Sqrt(1f + m11 - m00 - m22) * 2; return new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s); }
-            { float s = MathF.Sqrt(1f + m22 - m00 - m11) * 2; return new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s); }
-        }
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1}, {w:F1})";
     }
 

@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
     {
         internal string sceneName; internal int index;
         public string name => sceneName;
-        public int buildIndex => sceneName == null ? -1 : index;
     }
 
     public static class SceneManager

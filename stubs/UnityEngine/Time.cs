@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         internal static double unscaledTimeD, scaledTimeD;
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
         public static float deltaTime { get; private set; } = 0.05f;
         public static float unscaledDeltaTime { get; private set; } = 0.05f;
@@ -34,9 +33,7 @@ namespace UnityEngine
         internal static void EndFrame() => now.Clear();
         internal static void ResetState() { next.Clear(); now.Clear(); }
 
-        public static bool GetKeyDown(KeyCode k) => now.Contains(k);
         public static bool GetKeyUp(KeyCode k) => now.Contains(k);
-        public static bool GetKey(KeyCode k) => now.Contains(k);
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
         public static Touch GetTouch(int index) => throw new System.ArgumentOutOfRangeException(nameof(index), "No touches here: touchCount is 0");

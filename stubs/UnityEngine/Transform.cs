@@ -75,7 +75,6 @@ namespace UnityEngine
         public int childCount => kids.Count;
         public Transform GetChild(int index) => kids[index];
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
-        public int GetSiblingIndex() => parentT == null ? Engine.Roots().ToList().IndexOf(go) : parentT.kids.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentT == null) return;
