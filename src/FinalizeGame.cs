@@ -92,7 +92,7 @@ public class FinalizeGame : MonoBehaviour {
                             }
 
                             
-                        } else if(PlayerProperties.PlayerProp.loadType == LoadType.LOAD_GAME)
+                        } else if(PlayerProperties.PlayerProp.loadType == LoadType.LOAD_GAME || PlayerProperties.PlayerProp.loadType == LoadType.LOAD_LEADERBOARD)
                         {
                             Debug.Log("Laoding game: " + PlayerProperties.PlayerProp.LOAD_SAVE_FILE);
 

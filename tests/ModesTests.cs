@@ -116,6 +116,23 @@ public class ModesTests
     static string[] Seats() => Dealer.CardDealer.gamePlayers.Select(p => string.Join(" ", p.GetCutthroatName(), p.GuiPos, p.getPlayerScore(),
         p.getMyBidString(), p.getTricks(), p.getBags(), string.Join(",", Dealer.CardDealer.Deck.Where(c => c.OwnerID == p.ID && !c.IsPlayed).Select(c => c.name).OrderBy(n => n)))).ToArray();
 
+    // A tourney resumed from the start screen goes straight to the table, which never loaded its save.
+    [Fact]
+    public void ATourneyResumesAtTheTableWithTheSameHandScoresAndSeats()
+    {
+        StartTheTourney(0);
+        Assert.True(Play.Until(() => Table.HandsPlayed == 1 && Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 2 && Play.MyPlayableCard() != null));
+        string[] seats = Seats();
+        Run("quit");
+
+        Host.Start();
+        Run("call LobbyButtons.openLeaderBoardGame", "call LobbyButtons.loadLeaderBoardGame", "wait 3");
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Assert.True(PlayerProperties.PlayerProp.isLeaderBoardGame);
+        Assert.Equal(seats, Seats());
+        Assert.Equal(1, Table.HandsPlayed);
+    }
+
     [Fact]
     public void TheAutosaveResumesFromTheStartScreenWithTheSameHandScoresAndSeats()
     {
@@ -283,7 +300,6 @@ public class ModesTests
     [Fact]
     public void TheOpponentsSpeakLinesOfTheirOwnDialogueDuringPlay()
     {
-        Play.ToTheStoryTable();
         var dialogue = CharacterDialogueXML.Load("CharacterDialogueXML").CharatersDialogueArray;
         string Spoken(int pos)
         {
@@ -293,7 +309,14 @@ public class ModesTests
             string line = bubble?.text.Trim();
             return !string.IsNullOrEmpty(line) && dialogue.Single(c => c.CTName == name).Dialogue.Contains(line) ? name + ": " + line : null;
         }
-        Assert.True(Play.Until(() => (Spoken(2) ?? Spoken(3)) != null, 1200));
+        // Remarks are made by chance: a game that ends without one is played again.
+        bool spoke = false;
+        for (int game = 0; game < 3 && !spoke; game++)
+        {
+            Play.ToTheStoryTable();
+            spoke = Play.Until(() => (Spoken(2) ?? Spoken(3)) != null || Table.GameFinished, 1200) && (Spoken(2) ?? Spoken(3)) != null;
+        }
+        Assert.True(spoke);
     }
 
     // Chapter five plays with the turn timer: a human who lets it run out gets a bid of 4, and
