@@ -84,9 +84,9 @@ public static partial class Scenes
         Set(help, "helpText", LobbyPart(LobbyPart(bubble, "HelpBubble", true), "HelpBubbleText", true, typeof(Text)).GetComponent<Text>());
         GameObject signIn = LobbyPart(canvas, "SocialSignIn", false, typeof(TimeOutControls));
 
-        // The card-deck prefabs that the inventory reads their card backs from: no deck art is
-        // here, so the one placeholder deck, with its CardModel.
-        LobbyPrefab("CardDecks", typeof(CardModel));
+        // The card-deck prefabs that the inventory reads their card backs from: the blank
+        // placeholders in Resources/CardDecks, each with its CardModel.
+        foreach (GameObject deck in Resources.LoadAll<GameObject>("CardDecks")) LobbyPrefab("CardDecks/" + deck.name, typeof(CardModel));
         Make("Inventory", typeof(CTInventory));
         Make("SocialAPI", typeof(SocialAPI));
         Make("Facebook", typeof(CTFacebook));

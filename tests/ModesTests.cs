@@ -349,32 +349,50 @@ public class ModesTests
         Assert.Equal(held - 1, Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed));
     }
 
-    // The profile's pickers: an avatar the store sold (held in the profile's inventory) is
-    // chosen and kept; a deck not owned opens the store at its decks.
+    // The profile's pickers, from the store as a player buys: the catalogue's avatars and decks
+    // had no art, so the store listed none and the pickers offered none. An avatar and a deck
+    // bought with Spades are chosen, kept at the next start and used at the table; an unowned
+    // avatar opens the store at it.
     [Fact]
-    public void TheProfileChoosesAnOwnedAvatarAndSendsAnUnownedDeckToTheStore()
+    public void AnAvatarAndADeckBoughtInTheStoreAreChosenInTheProfileKeptAndUsedAtTheTable()
     {
         LobbyTests.StartAsGuest();
+        UnityEngine.Purchasing.StandInStore.ApproveNextPurchase();
+        StoreTests.BuyPack("PurchaseVanityCurrency1");
+        const string store = "Canvas/PurchasePanel/", profile = "Canvas/PlayerProfilePanel/PlayerProfile/";
+        foreach ((string panel, string item) in new[] { ("AvatarStorePanel", "Grandfather"), ("CardDeckStorePanel", "VikingDeck0") })
+        {
+            Run("call Purchaser.OpenPurchaseScreens", "call Purchaser.OpenNewStorePanel " + panel);
+            GameObject.Find(store + panel + "/Scroll View/Viewport/Content").GetComponentsInChildren<StoreButton>().Single(b => b.purchaseItemID == item).OpenPurchasePanel();
+            Run("call Purchaser.ToggleConfirmPurchase true");
+            GameObject.Find(store + "PurchaseItemPanel/PurchaseConfirmation/ConfirmationPanel").GetComponent<PurchaseButton>().PurchaseItem();
+            Run("wait 2");
+        }
+        Assert.Equal(200, PlayerProperties.PlayerProp.myStats.vanityCurrency);
+        Run("call Purchaser.ClosePurchasePanel");
         if (ProfilePanel.MyProfile.IsActive) Run("call ProfilePanel.ToggleProfilePanel");
         Run("call ProfilePanel.ToggleProfilePanel");
-        const string profile = "Canvas/PlayerProfilePanel/PlayerProfile/";
-        PlayerProperties.PlayerProp.AddItemToInventory("Avatars1_1");
-        Sprite owned = CTInventory.GameInventory.GetInventorySprite("Avatars1_1");
+        foreach ((string picker, string item) in new[] { ("ChooseAvatars", "Grandfather"), ("ChooseDeck", "VikingDeck0") })
+        {
+            Run(picker == "ChooseDeck" ? "call ProfilePanel.ToggleDeckOfCardsSelect" : "call ProfilePanel.ToggleAvatarSelect");
+            ItemInInventory owned = GameObject.Find(profile + picker + "/Scroll View/Viewport/Content").GetComponentsInChildren<ItemInInventory>()
+                .Single(i => i.GetComponent<Image>().sprite == CTInventory.GameInventory.GetInventorySprite(item));
+            Assert.False(owned.transform.Find("UnlockedText").gameObject.activeSelf);
+            owned.SetSelectedItem();
+        }
+        Assert.Equal(("Grandfather", "VikingDeck0"), (PlayerProperties.PlayerProp.myLogInInfo.avatarID, PlayerProperties.PlayerProp.DeckOfCardsID));
+        Run("call ProfilePanel.ToggleAvatarSelect", "call ProfilePanel.SetProfileAvatar Ragnus");
+        Assert.Contains(store + "PurchaseItemPanel/PuchaseItemInvoice/NameScroll/ItemName: Ragnus", Host.Run("texts"));
 
-        Run("call ProfilePanel.ToggleAvatarSelect");
-        ItemInInventory avatar = GameObject.Find(profile + "ChooseAvatars/Scroll View/Viewport/Content").GetComponentsInChildren<ItemInInventory>()
-            .Single(i => i.GetComponent<Image>().sprite == owned);
-        Assert.False(avatar.transform.Find("UnlockedText").gameObject.activeSelf);
-        avatar.SetSelectedItem();
-        Assert.Equal(("Avatars1_1", "Avatars1_1"), (PlayerProperties.PlayerProp.myLogInInfo.avatarID, PlayerPrefs.GetString("avatarID")));
-        Assert.Same(owned, GameObject.Find(profile + "ProfileID/CustomizePanel/PlayerPicPanel/MyImage").GetComponent<Image>().sprite);
-
-        Run("call ProfilePanel.ToggleDeckOfCardsSelect");
-        ItemInInventory deck = GameObject.Find(profile + "ChooseDeck/Scroll View/Viewport/Content").GetComponentInChildren<ItemInInventory>();
-        Assert.True(deck.transform.Find("UnlockedText").gameObject.activeSelf);
-        deck.SetSelectedItem();
-        Assert.NotEqual("CardDecks", PlayerProperties.PlayerProp.DeckOfCardsID);
-        Assert.NotNull(GameObject.Find("Canvas/PurchasePanel/CardDeckStorePanel"));
+        Run("quit");
+        Host.Start();
+        Run("wait 3");
+        Assert.Equal(("Grandfather", "VikingDeck0"), (PlayerProperties.PlayerProp.myLogInInfo.avatarID, PlayerProperties.PlayerProp.DeckOfCardsID));
+        Run("call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5");
+        Assert.Same(CTInventory.GameInventory.GetInventorySprite("Grandfather"), GameObject.Find("PlayerPanel1/LocalPlayer/LocalPlayerName").GetComponent<PlayerName>().imagePanel.GetComponent<Image>().sprite);
+        Sprite back = Resources.Load<GameObject>("CardDecks/VikingDeck0").GetComponent<CardModel>().cardBack;
+        Run("call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Assert.Same(back, GameObject.Find("CardDeckChooser/_cardObjects").GetComponent<CardModel>().cardBack);
     }
 
     // A tourney game that does not end the tourney: its winner's win is kept in the profile (it

@@ -9,7 +9,7 @@ using Xunit;
 [Collection("engine")]
 public class StoreTests
 {
-    static void BuyDiamondPack(string pack)
+    internal static void BuyPack(string pack)
     {
         Host.Run("call Purchaser.OpenPurchaseScreens");
         Host.Run("call Purchaser.OpenNewStorePanel CurrencyStorePanel");
@@ -24,7 +24,7 @@ public class StoreTests
     public void AnUnpaidPurchaseIsRefusedCreditsNothingAndTakesDownTheWaitOverlay()
     {
         LobbyTests.StartAsGuest();
-        BuyDiamondPack("PurchasePlayCurrency0");
+        BuyPack("PurchasePlayCurrency0");
         Assert.Contains("PaymentDeclined", Host.Run("texts"));
         Assert.Null(GameObject.Find("Canvas/SocialSignIn"));
         Assert.Equal(100, PlayerProperties.PlayerProp.myStats.playCurrency);
@@ -36,7 +36,7 @@ public class StoreTests
     {
         LobbyTests.StartAsGuest();
         UnityEngine.Purchasing.StandInStore.ApproveNextPurchase();
-        BuyDiamondPack("PurchasePlayCurrency1");
+        BuyPack("PurchasePlayCurrency1");
         Assert.Contains("Successful purchase of 600 Diamonds.", Host.Run("texts"));
         Assert.Equal(700, PlayerProperties.PlayerProp.myStats.playCurrency);
 

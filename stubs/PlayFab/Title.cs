@@ -95,6 +95,9 @@ namespace PlayFab.Internal
             get { return sessionId != null && sessionPath == StatePath(); }
         }
 
+        // A new start of the host is a new client: no one is logged in.
+        internal static void ResetState() { sessionId = null; }
+
         static string StatePath() { return Path.Combine(UnityEngine.Application.persistentDataPath, StateFile); }
 
         static TitleFile Definition

@@ -35,6 +35,7 @@ namespace UnityEngine
             coroutines.Clear(); invokes.Clear(); later.Clear(); pendingNew.Clear(); pendingWake.Clear(); deferDepth = 0;
             SceneManager.ResetState();
             PhotonNetwork.ResetState();
+            PlayFab.Internal.Title.ResetState();
             Time.ResetState();
             Input.ResetState();
             PlayerPrefs.Reload();

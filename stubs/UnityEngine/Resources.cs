@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Resources: text files from Resources/ beside the program, blank placeholders for other assets; not Unity.
+// Stand-in for UnityEngine.Resources: text files from Resources/ beside the program, blank placeholders for other assets
+// (one a placeholder file in a folder there, else one named after the path); not Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,6 +53,10 @@ namespace UnityEngine
                 if (texts.Length > 0 || systemTypeInstance == typeof(TextAsset)) return texts;
             }
             if (systemTypeInstance == typeof(TextAsset)) return new Object[0];
+            // A folder of placeholder files: one blank object a file, named after it.
+            if (Directory.Exists(dir))
+                return Directory.GetFiles(dir).Where(f => !textExtensions.Contains(Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f, StringComparer.Ordinal)
+                    .Select(f => Load(path + "/" + Path.GetFileNameWithoutExtension(f), systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance)).ToArray();
             var one = Load(path.Length == 0 ? "asset" : path, systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance);
             return one == null ? new Object[0] : new[] { one };
         }
