@@ -495,7 +495,7 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 	public void OnGetMessages(string channelName, string[] senders, object[] messages)
 	{
 		Debug.Log ("<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<OnGetMessages");
-		if (SceneManager.GetActiveScene ().name != LevelManager.STARTSCREEN) {
+		if (!LevelManager.LM.IsAtStartScreen) {
 
 
 			for (int i = 0; i < senders.Length; i++) {

@@ -107,7 +107,7 @@ public class PlayFabControls : MonoBehaviour
         Debug.LogWarning("Something went wrong with your first API call.  :(");
         Debug.Log("Here's some debug information:");
         Debug.Log(error.GenerateErrorReport());
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             HelpBubbles.HB.SetErrorInfoOpenCreateAccountHelp(error.Error.ToString());
             MultiLobbyButtons.MLB.UpdateOfflinePlayerData();
@@ -165,7 +165,7 @@ public class PlayFabControls : MonoBehaviour
         if (PlayFabControls.TurnOff_PLAYFAB_LOGIN)
             return;
 
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             LobbyButtons.LB.ToggleSocialSignIn();
         }
@@ -177,7 +177,7 @@ public class PlayFabControls : MonoBehaviour
 
     public void LogCredentialPlayerInOnly()
     {
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             LobbyButtons.LB.ToggleSocialSignIn();
         }
@@ -306,7 +306,7 @@ public class PlayFabControls : MonoBehaviour
         Debug.LogWarning("Something went wrong with your first API call.  :(: " + error.ErrorMessage);
         Debug.Log("Here's some debug information:");
         Debug.Log(error.GenerateErrorReport());
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             if (error.ErrorMessage == "Cannot resolve destination host")
             {
@@ -370,7 +370,7 @@ public class PlayFabControls : MonoBehaviour
         Debug.Log("LogAddEmailPasswordSuccess: " + result.Username);
         PlayerProperties.PlayerProp.myLogInInfo.logInType = 2;
         HelpBubbles.HB.ClearUserAccountText();
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             MultiLobbyButtons.MLB.SetInputFieldToUsersName();
             // should always sucess and thus reset the chat display name
@@ -388,7 +388,7 @@ public class PlayFabControls : MonoBehaviour
 
             });
 
-            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+            if (LevelManager.LM.IsAtStartScreen)
                 HelpBubbles.HB.CloseCreateAccountShowWelcome(PlayerProperties.PlayerProp.myName);
         }
     }
@@ -396,7 +396,7 @@ public class PlayFabControls : MonoBehaviour
     void LogCreateAccountFailed(PlayFabError result)
     {
         Debug.Log("LogCreateAccountFailed: " + result.ErrorMessage + " Error Code: " + result.Error.ToString());
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             HelpBubbles.HB.SetErrorInfoOpenCreateAccountHelp(result.Error.ToString());
         }
@@ -1356,7 +1356,7 @@ public class PlayFabControls : MonoBehaviour
         {
             titleDataRequests = GetUniqueUserName();
         }
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             MultiLobbyButtons.MLB.SetInputFieldToUsersName();
         }
@@ -1413,7 +1413,7 @@ public class PlayFabControls : MonoBehaviour
             else
             {
                 PlayerProperties.PlayerProp.myName = "Incognito";
-                if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+                if (LevelManager.LM.IsAtStartScreen)
                 {
                     MultiLobbyButtons.MLB.SetInputFieldToUsersName();
                 }
@@ -1452,7 +1452,7 @@ public class PlayFabControls : MonoBehaviour
         {
             Debug.Log("Must be logged in to do this");
 
-            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+            if (LevelManager.LM.IsAtStartScreen)
             {
                 string errorMessage = "Something went wrong with this transaction. Please contact support to get credit for your purchase.\nPurchase ID: " + purchaseID + "\nMake note of this error message: Failed to log in with currency server.";
                 HelpBubbles.HB.ShowGenericMessage(errorMessage);
@@ -1534,7 +1534,7 @@ public class PlayFabControls : MonoBehaviour
         Purchaser.CTStore.ClosePurchasePanel();
         Debug.Log("Purchase was failed for: " + result.CustomData.ToString() + "-" + result.ErrorMessage + " Report: " + result.GenerateErrorReport());
         string helpString = result.GenerateErrorReport();
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             helpString = "Something went wrong with this transaction. Please contact support to get credit for your purchase.\nPurchase ID: " + result.CustomData.ToString() + "\nMake note of this error message: " + helpString;
             HelpBubbles.HB.ShowGenericMessage(helpString);
@@ -1798,7 +1798,7 @@ public class PlayFabControls : MonoBehaviour
         PlayerProperties.PlayerProp.UpdateVanityCurrency();
 
         SoundFXPlayer.PlaySoundFX(GameSoundFX.SOUND_FX_DROPCOINS);
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             HelpBubbles.HB.GenericSuccessHelp();
         }
@@ -1809,7 +1809,7 @@ public class PlayFabControls : MonoBehaviour
     void LogSpendVanityFailure(PlayFabError result)
     {
         Debug.Log("Vanity item Failed to purchase: " + result.ErrorMessage);
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if (LevelManager.LM.IsAtStartScreen)
         {
             HelpBubbles.HB.GenericFailedHelp();
         }

@@ -560,7 +560,7 @@ public class PlayerProperties : MonoBehaviour
     /// </summary>
     void OnApplicationQuit()
     {
-        if(SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+        if(LevelManager.LM.IsAtStartScreen)
         {
             MyAutoLoadGame = AutoLoadGame.NO_SAVE;
             try
@@ -582,7 +582,7 @@ public class PlayerProperties : MonoBehaviour
     {
         if(pauseStatus)
         {
-            if(SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+            if(LevelManager.LM.IsAtStartScreen)
             {
                 SavePlayerInfo ();
             }
@@ -2528,13 +2528,13 @@ public class PlayerProperties : MonoBehaviour
 
     public void UpdateVanityCurrency()
     {
-        if (SceneManager.GetActiveScene ().name == LevelManager.STARTSCREEN) {
+        if (LevelManager.LM.IsAtStartScreen) {
             MultiLobbyButtons.MLB.UpdateVanityCurrency();
         }
     }
     public void UpdatePlayCurrency()
     {
-        if (SceneManager.GetActiveScene ().name == LevelManager.STARTSCREEN) {
+        if (LevelManager.LM.IsAtStartScreen) {
             MultiLobbyButtons.MLB.UpdatePlayCurrency ();
         }
     }

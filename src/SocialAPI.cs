@@ -181,7 +181,7 @@ public class SocialAPI : MonoBehaviour
 
             // The lobby image is updated only while the start screen is active; in other scenes
             // the sprite is just stored.
-            if (SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+            if (LevelManager.LM.IsAtStartScreen)
             {
                 MultiLobbyButtons.MLB.SetOpponentImage(opponentsSprites[0]);
             }
@@ -189,7 +189,7 @@ public class SocialAPI : MonoBehaviour
         else {
             opponentsSprites[1] = Sprite.Create(image, new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
 
-            if (SceneManager.GetActiveScene().name == LevelManager.STARTSCREEN)
+            if (LevelManager.LM.IsAtStartScreen)
             {
                 MultiLobbyButtons.MLB.SetOpponentImage(opponentsSprites[1]);
             }

@@ -535,7 +535,7 @@ public void Start(){
         {
             StoryText1.text = questArray[pageNum];
             StoryImageLarge2.enabled = false;
-            if (SceneManager.GetActiveScene().name == "StartScreen")
+            if (LevelManager.LM.IsAtStartScreen)
             {
                 this.IntroImage.enabled = false;
                 this.TopIntroImage.enabled = false;
@@ -567,7 +567,7 @@ public void Start(){
                 {
                     StoryImageLarge1.sprite = Resources.Load<Sprite>(TextImageTwo);
                     StoryImageLarge1.enabled = true;
-                    if (SceneManager.GetActiveScene().name == "StartScreen")
+                    if (LevelManager.LM.IsAtStartScreen)
                     {
                         this.IntroImage.enabled = false;
                         this.TopIntroImage.enabled = false;
@@ -575,14 +575,14 @@ public void Start(){
                 }
                 else if (ImageTypeOne == "IMAGEINTRO")
                 {
-                    // Intro and top images are only shown on the StartScreen scene. Elsewhere
+                    // Intro and top images are only shown on the start screen. Elsewhere
                     // these markers show nothing in the first slot.
-                    if (SceneManager.GetActiveScene().name == "StartScreen")
+                    if (LevelManager.LM.IsAtStartScreen)
                     {
                        
                         IntroImage.sprite = Resources.Load<Sprite>(TextImageTwo);
                         StoryImageLarge1.enabled = false;
-                        if (SceneManager.GetActiveScene().name == "StartScreen")
+                        if (LevelManager.LM.IsAtStartScreen)
                         {
                             this.IntroImage.enabled = true;
                             this.TopIntroImage.enabled = false;
@@ -591,7 +591,7 @@ public void Start(){
                 }
                 else if (ImageTypeOne == "IMAGETOP")
                 {
-                    if (SceneManager.GetActiveScene().name == "StartScreen")
+                    if (LevelManager.LM.IsAtStartScreen)
                     {
                         TopIntroImage.sprite = Resources.Load<Sprite>(TextImageTwo);
                         StoryImageLarge1.enabled = false;
@@ -672,8 +672,8 @@ public void Start(){
             storyBoardForward = delegate { continueStory(pageNum + (nextPage)); };
             ForwardButton.onClick.RemoveAllListeners();
             ForwardButton.onClick.AddListener(storyBoardForward);
-            // The StartScreen reread board never gets a skip button.
-            if(SceneManager.GetActiveScene().name != "StartScreen")
+            // The start screen's reread board never gets a skip button.
+            if(!LevelManager.LM.IsAtStartScreen)
                 toggleSkipButton(true);
 
         }
@@ -695,7 +695,7 @@ public void Start(){
                 }
                 BackButton.onClick.RemoveAllListeners();
                 BackButton.onClick.AddListener(storyBoardBack);
-                if (SceneManager.GetActiveScene().name != "StartScreen")
+                if (!LevelManager.LM.IsAtStartScreen)
                 {
                     if (isTourneyOver)
                         ForwardButton.image.sprite = StorySprites[4];
@@ -705,7 +705,7 @@ public void Start(){
                     storyBoardForward = delegate { closeStoryBoard(); };
                     ForwardButton.onClick.RemoveAllListeners();
                     ForwardButton.onClick.AddListener(storyBoardForward);
-                    if (SceneManager.GetActiveScene().name != "StartScreen")
+                    if (!LevelManager.LM.IsAtStartScreen)
                     {
                        
                         toggleSkipButton(false);
@@ -713,7 +713,7 @@ public void Start(){
                 }
                 else
                 {
-                    // On the StartScreen the last page only hides the board, without any
+                    // On the start screen the last page only hides the board, without any
                     // tournament handling.
                     ForwardButton.image.sprite = StorySprites[4];
 

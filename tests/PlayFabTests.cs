@@ -29,6 +29,9 @@ public class PlayFabTests
         Host.Run("wait 2");
         Assert.Equal(150, PlayerProperties.PlayerProp.myStats.vanityCurrency);
         Assert.True(PlayerProperties.PlayerProp.HasItemInInventory("Grandfather"));
+        Assert.Contains("Purchase Success!", Host.Run("texts"));
+        Assert.Contains("MultiLobbyButtons/PlayerInfoPanel/SpadesCount/Text: 150", Host.Run("texts"));
+        Host.Run("call HelpBubbles.StartHelpCallback");
 
         Host.Run("call Purchaser.BuyVanityInventoryItem Mortimer - Mortimer 500 true");
         Host.Run("wait 2");
@@ -37,11 +40,11 @@ public class PlayFabTests
         Assert.Contains("not enough Spades", Host.Run("texts"));
     }
 
+    // On the first start screen ("ForwardStart") neither the welcome nor the message showed.
     [Fact]
     public void AWrongPasswordShowsTheInvalidPasswordMessage()
     {
         LobbyTests.StartAsGuest();
-        LobbyTests.BackToStartScreen();
         Host.Run("call HelpBubbles.ToggleCreateNewAccount");
         Host.Run(Form + "UserName Rover");
         Host.Run(Form + "UserPassword secret99");
