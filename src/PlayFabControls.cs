@@ -767,7 +767,7 @@ public class PlayFabControls : MonoBehaviour
 
     public void UnlinkDevice()
     {
-        PlayFabClientAPI.UnlinkAndroidDeviceID(new UnlinkAndroidDeviceIDRequest { AndroidDeviceId = SystemInfo.deviceUniqueIdentifier }, UnlinkSuccess, UnlinkFailed);
+        PlayFabClientAPI.UnlinkAndroidDeviceID(new UnlinkAndroidDeviceIDRequest(), UnlinkSuccess, UnlinkFailed);
     }
 
     void UnlinkSuccess(UnlinkAndroidDeviceIDResult result)

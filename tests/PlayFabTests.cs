@@ -1,3 +1,5 @@
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 // The PlayFab jobs from the start screen, on the stand-in title.
@@ -60,6 +62,38 @@ public class PlayFabTests
         Host.Run("call HelpBubbles.SendCreateUserAccount");
         Host.Run("wait 3");
         Assert.Contains("Invalid user name or password.", Host.Run("texts"));
+    }
+
+    // A registered account logs in on a second device that a guest holds: Link Device unlinked
+    // this device from the logged-in account, which did not hold it, and so failed.
+    [Fact]
+    public void LinkDeviceOnTheAlreadyLinkedPromptMovesTheDeviceToTheLoggedInAccount()
+    {
+        LobbyTests.StartAsGuest();
+        Host.Run("call HelpBubbles.ToggleCreateNewAccount");
+        foreach (string field in new[] { "UserName Rover", "UserPassword secret99", "UserEmail rover@example.com" })
+            Host.Run(Form + field);
+        Host.Run("call HelpBubbles.SendCreateUserAccount");
+        Host.Run("wait 3");
+        string title = File.ReadAllText(Path.Combine(Application.persistentDataPath, "playfab_title_state.json"));
+        Host.Run("quit");
+
+        File.WriteAllText(Path.Combine(TestData.NewFolder(), "playfab_title_state.json"), title);
+        Host.Start();
+        foreach (string line in new[] { "call HelpBubbles.AgreeTermsOfUse ok", "call HelpBubbles.UserGuest", "wait 3", "call HelpBubbles.CloseHelpBubble", "call HelpBubbles.TogglePreviousUserAccount true" })
+            Host.Run(line);
+        Host.Run(Form + "UserName Rover");
+        Host.Run(Form + "UserPassword secret99");
+        Host.Run("call HelpBubbles.SendCreateUserAccount");
+        Host.Run("wait 3");
+        Assert.Contains("Link Device", Host.Run("texts"));
+        Host.Run("call HelpBubbles.UnLinkAccountCreateNew");
+        Host.Run("wait 4");
+        Assert.DoesNotContain("not currently linked", Host.Run("texts"));
+
+        Host.Start();
+        Host.Run("wait 3");
+        Assert.Equal("Rover", PlayerProperties.PlayerProp.myName);
     }
 
     // The 500-point ranked match was charged at the 200-point price, which the title refuses.
