@@ -14,7 +14,7 @@ public static partial class Scenes
         Make("PhotonNetworkManager", typeof(PhotonNetworkManager));
         Make("PlayFabControls", typeof(PlayFabControls));
         Make("CT_Chat", typeof(CT_Chat));
-        Make("MusicPlayer", typeof(MusicPlayer));
+        MakeMusicPlayer();
         Make("CardSoundFX", typeof(CardSoundFX));
         // Analytics as the released game has it: events are sent (DebugMode off).
         Set(Make("CtAnalytics", typeof(CtAnalytics)).GetComponent<CtAnalytics>(), "DebugMode", false);
@@ -36,9 +36,18 @@ public static partial class Scenes
     {
         BuildLobby();
         Make("TextManager", typeof(Text), typeof(TextManager));
-        Make("MusicPlayer", typeof(MusicPlayer));
+        MakeMusicPlayer();
         Make("CardSoundFX", typeof(CardSoundFX));
         Make("PlayerProperties", typeof(PlayerProperties));
+    }
+
+    // The music player, its audio source holding the start screen's looping opening track (a
+    // blank clip: no music here), which its Start plays.
+    static void MakeMusicPlayer()
+    {
+        AudioSource music = Make("MusicPlayer", typeof(AudioSource), typeof(MusicPlayer)).GetComponent<AudioSource>();
+        music.clip = new AudioClip { name = "OpeningTrack" };
+        music.loop = true;
     }
 
     // An object under a parent, inactive if asked, with its components.

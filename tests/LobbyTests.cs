@@ -34,6 +34,8 @@ public class LobbyTests
         Assert.NotNull(LobbyButtons.LB);
         Assert.NotNull(CTLobbyManager.LM);
         Assert.Contains("Terms of Use", Host.Run("texts"));
+        // The start screen's opening music: the splash's music player had no clip to play.
+        Assert.True(MusicPlayer.musicPlayer.GetComponent<UnityEngine.AudioSource>().isPlaying);
 
         Host.Run("call HelpBubbles.AgreeTermsOfUse ok");
         Host.Run("call HelpBubbles.UserGuest");
