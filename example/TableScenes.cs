@@ -42,6 +42,8 @@ public static partial class Scenes
         Make("Canvas");
         Make("Dealer", typeof(Dealer));
         DealerPicker picker = Make("DealerPicker", typeof(DealerPicker)).GetComponent<DealerPicker>();
+        // The instruction bubble, which blocks the draw while it shows.
+        Hidden(picker, "CommentBubble3");
         Make("TableTop", typeof(SpriteRenderer), typeof(TableTopChooser));
         RulesPanel();
 
@@ -90,6 +92,8 @@ public static partial class Scenes
         Game game = gameObject.GetComponent<Game>();
         game.SummaryPanel = Child(Make("SummaryCanvas"), "SummaryPanel", typeof(Summary), typeof(Animator));
         game.SummaryPanel.SetActive(false);
+        // The award panel's gems (diamonds, spades): blank placeholders.
+        Set(game.SummaryPanel.GetComponent<Summary>(), "gemSprites", new[] { new Sprite { name = "DiamondsGem" }, new Sprite { name = "SpadesGem" } });
         game.StoryBoardPanel = Child(Make("StoryCanvas"), "StoryBoardPanel", typeof(StoryBoard));
         game.StoryBoardPanel.SetActive(false);
         // Where the played cards stop, mid-table: a card of another seat ends its throw on touching it.

@@ -164,10 +164,8 @@ public class ChatTests
     [Fact]
     public void AtAStoryTableTableChatQuickChatAndTheGlobalTabWork()
     {
-        LobbyTests.StartAsGuest();
-        foreach (string line in new[] { "call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5",
-            "call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3",
-            "call ChatButtons.OpenChatButtons", "call ChatButtons.OpenSendMessageField", "set ChatButtons/ChatPanel/SendMessageField Well met",
+        Play.ToTheStoryTable();
+        foreach (string line in new[] { "call ChatButtons.OpenChatButtons", "call ChatButtons.OpenSendMessageField", "set ChatButtons/ChatPanel/SendMessageField Well met",
             "call ChatButtons.SendChatMessage", "call ChatButtons.OpenChatButtons", "call ChatButtons.InstantChat greet" })
             Assert.Equal("", Host.Run(line));
         Assert.Contains("ChatButtons/ChatMessages: <color=lime>" + PlayerProperties.PlayerProp.myName + ": </color>Well met", Host.Run("texts"));

@@ -43,8 +43,7 @@ public class ModesTests
         Run(choices);
         Run("call CustomGameOptions.StartCustomGame", "wait 5");
         Assert.Equal("ChooseDealer", SceneManager.GetActiveScene().name);
-        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
-        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Play.Deal();
     }
 
     static void ToTheCustomTable()
@@ -90,8 +89,8 @@ public class ModesTests
             "call LeaderBoardUI.setupTableLeaderBoardGame 0 true");
         PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { "Ami", "" + wins, "Zolin", "" + wins };
         PlayerProperties.PlayerProp.leaderBoardVictoryTokens = wins;
-        Run("call CTLobbyManager.SetUpPhotonForSinglePlayer", "call LobbyButtons.LoadScene ChooseDealer", "wait 5",
-            "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Run("call CTLobbyManager.SetUpPhotonForSinglePlayer", "call LobbyButtons.LoadScene ChooseDealer", "wait 5");
+        Play.Deal();
         Assert.True(PlayerProperties.PlayerProp.isLeaderBoardGame);
         Assert.All(Dealer.CardDealer.gamePlayers, p => Assert.Equal(wins, p.getDoublins()));
     }
@@ -171,9 +170,7 @@ public class ModesTests
         {
             if (SceneManager.GetActiveScene().name == "ChooseDealer")
             {
-                Run("click 7_Spades", "wait 3");
-                if (SceneManager.GetActiveScene().name == "ChooseDealer") Run("call DealerPicker.StartGame");
-                Run("wait 3");
+                Play.Deal();
                 continue;
             }
             Assert.True(Play.Until(() => SceneManager.GetActiveScene().name != LevelManager.CUTTHROAT || Table.StoryBoardPanel.activeSelf));
@@ -207,6 +204,21 @@ public class ModesTests
         Assert.Null(GameObject.Find("Canvas/StoryBoardPanel"));
     }
 
+    // The player's game win that ends Grandfather's table (one more needed, and past the winning
+    // score): the summary shows the chapter's award with its gem.
+    [Fact]
+    public void WinningTheFirstChapterShowsTheChapterAwardAtTheSummary()
+    {
+        Play.ToTheStoryTable();
+        Player me = Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID];
+        me.SetDoublins = Dealer.DOUBLIN_WINS - 1;
+        me.setPlayerScore(Dealer.WINNING_SCORE + 200);
+        Assert.True(Play.Until(() => Table.GameFinished));
+        Assert.Same(me, Table.WinningPlayer);
+        Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf, 60));
+        Assert.Equal("50", GameObject.Find("SummaryCanvas/SummaryPanel/AwardPanel/Amount/Text").GetComponent<Text>().text);
+    }
+
     // A custom game quit with saving comes back with its hand and house rules; forfeited, the game
     // goes to an opponent; quit then without saving, the next game resumes at the dealer picker.
     [Fact]
@@ -233,7 +245,7 @@ public class ModesTests
         Assert.Contains(winner.GetCutthroatName() + ": 1", Host.Run("texts"));
         Run("call CTLobbyManager.loadSinglePlayer", "wait 5");
         Assert.Equal("ChooseDealer", SceneManager.GetActiveScene().name);
-        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Play.Deal();
         Assert.Equal(1, Dealer.CardDealer.gamePlayers.Single(p => p.GetCutthroatName() == winner.GetCutthroatName()).getDoublins());
         Assert.True(PlayerProperties.PlayerProp.isCustomGame);
     }
@@ -329,7 +341,8 @@ public class ModesTests
         (PlayerProperties.SINGLE_PLAYER_LEVEL, PlayerProperties.PlayerProp.levelCompletes[0]) = (PlayerProperties.StoryLevel.CHAPTER_5, 1);
         Run("call CTLobbyManager.openLevelSelect");
         Assert.True(GameObject.Find("Canvas/LevelSelectPanel/Level5").GetComponent<Button>().interactable);
-        Run("call CTLobbyManager.startStoryMode 5", "wait 5", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Run("call CTLobbyManager.startStoryMode 5", "wait 5");
+        Play.Deal();
         for (int i = 0; i < 3; i++) Run("call Tutorial.TurnOffPanels", "wait 1");
         Assert.True(PlayerTaunts.PlayerVoices.UsingPlayTimer);
 
@@ -387,8 +400,7 @@ public class ModesTests
         var wins = Wins();
         Assert.Equal(4, wins.Sum(w => w.Item2));
         Assert.True(Play.Until(() => SceneManager.GetActiveScene().name == "ChooseDealer", 120));
-        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
-        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Play.Deal();
         Assert.Equal(wins, Wins());
     }
 }

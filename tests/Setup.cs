@@ -31,8 +31,18 @@ public static class Play
         LobbyTests.StartAsGuest();
         if (chapterDone) Host.Run("call LobbyButtons.DebugCancelTutorial");
         foreach (string line in new[] { "call CTLobbyManager.openSingleplayer", "call CTLobbyManager.startStoryMode 0", "wait 5",
-            "call DealerPicker.CloseInstructionBubble", "wait 2", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3" })
+            "call DealerPicker.CloseInstructionBubble", "wait 2" })
             Assert.Equal("", Host.Run(line));
+        Deal();
+    }
+
+    // At the dealer picker: taps a card as a player does and deals once the picker took the draw.
+    public static void Deal()
+    {
+        Assert.Equal("", Host.Run("click 7_Spades"));
+        Host.Run("wait 3");
+        Assert.True(DealerPicker.CTDP.WinnerChoosen);
+        foreach (string line in new[] { "call DealerPicker.StartGame", "wait 3" }) Assert.Equal("", Host.Run(line));
         Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
     }
 
