@@ -74,6 +74,25 @@ public class LeaderBoardUI : MonoBehaviour
     }
 
     /// <summary>
+    /// A tourney level button: a new tourney at that level against two different characters drawn
+    /// at random, which the dealer picker then reveals. Set up for single player and loaded as
+    /// LobbyButtons.loadLeaderBoardGame loads a saved tourney.
+    /// </summary>
+    public void StartLeaderBoardGame(int level)
+    {
+        string[] names = { CharacterNames.Name1Level0, CharacterNames.Name2Level0, CharacterNames.Name1Level1, CharacterNames.Name2Level1,
+            CharacterNames.Name1Level2, CharacterNames.Name2Level2, CharacterNames.Name1Level3, CharacterNames.Name2Level3,
+            CharacterNames.Name1Level4, CharacterNames.Name2Level4, CharacterNames.Name1Level5, CharacterNames.Name2Level5,
+            CharacterNames.Name1Level6, CharacterNames.Name2Level6 };
+        int first = Random.Range(0, names.Length);
+        PlayerProperties.PlayerProp.setupTableCustomNames(names[first], names[(first + Random.Range(1, names.Length)) % names.Length]);
+        CTLobbyManager.LM.SetUpPhotonForSinglePlayer();
+        setupTableLeaderBoardGame(level, true);
+        PlayerProperties.PlayerProp.GameInitiated = true;
+        LobbyButtons.LB.LoadScene("ChooseDealer");
+    }
+
+    /// <summary>
     /// Sets the Dealer rules of a tourney level: every level plays to 300 with the clubs and
     /// diamonds jacks worth 10 and 5 bags costing 50; Buccaneers add the hearts jack (takes a bag
     /// off) and a third jack; Captains play to 500 with 10 bags costing 100 and blind six unlimited.

@@ -79,17 +79,16 @@ public class ModesTests
         Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf));
     }
 
-    // A tourney (leaderboard) game from the start screen: the opponents as the tourney panel sets
-    // them (its buttons' handler is not in src/), the Swabs rules, and every seat `wins` games into
-    // the three-win tourney, as the profile holds a tourney under way.
+    // A tourney (leaderboard) game from the start screen: the panel's Swabs level button, and
+    // every seat `wins` games into the three-win tourney, as the profile holds a tourney under way.
     static void StartTheTourney(int wins)
     {
         LobbyTests.StartAsGuest();
-        Run("call LobbyButtons.openLeaderBoardGame", "call PlayerProperties.setupTableCustomNames Ami Zolin",
-            "call LeaderBoardUI.setupTableLeaderBoardGame 0 true");
-        PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { "Ami", "" + wins, "Zolin", "" + wins };
+        Run("call LobbyButtons.openLeaderBoardGame", "call LeaderBoardUI.StartLeaderBoardGame 0");
+        string[] names = PlayerProperties.PlayerProp.PlayersName;
+        PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { names[1], "" + wins, names[2], "" + wins };
         PlayerProperties.PlayerProp.leaderBoardVictoryTokens = wins;
-        Run("call CTLobbyManager.SetUpPhotonForSinglePlayer", "call LobbyButtons.LoadScene ChooseDealer", "wait 5");
+        Run("wait 5");
         Play.Deal();
         Assert.True(PlayerProperties.PlayerProp.isLeaderBoardGame);
         Assert.All(Dealer.CardDealer.gamePlayers, p => Assert.Equal(wins, p.getDoublins()));
