@@ -136,6 +136,7 @@ public class Dealer : MonoBehaviour
                     seat.SortHandAfterMultiSendLoad();
                 }
             }
+            PlayerTaunts.PlayerVoices.SetUpTaunter();
             return;
         }
         foreach (Player seat in gamePlayers)
@@ -150,6 +151,8 @@ public class Dealer : MonoBehaviour
                 PlayerTaunts.PlayerVoices.ChangePlayerHealth(seat.GuiPos, seat.PlayerHealth / 100f, true, false);
             }
         }
+        // The seats' talk: which are human (a name plate's tap) and the duel's health bars.
+        PlayerTaunts.PlayerVoices.SetUpTaunter();
         if (PlayerProperties.SINGLE_PLAYER)
         {
             PlayerTaunts.PlayerVoices.SetUpSinglePlayerDialoque();

@@ -330,6 +330,15 @@ public class ModesTests
         Assert.True(spoke);
     }
 
+    // A tap on an opponent's name plate: he answers in his bubble.
+    [Fact]
+    public void ATapOnAnOpponentsNamePlateOpensHisBubble()
+    {
+        Play.ToTheStoryTable(chapterDone: true);
+        Run("call PlayerTaunts.PlayTapCom 2", "wait 1");
+        Assert.NotNull(GameObject.Find("PlayerTaunts/LeftAdjustingChat"));
+    }
+
     // Chapter five plays with the turn timer: a human who lets it run out gets a bid of 4, and
     // then a card played for him.
     [Fact]
