@@ -169,7 +169,7 @@ public class ChatTests
             "call ChatButtons.SendChatMessage", "call ChatButtons.OpenChatButtons", "call ChatButtons.InstantChat greet" })
             Assert.Equal("", Host.Run(line));
         Assert.Contains("ChatButtons/ChatMessages: <color=lime>" + PlayerProperties.PlayerProp.myName + ": </color>Well met", Host.Run("texts"));
-        Assert.NotNull(GameObject.Find("Tutorial/Player1Speech"));
+        Assert.NotEqual("", GameObject.Find("Tutorial/Player1Speech/Speech").GetComponent<UnityEngine.UI.Text>().text.Trim());
         Assert.False(CT_Chat.ChatInstance.isConnectedToChat);
 
         foreach (string line in new[] { "call ChatButtons.ShowGlobalMessages true", "wait 1", "call ChatButtons.OpenChatButtons",
