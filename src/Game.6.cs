@@ -513,6 +513,8 @@ public partial class Game : MonoBehaviour {
 			}
 		} else {
 			WinningPlayer = strikeWinner;
+			// The local human who loses by a forfeit counts as set, so no finesse is scored.
+			humanUpset = strikeWinner.ID != dealer.DEALER_LOCALPLAYERID;
 		}
 		if (tallyScores) {
 			isSwashBuckling = CheckForSwashbuckle (humanUpset, humanSetBags, true, catchAwardPlayerSet);

@@ -234,11 +234,14 @@ public class ModesTests
         Assert.Equal(seats, Seats());
         Assert.Equal((300, 3), (Dealer.WINNING_SCORE, Dealer.DOUBLIN_WINS));
 
+        int finesses = PlayerProperties.PlayerProp.SwashBucklingCount;
         Run("call ButtonManager.showStrikeConfirmation", "call ButtonManager.HumanStrikesColors", "wait 2");
         Assert.True(Table.GameFinished);
         Player winner = Table.WinningPlayer;
         Assert.False(winner.IsHuman);
         Assert.Equal(1, winner.getDoublins());
+        // A forfeit is no finesse.
+        Assert.Equal(finesses, PlayerProperties.PlayerProp.SwashBucklingCount);
 
         Run("call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.openSingleplayer");
         Assert.Contains(winner.GetCutthroatName() + ": 1", Host.Run("texts"));
