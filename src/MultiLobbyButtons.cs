@@ -717,7 +717,7 @@ public class MultiLobbyButtons : MonoBehaviour
 
     /// <summary>
     /// Pushes the current UI values into the static Dealer settings. The Jack toggles change
-    /// MAX_JACKS by one each call, so the count depends on how many times this has run.
+    /// MAX_JACKS by one each call, so it is then set to the number of Jacks switched on.
     /// </summary>
     public void SetDefaultDealerValues()
     {
@@ -729,6 +729,7 @@ public class MultiLobbyButtons : MonoBehaviour
         toggleJackHearts();
         toggleJackClubs();
         toggleJackDiamonds();
+        Dealer.MAX_JACKS = (JackHearts.isOn ? 1 : 0) + (JackClubs.isOn ? 1 : 0) + (JackDiamonds.isOn ? 1 : 0);
     }
 
     /// <summary>

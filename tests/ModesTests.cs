@@ -75,7 +75,7 @@ public class ModesTests
         string screen = Host.Run("texts");
         Assert.Contains("Winning Score: 200", screen);
         Assert.Contains("CustomRulesPanel/NoBags/Text: -10", screen);
-        Assert.Equal("Jack_Hearts", Dealer.LOSE_BAG_NAME0);
+        Assert.Equal(("Jack_Hearts", 1), (Dealer.LOSE_BAG_NAME0, Dealer.MAX_JACKS));
         Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf));
     }
 
