@@ -333,13 +333,13 @@ public class ModesTests
         Assert.True(spoke);
     }
 
-    // A tap on an opponent's name plate, at the player's turn once the table talk is over: he
-    // answers in his bubble.
+    // A tap on an opponent's name plate at a custom table (no tutorial talk), at the player's turn
+    // once the table talk is over: he answers in his bubble.
     [Fact]
     public void ATapOnAnOpponentsNamePlateOpensHisBubble()
     {
         const string bubble = "PlayerTaunts/LeftAdjustingChat";
-        Play.ToTheStoryTable(chapterDone: true);
+        ToTheCustomTable();
         Assert.True(Play.Until(() => Play.MyPlayableCard() != null && GameObject.Find(bubble) == null && GameObject.Find("PlayerTaunts/RightAdjustingChat") == null, 120));
         Run("call PlayerTaunts.PlayTapCom 2");
         for (int t = 0; t < 20 && GameObject.Find(bubble) == null; t++) Run("wait 0.5");
