@@ -43,8 +43,7 @@ public class ModesTests
         Run(choices);
         Run("call CustomGameOptions.StartCustomGame", "wait 5");
         Assert.Equal("ChooseDealer", SceneManager.GetActiveScene().name);
-        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
-        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Play.Deal();
     }
 
     static void ToTheCustomTable()
@@ -76,22 +75,21 @@ public class ModesTests
         string screen = Host.Run("texts");
         Assert.Contains("Winning Score: 200", screen);
         Assert.Contains("CustomRulesPanel/NoBags/Text: -10", screen);
-        Assert.Equal("Jack_Hearts", Dealer.LOSE_BAG_NAME0);
+        Assert.Equal(("Jack_Hearts", 1), (Dealer.LOSE_BAG_NAME0, Dealer.MAX_JACKS));
         Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf));
     }
 
-    // A tourney (leaderboard) game from the start screen: the opponents as the tourney panel sets
-    // them (its buttons' handler is not in src/), the Swabs rules, and every seat `wins` games into
-    // the three-win tourney, as the profile holds a tourney under way.
+    // A tourney (leaderboard) game from the start screen: the panel's Swabs level button, and
+    // every seat `wins` games into the three-win tourney, as the profile holds a tourney under way.
     static void StartTheTourney(int wins)
     {
         LobbyTests.StartAsGuest();
-        Run("call LobbyButtons.openLeaderBoardGame", "call PlayerProperties.setupTableCustomNames Ami Zolin",
-            "call LeaderBoardUI.setupTableLeaderBoardGame 0 true");
-        PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { "Ami", "" + wins, "Zolin", "" + wins };
+        Run("call LobbyButtons.openLeaderBoardGame", "call LeaderBoardUI.StartLeaderBoardGame 0");
+        string[] names = PlayerProperties.PlayerProp.PlayersName;
+        PlayerProperties.PlayerProp.leaderBoardNameWins = new[] { names[1], "" + wins, names[2], "" + wins };
         PlayerProperties.PlayerProp.leaderBoardVictoryTokens = wins;
-        Run("call CTLobbyManager.SetUpPhotonForSinglePlayer", "call LobbyButtons.LoadScene ChooseDealer", "wait 5",
-            "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Run("wait 5");
+        Play.Deal();
         Assert.True(PlayerProperties.PlayerProp.isLeaderBoardGame);
         Assert.All(Dealer.CardDealer.gamePlayers, p => Assert.Equal(wins, p.getDoublins()));
     }
@@ -171,9 +169,7 @@ public class ModesTests
         {
             if (SceneManager.GetActiveScene().name == "ChooseDealer")
             {
-                Run("click 7_Spades", "wait 3");
-                if (SceneManager.GetActiveScene().name == "ChooseDealer") Run("call DealerPicker.StartGame");
-                Run("wait 3");
+                Play.Deal();
                 continue;
             }
             Assert.True(Play.Until(() => SceneManager.GetActiveScene().name != LevelManager.CUTTHROAT || Table.StoryBoardPanel.activeSelf));
@@ -207,6 +203,21 @@ public class ModesTests
         Assert.Null(GameObject.Find("Canvas/StoryBoardPanel"));
     }
 
+    // The player's game win that ends Grandfather's table (one more needed, and past the winning
+    // score): the summary shows the chapter's award with its gem.
+    [Fact]
+    public void WinningTheFirstChapterShowsTheChapterAwardAtTheSummary()
+    {
+        Play.ToTheStoryTable();
+        Player me = Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID];
+        me.SetDoublins = Dealer.DOUBLIN_WINS - 1;
+        me.setPlayerScore(Dealer.WINNING_SCORE + 200);
+        Assert.True(Play.Until(() => Table.GameFinished));
+        Assert.Same(me, Table.WinningPlayer);
+        Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf, 60));
+        Assert.Equal("50", GameObject.Find("SummaryCanvas/SummaryPanel/AwardPanel/Amount/Text").GetComponent<Text>().text);
+    }
+
     // A custom game quit with saving comes back with its hand and house rules; forfeited, the game
     // goes to an opponent; quit then without saving, the next game resumes at the dealer picker.
     [Fact]
@@ -223,17 +234,20 @@ public class ModesTests
         Assert.Equal(seats, Seats());
         Assert.Equal((300, 3), (Dealer.WINNING_SCORE, Dealer.DOUBLIN_WINS));
 
+        int finesses = PlayerProperties.PlayerProp.SwashBucklingCount;
         Run("call ButtonManager.showStrikeConfirmation", "call ButtonManager.HumanStrikesColors", "wait 2");
         Assert.True(Table.GameFinished);
         Player winner = Table.WinningPlayer;
         Assert.False(winner.IsHuman);
         Assert.Equal(1, winner.getDoublins());
+        // A forfeit is no finesse.
+        Assert.Equal(finesses, PlayerProperties.PlayerProp.SwashBucklingCount);
 
         Run("call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.openSingleplayer");
         Assert.Contains(winner.GetCutthroatName() + ": 1", Host.Run("texts"));
         Run("call CTLobbyManager.loadSinglePlayer", "wait 5");
         Assert.Equal("ChooseDealer", SceneManager.GetActiveScene().name);
-        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Play.Deal();
         Assert.Equal(1, Dealer.CardDealer.gamePlayers.Single(p => p.GetCutthroatName() == winner.GetCutthroatName()).getDoublins());
         Assert.True(PlayerProperties.PlayerProp.isCustomGame);
     }
@@ -319,6 +333,19 @@ public class ModesTests
         Assert.True(spoke);
     }
 
+    // A tap on an opponent's name plate at a custom table (no tutorial talk), at the player's turn
+    // once the table talk is over: he answers in his bubble.
+    [Fact]
+    public void ATapOnAnOpponentsNamePlateOpensHisBubble()
+    {
+        const string bubble = "PlayerTaunts/LeftAdjustingChat";
+        ToTheCustomTable();
+        Assert.True(Play.Until(() => Play.MyPlayableCard() != null && GameObject.Find(bubble) == null && GameObject.Find("PlayerTaunts/RightAdjustingChat") == null, 120));
+        Run("call PlayerTaunts.PlayTapCom 2");
+        for (int t = 0; t < 20 && GameObject.Find(bubble) == null; t++) Run("wait 0.5");
+        Assert.NotNull(GameObject.Find(bubble));
+    }
+
     // Chapter five plays with the turn timer: a human who lets it run out gets a bid of 4, and
     // then a card played for him.
     [Fact]
@@ -329,7 +356,8 @@ public class ModesTests
         (PlayerProperties.SINGLE_PLAYER_LEVEL, PlayerProperties.PlayerProp.levelCompletes[0]) = (PlayerProperties.StoryLevel.CHAPTER_5, 1);
         Run("call CTLobbyManager.openLevelSelect");
         Assert.True(GameObject.Find("Canvas/LevelSelectPanel/Level5").GetComponent<Button>().interactable);
-        Run("call CTLobbyManager.startStoryMode 5", "wait 5", "click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
+        Run("call CTLobbyManager.startStoryMode 5", "wait 5");
+        Play.Deal();
         for (int i = 0; i < 3; i++) Run("call Tutorial.TurnOffPanels", "wait 1");
         Assert.True(PlayerTaunts.PlayerVoices.UsingPlayTimer);
 
@@ -405,8 +433,7 @@ public class ModesTests
         var wins = Wins();
         Assert.Equal(4, wins.Sum(w => w.Item2));
         Assert.True(Play.Until(() => SceneManager.GetActiveScene().name == "ChooseDealer", 120));
-        Run("click 7_Spades", "wait 3", "call DealerPicker.StartGame", "wait 3");
-        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Play.Deal();
         Assert.Equal(wins, Wins());
     }
 }
