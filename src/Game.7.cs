@@ -1045,7 +1045,7 @@ public partial class Game : MonoBehaviour
 				if (card != null)
 				{
 					lastCardImages [i].GetComponent<Image> ().sprite = suitIcons [card.getSuit ()];
-					lastCardImages [i].GetComponentInChildren<Text> ().text = getLastCardName (card.getRank ());
+					lastCardImages [i].GetComponentInChildren<Text> (true).text = getLastCardName (card.getRank ());
 				}
 				else
 				{

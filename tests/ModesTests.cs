@@ -134,7 +134,7 @@ public class ModesTests
     }
 
     [Fact]
-    public void TheAutosaveResumesFromTheStartScreenWithTheSameHandScoresAndSeats()
+    public void TheAutosaveAndTheCloudSaveResumeFromTheStartScreenWithTheSameHandScoresAndSeats()
     {
         Play.ToTheStoryTable();
         // Into the second hand, at the human's turn to play after two tricks.
@@ -160,6 +160,13 @@ public class ModesTests
         Run("call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.loadSinglePlayer Before.dat", "wait 2");
         Assert.Equal(seats, Seats());
         Assert.NotNull(Play.MyPlayableCard());
+
+        // The same moment uploaded to the cloud and loaded from the start screen (its last-trick
+        // labels were looked up while hidden and threw).
+        Run("call Game.UploadGameToCloud", "wait 2", "call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.LoadGameFromCloudSave", "wait 5");
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Assert.Equal(seats, Seats());
+        Assert.All(Table.lastCardImages, image => Assert.True(image.activeSelf));
     }
 
     // The first chapter's tourney to its end, from the table: each game's story board is read and
