@@ -1805,6 +1805,11 @@ public class MultiLobbyButtons : MonoBehaviour
                 tourneyName = "Ranked 200";
             }
         }
+        // A paid match begins the daily challenge unless one is running.
+        if (tourneyType >= PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_SHORT && !PlayerProperties.PlayerProp.paidDailyStarted)
+        {
+            PlayFabControls.PFC.StartUserDailyAchPaidStartTime();
+        }
 
         // These Photon settings must be in place before ConnectUsingSettings below, because they
         // apply to the connection it opens.

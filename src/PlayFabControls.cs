@@ -223,8 +223,8 @@ public class PlayFabControls : MonoBehaviour
 
             PlayFabID = result.PlayFabId;
             Debug.Log ("OnDefaultLoginSuccess successful API call!");
-            FinishPlayerCombinedInfoSuccess (result.InfoResultPayload);
             SetUpPlayFabItems (true);
+            FinishPlayerCombinedInfoSuccess (result.InfoResultPayload);
         }
     }
 
@@ -288,8 +288,8 @@ public class PlayFabControls : MonoBehaviour
                 if(result.InfoResultPayload != null)
                     tempString += "-" + result.InfoResultPayload.AccountInfo.Created + "-" + result.InfoResultPayload.PlayerProfile.DisplayName;
                 CtAnalytics.CTA.analyticString = tempString;
-                FinishPlayerCombinedInfoSuccess(result.InfoResultPayload);
                 SetUpPlayFabItems(false);
+                FinishPlayerCombinedInfoSuccess(result.InfoResultPayload);
                 HelpBubbles.HB.DeviceAlreadyLinkedHelp();
                 PlayerProperties.PlayerProp.SavePlayerInfo();
             }
@@ -351,8 +351,8 @@ public class PlayFabControls : MonoBehaviour
                 CtAnalytics.CTA.analyticString = tempString;
 
                 PlayFabID = result.PlayFabId;
-                FinishPlayerCombinedInfoSuccess(result.InfoResultPayload);
                 SetUpPlayFabItems(true);
+                FinishPlayerCombinedInfoSuccess(result.InfoResultPayload);
                 CheckForNewDeviceSuccess(result.InfoResultPayload);
 
                 PlayerProperties.PlayerProp.myLogInInfo.logInType = 2;
@@ -1047,6 +1047,7 @@ public class PlayFabControls : MonoBehaviour
         {
             Debug.Log("CheckUserDailyAchPaidStartTimeSuccess");
             CheckUserDailyAchs(false); // we just started so start at end
+            MultiLobbyButtons.MLB.UpdateUserDailyAchStartTime();
         }
     }
 

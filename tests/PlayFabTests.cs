@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.IO;
+using PlayFab;
+using PlayFab.ClientModels;
 using Xunit;
 
 // The PlayFab jobs from the start screen, on the stand-in title.
@@ -67,6 +71,30 @@ public class PlayFabTests
         Host.Run("call PlayFabControls.PurchaseMultiplayerMatch RANKEDTOURNEY_LONG");
         Host.Run("wait 2");
         Assert.Equal(100 - PlayFabControls.multiplayerMatches["LongGame"].matchPrice, PlayerProperties.PlayerProp.myStats.playCurrency);
+    }
+
+    // Nothing began the daily challenge; one found done at login paid its reward, then threw on the
+    // price list that was not loaded yet, and the lobby kept the old Diamonds count.
+    [Fact]
+    public void APaidRankedSearchBeginsTheDailyChallengeAndOneFoundDoneAtLoginPaysIntoTheLobby()
+    {
+        LobbyTests.StartAsGuest();
+        foreach (string line in new[] { "call MultiLobbyButtons.ToggleLobbyManager", "wait 1", "call MultiLobbyButtons.SetRankedPlayText rank200", "call MultiLobbyButtons.StartRankedMatch", "wait 2" })
+            Host.Run(line);
+        Assert.True(PlayerProperties.PlayerProp.paidDailyStarted);
+
+        // The challenge's wins as the server holds them once it is done; then a new start of the
+        // program (its own folder, the stand-in's session and the price list not yet there).
+        PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "DPC", "3" } } }, r => { }, e => { });
+        Host.Run("wait 1");
+        Host.Run("quit");
+        string before = UnityEngine.Application.persistentDataPath, after = TestData.NewFolder();
+        foreach (string file in Directory.GetFiles(before)) File.Copy(file, Path.Combine(after, Path.GetFileName(file)));
+        CurrencySystem.PCPriceList = null;
+        Host.Start();
+        foreach (string line in new[] { "wait 3", "call HelpBubbles.CloseHelpBubble", "call MultiLobbyButtons.ToggleLobbyManager", "wait 1" })
+            Host.Run(line);
+        Assert.Contains("DiamondsCount/Text: 150", Host.Run("texts"));
     }
 
     // A second account befriends the first; the friends list is read again after each change.
