@@ -1004,6 +1004,7 @@ public class ButtonManager : MonoBehaviour {
 		AchievementPanel.SetActive(false);
 		if (Social.localUser.authenticated && PlayerProperties.PlayerProp.HasOfflineTourneyScores())
 		{
+			SocialAPI.SocialMe.CheckOfflineTourneyScores();
 			BM.QueLeaderBoardPopUp();
 		}
 		else

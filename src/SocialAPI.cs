@@ -229,6 +229,8 @@ public class SocialAPI : MonoBehaviour
             debugText.text = "ProcessAuthentication: success";
             Debug.Log("Authenticated, checking achievements");
             LobbyButtons.LB.ToggleGoogleSignedIn(true);
+            CheckOfflineAchievements();
+            CheckOfflineTourneyScores();
         }
         else
         {

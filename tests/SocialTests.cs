@@ -16,21 +16,22 @@ public class SocialTests
         return got;
     }
 
+    // The queues were never sent: nothing called their check on sign-in.
     [Fact]
-    public void AnAchievementReportedWhileSignedOutIsSentAfterSignIn()
+    public void AnAchievementAndATourneyScoreReportedWhileSignedOutAreSentAfterSignIn()
     {
         LobbyTests.StartAsGuest();
         Host.Run("call SocialAPI.CheckSignInWithGoogle");
         Assert.False(Social.localUser.authenticated);
         Host.Run("call SocialAPI.ReportLevelAchievement 2");
+        Host.Run("call LeaderBoardUI.ReportScore 1200 " + LeaderBoardUI.CaptainsLBBest + " false");
         Assert.True(PlayerProperties.PlayerProp.HasOfflineAchievement());
+        Assert.True(PlayerProperties.PlayerProp.HasOfflineTourneyScores());
 
         Host.Run("call SocialAPI.CheckSignInWithGoogle");
         Host.Run("wait 2");
-        Assert.Empty(Recorded());
-        Host.Run("call SocialAPI.CheckOfflineAchievements");
-        Host.Run("wait 2");
         Assert.False(PlayerProperties.PlayerProp.HasOfflineAchievement());
+        Assert.False(PlayerProperties.PlayerProp.HasOfflineTourneyScores());
         Assert.Equal(100.0, Recorded().Single(a => a.id == SocialAPI.Level_2_Complete).percentCompleted);
     }
 
@@ -54,12 +55,20 @@ public class SocialTests
         Assert.Equal(before + 1, UnityEngine.Analytics.Analytics.Events.Count(e => e.Key == "OrphanedAccount"));
     }
 
-    // The pop-ups for the tourney scores (24) and for a failed sign-in (25) lay beyond a table of 10.
+    // The pop-ups for the tourney scores (24) and for a failed sign-in (25) lay beyond a table of 10;
+    // the retry did not post the queued scores.
     [Fact]
     public void RetryingTheTourneyScoresShowsTheFailedSignInPopUp()
     {
         Play.ToTheStoryTable();
         Host.Run("call ButtonManager.ReActivateLeaderBoardPanel");
         Assert.Contains("ButtonManager/AchievementTitle: Authentication Failed!", Host.Run("texts"));
+
+        // A score that the service refused stays queued (as LeaderBoardUI.ReportScore queues it); the retry posts it.
+        PlayerProperties.PlayerProp.AddOfflineTourneyScores(LeaderBoardUI.CaptainsLBBest, 1200);
+        Host.Run("call ButtonManager.ReActivateLeaderBoardPanel");
+        Host.Run("wait 1");
+        Assert.False(PlayerProperties.PlayerProp.HasOfflineTourneyScores());
+        Assert.Contains("ButtonManager/AchievementTitle: Final Tourney Scores", Host.Run("texts"));
     }
 }
