@@ -1225,10 +1225,10 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 		return false;
 	}
 
-	public void RemoveFriend(string friendID)
+	public void RemoveFriend(string friendName, string friendID)
 	{
 		//Remove from nameBased friends list
-		chatClient.RemoveFriends (new string[]{friendID});
+		chatClient.RemoveFriends (new string[]{friendName});
 		//Remove from playfabFriendsBased list
 		statusOfFriends.RemoveAll(item => item.PlayFabID == friendID);
 	}

@@ -234,7 +234,7 @@ public class LobbyFriendsPanel : MonoBehaviour
             if (friend != null)
             {
                 Destroy(friend);
-                CT_Chat.ChatInstance.RemoveFriend(friend.GetComponent<FriendProfile>().friendPlayFabID);
+                CT_Chat.ChatInstance.RemoveFriend(examiningFriendID, friend.GetComponent<FriendProfile>().friendPlayFabID);
                 Debug.Log("Friend removed");
             }
             CloseFriendOptions();

@@ -115,17 +115,24 @@ public class ChatTests
         Assert.NotNull(friend.Got("GI", "Join"));
     }
 
-    // A removed friend stayed in the chat's list, so asking them again said "already friends".
+    // A removed friend stayed in the chat's list, so asking them again said "already friends"; the
+    // chat client was handed the PlayFab id for the name it held, so a friend added back never
+    // showed online.
     [Fact]
     public void ARemovedFriendLeavesTheChatsFriendList()
     {
         string first = TwoAccountsAndChatAtStartScreen();
+        new Friend(first);
         Host.Run("call PlayFabControls.AddFriendByDisplayName " + first);
         Host.Run("wait 2");
         Host.Run("call ProfilePanel.OpenFriendProfilePanel " + first + " id false");
         Host.Run("call LobbyFriendsPanel.RemoveFriend");
         Host.Run("wait 2");
         Assert.False(CT_Chat.ChatInstance.CheckIfFriendsByName(first));
+
+        Host.Run("call PlayFabControls.AddFriendByDisplayName " + first);
+        Host.Run("wait 2");
+        Assert.Equal(ChatUserStatus.Online, CT_Chat.ChatInstance.statusOfFriends.Find(f => f.chatName == first).Status);
     }
 
     [Fact]
