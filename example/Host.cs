@@ -1,5 +1,5 @@
 // The host's part of the start: registers the scene builders, loads the splash and carries out the
-// player's commands (wait, call, click, set, key, texts, scene, quit) between frames.
+// player's commands (wait, call, click, set, key, load, press, texts, scene, quit) between frames.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -37,6 +37,8 @@ public static class Host
                 case "click": Engine.Click(Find(rest)); break;
                 case "set": Set(Find(words[1]), string.Join(" ", words.Skip(2))); break;
                 case "key": Engine.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
+                case "load": SceneManager.LoadScene(rest); break;
+                case "press": (Object.FindObjectOfType<Facebook.Unity.Example.MenuBase>() ?? throw new ArgumentException("no live menu")).Press(rest); break;
                 case "texts": return Texts();
                 case "scene": return Scene();
                 case "quit": Engine.Quit(); Quitting = true; return "";

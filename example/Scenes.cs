@@ -17,6 +17,9 @@ public static partial class Scenes
         SceneManager.RegisterBuilder(LevelManager.STARTSCREEN, BuildStartScreen);
         SceneManager.RegisterBuilder("ChooseDealer", BuildChooseDealer);
         SceneManager.RegisterBuilder(LevelManager.CUTTHROAT, BuildTable);
+        // The Facebook SDK sample's menus, each in a scene of its own as the sample's main menu opens them.
+        foreach (string menu in new[] { "AccessTokenMenu", "AppLinks" })
+            SceneManager.RegisterBuilder(menu, () => Make(menu, typeof(Game).Assembly.GetType("Facebook.Unity.Example." + menu)));
     }
 
     static GameObject Make(string name, params Type[] components)

@@ -36,7 +36,7 @@ public class AdsTests
     }
 
     // What the program prints while the given commands run.
-    static string Printed(Action run)
+    internal static string Printed(Action run)
     {
         var printed = new System.IO.StringWriter();
         System.IO.TextWriter console = Console.Out;

@@ -45,6 +45,26 @@ public class SocialTests
         Assert.Contains("Facebook/myProfileName: " + System.Environment.UserName, Host.Run("texts"));
     }
 
+    // Nothing made the SDK sample's menus: the host opens their scenes and presses their buttons.
+    [Fact]
+    public void TheSampleMenusRefreshTheAccessTokenBeforeAndAfterALoginAndGetTheAppLink()
+    {
+        LobbyTests.StartAsGuest();
+        string before = AdsTests.Printed(() => { Host.Run("load AccessTokenMenu"); Host.Run("press Refresh Access Token"); Host.Run("wait 1"); });
+        Assert.Contains("Error Response: | No current access token to refresh.", before);
+
+        Host.Run("load " + LevelManager.STARTSCREEN);
+        Host.Run("wait 3");
+        Host.Run("call CTFacebook.FBLogin");
+        Host.Run("wait 2");
+        string token = Facebook.Unity.AccessToken.CurrentAccessToken.TokenString;
+        string after = AdsTests.Printed(() => { Host.Run("load AccessTokenMenu"); Host.Run("press Refresh Access Token"); Host.Run("wait 1"); });
+        Assert.Contains("Success Response: | {\"user_id\":\"" + Facebook.Unity.AccessToken.CurrentAccessToken.UserId, after);
+        Assert.NotEqual(token, Facebook.Unity.AccessToken.CurrentAccessToken.TokenString);
+
+        Assert.Contains("Success Response: | {}", AdsTests.Printed(() => { Host.Run("load AppLinks"); Host.Run("press Get App Link"); Host.Run("wait 1"); }));
+    }
+
     [Fact]
     public void UnlinkingTheDeviceRecordsAPotentialOrphanedAccount()
     {
