@@ -71,6 +71,9 @@ namespace Facebook.Unity
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return loaded && AccessToken.CurrentAccessToken != null; } }
 
+        // A new start of the host is a new process: the SDK is not loaded and holds no session.
+        internal static void ResetState() { loaded = false; IsInitialized = false; localUserId = null; AccessToken.CurrentAccessToken = null; }
+
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
             loaded = true;

@@ -41,6 +41,7 @@ namespace UnityEngine
             Resources.ResetState();
             Triggers.ResetState();
             ExitGames.Client.Photon.Chat.ChatClient.ResetServer();
+            Facebook.Unity.FB.ResetState();
             QuitRequested = false;
         }
 
