@@ -146,7 +146,7 @@ public class CTRoomManager : MonoBehaviour
 	/// <summary>
 	/// Fixed quick-match values that overwrite whatever the static Dealer fields held before.
 	/// </summary>
-	void SetQuickMatchRules()
+	public void SetQuickMatchRules()
 	{
 		Dealer.WINNING_SCORE = 300;
 		Dealer.WINNING_HANDS = 0;

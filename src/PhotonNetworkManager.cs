@@ -27,6 +27,8 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     const string DISCONNECTED_TEXT = "Player has disconnected,\ntrying to reconnect...";
     // Percent added to a ranked reward for each opponent who strikes his colors.
     const int KNOCKOUT_AWARD = 50;
+    // The free match has no catalog entry: the lobby offers it to 150 points.
+    const int FREE_MATCH_SCORE = 150;
 
     public static PhotonNetworkManager PNM;
     public static PhotonView PV;
@@ -536,9 +538,13 @@ public class PhotonNetworkManager : Photon.PunBehaviour
         }
     }
 
-    // No ranked table has a free seat: open one and wait for the opponents.
+    // No ranked table has a free seat: open one with the chosen match's rules (the quick match's,
+    // to the match's score) and wait for the opponents.
     void OnPhotonRandomJoinFailed()
     {
+        CTRoomManager.RM.SetQuickMatchRules();
+        Dealer.WINNING_SCORE = SelectedRankedTourneyType == RankedTourneyType.RANKEDTOURNEY_FREE ? FREE_MATCH_SCORE
+            : PlayFabControls.multiplayerMatches[SelectedRankedTourneyType == RankedTourneyType.RANKEDTOURNEY_LONG ? "LongGame" : "ShortGame"].matchScore;
         CreateRoom(null, false, Dealer.MAXPLAYERS, 0, string.Empty);
     }
 

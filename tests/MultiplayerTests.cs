@@ -92,7 +92,7 @@ public class MultiplayerTests
         Assert.Contains("You need more Diamonds", Run("texts"));
 
         Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.SetRankedPlayText rank200", "call MultiLobbyButtons.StartRankedMatch", "wait 2");
-        Assert.Equal((int)PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_SHORT, Prop("RP"));
+        Assert.Equal(new object[] { (int)PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_SHORT, 200 }, new[] { Prop("RP"), Prop("WS") });
         Assert.Equal(3, PhotonNetwork.room.MaxPlayers);
         Assert.True(PhotonNetwork.room.IsVisible);
         Assert.Contains("Finding opponent", Run("texts"));
