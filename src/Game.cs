@@ -634,13 +634,6 @@ public partial class Game : MonoBehaviour
 	//add accolades to the client
 	public void SaveGame(bool AutoSave, bool isMulti, string saveName, bool savePlayerStats = false, SaveGameType saveType = SaveGameType.SAVEGAME_NOTYPE)
 	{
-		// Only single player writes a full game state; in multiplayer this returns before anything
-		// is touched.
-		if (!PlayerProperties.SINGLE_PLAYER)
-		{
-			return;
-		}
-
 		if (M_PlayersReady > InitialManager.MAX_HUMAN_PLAYERS)
 		{
 			// Skips the save once more players report ready than there are human seats, so a stray

@@ -849,7 +849,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     [PunRPC]
     void RpcManualSaveGame(string timeStamp)
     {
-        Game.CardGame.SaveGameForDealer(false, true, timeStamp, false, SaveGameType.SAVEGAME);
+        Game.CardGame.SaveGame(false, true, timeStamp, false, SaveGameType.SAVEGAME);
     }
     #endregion
 }

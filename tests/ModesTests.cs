@@ -113,7 +113,7 @@ public class ModesTests
     }
 
     // Each seat as the table holds it: name, place, score, bid, tricks, bags and its unplayed cards.
-    static string[] Seats() => Dealer.CardDealer.gamePlayers.Select(p => string.Join(" ", p.GetCutthroatName(), p.GuiPos, p.getPlayerScore(),
+    internal static string[] Seats() => Dealer.CardDealer.gamePlayers.Select(p => string.Join(" ", p.GetCutthroatName(), p.GuiPos, p.getPlayerScore(),
         p.getMyBidString(), p.getTricks(), p.getBags(), string.Join(",", Dealer.CardDealer.Deck.Where(c => c.OwnerID == p.ID && !c.IsPlayed).Select(c => c.name).OrderBy(n => n)))).ToArray();
 
     // A tourney resumed from the start screen goes straight to the table, which never loaded its save.

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -79,6 +80,33 @@ public class MultiplayerTests
             "call MultiLobbyButtons.DeleteSave", "wait 1");
         Assert.False(File.Exists(path));
         Assert.DoesNotContain("Ann VS Bob", Run("texts"));
+    }
+
+    // Loads the only multiplayer save into a room for its humans, from the start screen's lobby.
+    static void LoadTheSave() => Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.OpenLoadGamePanel", "call MultiGameButton.SetSaveToLoad",
+        "set MultiLobbyButtons/IF_MultiSaveRoomName Resume1", "call MultiLobbyButtons.CreateSaveRoom", "wait 5");
+
+    // A multiplayer save wrote the dealer's record, without cards, and threw when loaded; and at a
+    // multiplayer table the save returned before writing anything.
+    [Fact]
+    public void AMultiplayerSaveLoadsWithTheSameHandsAndScores()
+    {
+        Play.ToTheStoryTable(chapterDone: true);
+        Assert.True(Play.Until(() => Game.CardGame.HandsPlayed == 1 && Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 2 && Play.MyPlayableCard() != null));
+        string[] seats = ModesTests.Seats();
+        Run("call ButtonManager.ManualSaveGame", "wait 1", "call ButtonManager.quiteToMainMenuNoSave", "wait 5");
+        LoadTheSave();
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Assert.False(PlayerProperties.SINGLE_PLAYER);
+        Assert.Equal(seats, ModesTests.Seats());
+
+        // Saved again at this multiplayer table, in place of the first save.
+        string folder = Application.persistentDataPath + "/Multiplayer";
+        foreach (string file in Directory.GetFiles(folder)) File.Delete(file);
+        Run("call ButtonManager.ManualSaveGame", "wait 1", "call ButtonManager.quiteToMainMenuNoSave", "wait 5");
+        Assert.Single(Directory.GetFiles(folder));
+        LoadTheSave();
+        Assert.Equal(seats, ModesTests.Seats());
     }
 
     // The long ranked match was let through on the short match's price.
