@@ -569,6 +569,19 @@ public class PhotonNetworkManager : Photon.PunBehaviour
         }
         if (!LevelManager.LM.IsAtCutthroat)
         {
+            // A joiner of a saved table finds his seat in his own copy of the save (every table
+            // saved it under the same name); the master sends him the game once the table loads.
+            if (!PhotonNetwork.isMasterClient && PhotonNetwork.room.CustomProperties["SN"] is string saveName)
+            {
+                if (!MultiLobbyButtons.MLB.CheckForMatchingSavedGame(saveName))
+                {
+                    MultiLobbyButtons.MLB.CancelRoom();
+                    HelpBubbles.HB.RoomErrorNoMatch();
+                    return;
+                }
+                MultiLobbyButtons.MULTI_SAVE_FILE_NAME = saveName;
+                MultiLobbyButtons.MLB.JoinNamedMultiPlayer();
+            }
             MultiLobbyButtons.MLB.ShowWaitingPanel();
         }
         if (PhotonNetwork.isMasterClient)
