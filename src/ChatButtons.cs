@@ -287,7 +287,7 @@ public class ChatButtons : MonoBehaviour
 			PhotonNetworkManager.PV.RPC("RpcSendPlayerComment", PhotonTargets.Others, new object[]
 			{
 				Dealer.CardDealer.DEALER_LOCALPLAYERID,
-				tauntType
+				(int)tauntType
 			});
 			Tutorial.tutorialPanel.PlayerChats(this.GetLocalPlayerInstantChat(tauntType), string.Empty, 1);
 		}

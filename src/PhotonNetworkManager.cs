@@ -74,7 +74,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
         PNM = this;
         PV = photonView != null ? photonView : gameObject.AddComponent<PhotonView>();
         DontDestroyOnLoad(gameObject);
-        SceneManager.sceneLoaded += (scene, mode) => { if (this && scene.name == LevelManager.STARTSCREEN) CheckForInterruptedMatch(); };
+        SceneManager.sceneLoaded += (scene, mode) => { if (this && LevelManager.LM.IsAtStartScreen) CheckForInterruptedMatch(); };
     }
 
     #region Rooms
@@ -117,6 +117,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     public void JoinRoom(string roomName)
     {
         PlayerProperties.SINGLE_PLAYER = false;
+        PhotonNetwork.automaticallySyncScene = true;
         SetLocalPlayersName();
         PhotonNetwork.JoinRoom(roomName);
     }
@@ -852,10 +853,10 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     }
 
     [PunRPC]
-    void RpcSendPlayerComment(int seat, PlayerTaunts.TauntType taunt)
+    void RpcSendPlayerComment(int seat, int taunt)
     {
         int pos = Dealer.CardDealer.gamePlayers[seat].GuiPos;
-        Tutorial.tutorialPanel.PlayerChats(PlayerTaunts.PlayerVoices.GetAvatarCommentAt(taunt, pos), string.Empty, pos);
+        Tutorial.tutorialPanel.PlayerChats(PlayerTaunts.PlayerVoices.GetAvatarCommentAt((PlayerTaunts.TauntType)taunt, pos), string.Empty, pos);
     }
 
     // Every table saves the match under the same time stamp (seconds since 1970).

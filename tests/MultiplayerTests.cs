@@ -139,6 +139,21 @@ public class MultiplayerTests
         Assert.Equal(new[] { PlayFabControls.PFC.PlayFabID, null, "-1" }, PhotonNetworkManager.PNM.gamePlayersNetworkID);
     }
 
+    // A match cut off by closing the app was looked for only on the start screen that a game
+    // returns to, not on the one that the app opens.
+    [Fact]
+    public void AColdStartTriesToRejoinACutOffMatchAndForgetsItWhenItsRoomIsGone()
+    {
+        LobbyTests.StartAsGuest();
+        Run("quit");
+        string info = Application.persistentDataPath + "/networkinfo.dat";
+        using (FileStream file = File.Create(info)) new BinaryFormatter().Serialize(file, new NetworkCardGameInfo { networkRoomName = "Table1", cutthroatID = 1 });
+        Host.Start();
+        Run("wait 2");
+        Assert.Contains("Failed to rejoin previous mutiplayer match", Run("texts"));
+        Assert.False(File.Exists(info));
+    }
+
     // Opening the room list did not connect, so a join by name waited 30 s for a lobby that never
     // came; and on the first start screen a failed join was told as a failed rejoin of a match.
     [Fact]
@@ -149,5 +164,7 @@ public class MultiplayerTests
             "set MultiLobbyButtons/PrivateRoomName NoSuchTable", "call MultiLobbyButtons.JoinPrivateRoom", "wait 1");
         Assert.Contains("That table name does not exist", Run("texts"));
         Assert.False(PhotonNetwork.inRoom);
+        // A joiner follows the master's scene loads, as a creator does.
+        Assert.True(PhotonNetwork.automaticallySyncScene);
     }
 }
