@@ -1,13 +1,13 @@
-// The multiplayer lobby's inputs on the start screen: the player's name field, the house-rule
-// sliders with their ranges and the rule toggles, each wired to its MultiLobbyButtons handler,
-// and the saved-game button prefab.
+// The multiplayer lobby's inputs on the start screen: the player's name field, the table's name
+// field, the house-rule sliders with their ranges and the rule toggles, each wired to its
+// MultiLobbyButtons handler, the room list and the saved-game button prefab.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    static void MultiLobbyInputs(MultiLobbyButtons multi)
+    static void MultiLobbyInputs(MultiLobbyButtons multi, PhotonNetworkManager network)
     {
         // The name is typed into a field whose text component is the UserName label.
         InputField nameField = LobbyPart(multi.gameObject, "UserNameField", true, typeof(InputField)).GetComponent<InputField>();
@@ -15,6 +15,13 @@ public static partial class Scenes
         nameField.onValueChanged.AddListener(text => userName.text = text);
         nameField.onEndEdit.AddListener(text => multi.SetUsersName());
         Set(multi, "UserName", userName);
+
+        // The create-table panel, shut until opened; the table's name, checked once typed: a name
+        // enables the panel's Create button.
+        Set(multi, "CreateTablePanel", LobbyPart(multi.gameObject, "CreateTablePanel", false));
+        InputField tableName = LobbyPart(multi.gameObject, "IF_NameTheRoom", true, typeof(InputField)).GetComponent<InputField>();
+        tableName.onEndEdit.AddListener(text => multi.RoomNameChanged());
+        Set(multi, "IF_NameTheRoom", tableName);
 
         // Points in hundreds (300), tourney wins (3), bags (0 none, 1 five, 2 ten), blind sixes (-1 any, 0 none).
         RuleSlider(multi, "WinningScoreSlider", 1, 10, 3, multi.changeWinningScore);
@@ -25,6 +32,15 @@ public static partial class Scenes
         RuleToggle(multi, "JackClubs", multi.toggleJackClubs);
         RuleToggle(multi, "JackDiamonds", multi.toggleJackDiamonds);
         RuleToggle(multi, "JackHearts", multi.toggleJackHearts);
+
+        // The room list, shut until opened: the network manager makes its rows, a RoomButton (with
+        // its label) for each room, in the list's content.
+        GameObject roomList = LobbyPart(multi.gameObject, "RoomListScroll", false);
+        Set(multi, "RoomListScroll", roomList);
+        GameObject content = LobbyPart(LobbyPart(LobbyPart(LobbyPart(roomList, "RoomListScroll", true), "Scroll View", true), "Viewport", true), "Content", true);
+        Engine.CodeMadeChildren(content);
+        network.RoomListContent = content.transform;
+        network.RoomButton = LobbyPrefab("RoomButton", typeof(Button));
 
         // The saved-game button (a Button with its MultiGameButton) that the load panel lists once a save file.
         GameObject saveButton = LobbyPrefab("MultiSaveGameButton", typeof(MultiGameButton));

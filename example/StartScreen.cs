@@ -62,7 +62,7 @@ public static partial class Scenes
     static void BuildLobby()
     {
         GameObject canvas = Make("Canvas");
-        Make("PhotonNetworkManager", typeof(PhotonNetworkManager));
+        PhotonNetworkManager network = Make("PhotonNetworkManager", typeof(PhotonNetworkManager)).GetComponent<PhotonNetworkManager>();
 
         // Pop-ups and the sign-in wait overlay, shut until the code opens them.
         HelpBubbles help = LobbyPart(canvas, "HelpBubbles", true, typeof(HelpBubbles)).GetComponent<HelpBubbles>();
@@ -108,7 +108,9 @@ public static partial class Scenes
         Text wins = LobbyPart(multi.gameObject, "TourneyWins", true, typeof(Text)).GetComponent<Text>();
         wins.text = "3";
         Set(multi, "TourneyWins", wins);
-        MultiLobbyInputs(multi);
+        // The room list is wired to the network manager that the lobby uses: the one kept from an
+        // earlier scene, else this scene's.
+        MultiLobbyInputs(multi, PhotonNetworkManager.PNM ? PhotonNetworkManager.PNM : network);
         LobbyChat(multi);
 
         // The store: its panel, the item and confirmation buttons, and the two button prefabs.

@@ -24,7 +24,10 @@ public class MultiplayerTests
     {
         LobbyTests.StartAsGuest();
         Run("call MultiLobbyButtons.ToggleLobbyManager", "set MultiLobbyButtons/UserNameField Bobby", "call MultiLobbyButtons.ToggleCreateTablePanel",
-            "set MultiLobbyButtons/IF_NameTheRoom Table1", "set MultiLobbyButtons/T_SetPrivate true", "set MultiLobbyButtons/WinningScoreSlider 5",
+            "set MultiLobbyButtons/IF_NameTheRoom Table1");
+        // A new player has no favourite table name: the Create button is enabled by the name typed.
+        Assert.True(GameObject.Find("MultiLobbyButtons/CreateTableButton").GetComponent<UnityEngine.UI.Button>().interactable);
+        Run("set MultiLobbyButtons/T_SetPrivate true", "set MultiLobbyButtons/WinningScoreSlider 5",
             "set MultiLobbyButtons/TourneyBagsSlider 1", "set MultiLobbyButtons/JackClubs true", "set MultiLobbyButtons/Blind6Slider 2",
             "call MultiLobbyButtons.setOpponent2", "call MultiLobbyButtons.setOpponents 3", "call MultiLobbyButtons.CreateRoom", "wait 2");
 
@@ -160,7 +163,10 @@ public class MultiplayerTests
     public void JoiningATableByAMissingNameSaysThatItDoesNotExist()
     {
         LobbyTests.StartAsGuest();
-        Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.ToggleRoomList", "wait 1",
+        // The list's rows are made in the list, which is shut until opened.
+        Run("call MultiLobbyButtons.ToggleLobbyManager");
+        Assert.False(PhotonNetworkManager.PNM.RoomListContent.gameObject.activeInHierarchy);
+        Run("call MultiLobbyButtons.ToggleRoomList", "wait 1",
             "set MultiLobbyButtons/PrivateRoomName NoSuchTable", "call MultiLobbyButtons.JoinPrivateRoom", "wait 1");
         Assert.Contains("That table name does not exist", Run("texts"));
         Assert.False(PhotonNetwork.inRoom);
