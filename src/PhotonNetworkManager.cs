@@ -27,6 +27,8 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     const string DISCONNECTED_TEXT = "Player has disconnected,\ntrying to reconnect...";
     // Percent added to a ranked reward for each opponent who strikes his colors.
     const int KNOCKOUT_AWARD = 50;
+    // The free match has no catalog entry: the lobby offers it to 150 points.
+    const int FREE_MATCH_SCORE = 150;
 
     public static PhotonNetworkManager PNM;
     public static PhotonView PV;
@@ -72,7 +74,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
         PNM = this;
         PV = photonView != null ? photonView : gameObject.AddComponent<PhotonView>();
         DontDestroyOnLoad(gameObject);
-        SceneManager.sceneLoaded += (scene, mode) => { if (this && scene.name == LevelManager.STARTSCREEN) CheckForInterruptedMatch(); };
+        SceneManager.sceneLoaded += (scene, mode) => { if (this && LevelManager.LM.IsAtStartScreen) CheckForInterruptedMatch(); };
     }
 
     #region Rooms
@@ -115,6 +117,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     public void JoinRoom(string roomName)
     {
         PlayerProperties.SINGLE_PLAYER = false;
+        PhotonNetwork.automaticallySyncScene = true;
         SetLocalPlayersName();
         PhotonNetwork.JoinRoom(roomName);
     }
@@ -536,9 +539,13 @@ public class PhotonNetworkManager : Photon.PunBehaviour
         }
     }
 
-    // No ranked table has a free seat: open one and wait for the opponents.
+    // No ranked table has a free seat: open one with the chosen match's rules (the quick match's,
+    // to the match's score) and wait for the opponents.
     void OnPhotonRandomJoinFailed()
     {
+        CTRoomManager.RM.SetQuickMatchRules();
+        Dealer.WINNING_SCORE = SelectedRankedTourneyType == RankedTourneyType.RANKEDTOURNEY_FREE ? FREE_MATCH_SCORE
+            : PlayFabControls.multiplayerMatches[SelectedRankedTourneyType == RankedTourneyType.RANKEDTOURNEY_LONG ? "LongGame" : "ShortGame"].matchScore;
         CreateRoom(null, false, Dealer.MAXPLAYERS, 0, string.Empty);
     }
 
@@ -563,6 +570,19 @@ public class PhotonNetworkManager : Photon.PunBehaviour
         }
         if (!LevelManager.LM.IsAtCutthroat)
         {
+            // A joiner of a saved table finds his seat in his own copy of the save (every table
+            // saved it under the same name); the master sends him the game once the table loads.
+            if (!PhotonNetwork.isMasterClient && PhotonNetwork.room.CustomProperties["SN"] is string saveName)
+            {
+                if (!MultiLobbyButtons.MLB.CheckForMatchingSavedGame(saveName))
+                {
+                    MultiLobbyButtons.MLB.CancelRoom();
+                    HelpBubbles.HB.RoomErrorNoMatch();
+                    return;
+                }
+                MultiLobbyButtons.MULTI_SAVE_FILE_NAME = saveName;
+                MultiLobbyButtons.MLB.JoinNamedMultiPlayer();
+            }
             MultiLobbyButtons.MLB.ShowWaitingPanel();
         }
         if (PhotonNetwork.isMasterClient)
@@ -833,17 +853,17 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     }
 
     [PunRPC]
-    void RpcSendPlayerComment(int seat, PlayerTaunts.TauntType taunt)
+    void RpcSendPlayerComment(int seat, int taunt)
     {
         int pos = Dealer.CardDealer.gamePlayers[seat].GuiPos;
-        Tutorial.tutorialPanel.PlayerChats(PlayerTaunts.PlayerVoices.GetAvatarCommentAt(taunt, pos), string.Empty, pos);
+        Tutorial.tutorialPanel.PlayerChats(PlayerTaunts.PlayerVoices.GetAvatarCommentAt((PlayerTaunts.TauntType)taunt, pos), string.Empty, pos);
     }
 
     // Every table saves the match under the same time stamp (seconds since 1970).
     [PunRPC]
     void RpcManualSaveGame(string timeStamp)
     {
-        Game.CardGame.SaveGameForDealer(false, true, timeStamp, false, SaveGameType.SAVEGAME);
+        Game.CardGame.SaveGame(false, true, timeStamp, false, SaveGameType.SAVEGAME);
     }
     #endregion
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,7 +24,10 @@ public class MultiplayerTests
     {
         LobbyTests.StartAsGuest();
         Run("call MultiLobbyButtons.ToggleLobbyManager", "set MultiLobbyButtons/UserNameField Bobby", "call MultiLobbyButtons.ToggleCreateTablePanel",
-            "set MultiLobbyButtons/IF_NameTheRoom Table1", "set MultiLobbyButtons/T_SetPrivate true", "set MultiLobbyButtons/WinningScoreSlider 5",
+            "set MultiLobbyButtons/IF_NameTheRoom Table1");
+        // A new player has no favourite table name: the Create button is enabled by the name typed.
+        Assert.True(GameObject.Find("MultiLobbyButtons/CreateTableButton").GetComponent<UnityEngine.UI.Button>().interactable);
+        Run("set MultiLobbyButtons/T_SetPrivate true", "set MultiLobbyButtons/WinningScoreSlider 5",
             "set MultiLobbyButtons/TourneyBagsSlider 1", "set MultiLobbyButtons/JackClubs true", "set MultiLobbyButtons/Blind6Slider 2",
             "call MultiLobbyButtons.setOpponent2", "call MultiLobbyButtons.setOpponents 3", "call MultiLobbyButtons.CreateRoom", "wait 2");
 
@@ -81,6 +85,33 @@ public class MultiplayerTests
         Assert.DoesNotContain("Ann VS Bob", Run("texts"));
     }
 
+    // Loads the only multiplayer save into a room for its humans, from the start screen's lobby.
+    static void LoadTheSave() => Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.OpenLoadGamePanel", "call MultiGameButton.SetSaveToLoad",
+        "set MultiLobbyButtons/IF_MultiSaveRoomName Resume1", "call MultiLobbyButtons.CreateSaveRoom", "wait 5");
+
+    // A multiplayer save wrote the dealer's record, without cards, and threw when loaded; and at a
+    // multiplayer table the save returned before writing anything.
+    [Fact]
+    public void AMultiplayerSaveLoadsWithTheSameHandsAndScores()
+    {
+        Play.ToTheStoryTable(chapterDone: true);
+        Assert.True(Play.Until(() => Game.CardGame.HandsPlayed == 1 && Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 2 && Play.MyPlayableCard() != null));
+        string[] seats = ModesTests.Seats();
+        Run("call ButtonManager.ManualSaveGame", "wait 1", "call ButtonManager.quiteToMainMenuNoSave", "wait 5");
+        LoadTheSave();
+        Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
+        Assert.False(PlayerProperties.SINGLE_PLAYER);
+        Assert.Equal(seats, ModesTests.Seats());
+
+        // Saved again at this multiplayer table, in place of the first save.
+        string folder = Application.persistentDataPath + "/Multiplayer";
+        foreach (string file in Directory.GetFiles(folder)) File.Delete(file);
+        Run("call ButtonManager.ManualSaveGame", "wait 1", "call ButtonManager.quiteToMainMenuNoSave", "wait 5");
+        Assert.Single(Directory.GetFiles(folder));
+        LoadTheSave();
+        Assert.Equal(seats, ModesTests.Seats());
+    }
+
     // The long ranked match was let through on the short match's price.
     [Fact]
     public void RankedMatchmakingOpensARoomOfItsTypeUnlessTheBalanceIsBelowThatTypesFee()
@@ -92,7 +123,7 @@ public class MultiplayerTests
         Assert.Contains("You need more Diamonds", Run("texts"));
 
         Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.SetRankedPlayText rank200", "call MultiLobbyButtons.StartRankedMatch", "wait 2");
-        Assert.Equal((int)PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_SHORT, Prop("RP"));
+        Assert.Equal(new object[] { (int)PhotonNetworkManager.RankedTourneyType.RANKEDTOURNEY_SHORT, 200 }, new[] { Prop("RP"), Prop("WS") });
         Assert.Equal(3, PhotonNetwork.room.MaxPlayers);
         Assert.True(PhotonNetwork.room.IsVisible);
         Assert.Contains("Finding opponent", Run("texts"));
@@ -111,15 +142,35 @@ public class MultiplayerTests
         Assert.Equal(new[] { PlayFabControls.PFC.PlayFabID, null, "-1" }, PhotonNetworkManager.PNM.gamePlayersNetworkID);
     }
 
+    // A match cut off by closing the app was looked for only on the start screen that a game
+    // returns to, not on the one that the app opens.
+    [Fact]
+    public void AColdStartTriesToRejoinACutOffMatchAndForgetsItWhenItsRoomIsGone()
+    {
+        LobbyTests.StartAsGuest();
+        Run("quit");
+        string info = Application.persistentDataPath + "/networkinfo.dat";
+        using (FileStream file = File.Create(info)) new BinaryFormatter().Serialize(file, new NetworkCardGameInfo { networkRoomName = "Table1", cutthroatID = 1 });
+        Host.Start();
+        Run("wait 2");
+        Assert.Contains("Failed to rejoin previous mutiplayer match", Run("texts"));
+        Assert.False(File.Exists(info));
+    }
+
     // Opening the room list did not connect, so a join by name waited 30 s for a lobby that never
     // came; and on the first start screen a failed join was told as a failed rejoin of a match.
     [Fact]
     public void JoiningATableByAMissingNameSaysThatItDoesNotExist()
     {
         LobbyTests.StartAsGuest();
-        Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.ToggleRoomList", "wait 1",
+        // The list's rows are made in the list, which is shut until opened.
+        Run("call MultiLobbyButtons.ToggleLobbyManager");
+        Assert.False(PhotonNetworkManager.PNM.RoomListContent.gameObject.activeInHierarchy);
+        Run("call MultiLobbyButtons.ToggleRoomList", "wait 1",
             "set MultiLobbyButtons/PrivateRoomName NoSuchTable", "call MultiLobbyButtons.JoinPrivateRoom", "wait 1");
         Assert.Contains("That table name does not exist", Run("texts"));
         Assert.False(PhotonNetwork.inRoom);
+        // A joiner follows the master's scene loads, as a creator does.
+        Assert.True(PhotonNetwork.automaticallySyncScene);
     }
 }
