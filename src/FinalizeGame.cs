@@ -1,5 +1,6 @@
 using PlayFab;
 using PlayFab.ClientModels;
+using Photon;
 using UnityEngine;
 
 

@@ -69,7 +69,6 @@ public class PurchaseData
 		this.itemID = iID;
 		this.amount = i;
 		this.itemType = t;
-		// itemName is left null in the other overload.
 		this.price = p;
 	}
 	public PurchaseData(string iID, int i, int p, string t)

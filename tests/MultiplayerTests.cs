@@ -129,7 +129,7 @@ public class MultiplayerTests
         Assert.Contains("Finding opponent", Run("texts"));
     }
 
-    // The quick match's room was made by a copy of CreateRoom that never seated its creator.
+    // The friends' quick match opens a private room for two with the quick match's rules and seats its creator.
     [Fact]
     public void AFriendsQuickMatchOpensAPrivateTableForTwoWithItsCreatorSeated()
     {
@@ -157,8 +157,8 @@ public class MultiplayerTests
         Assert.False(File.Exists(info));
     }
 
-    // Opening the room list did not connect, so a join by name waited 30 s for a lobby that never
-    // came; and on the first start screen a failed join was told as a failed rejoin of a match.
+    // From the first start screen, the room list connects to the lobby and a join by a name that no
+    // table has is answered at once as a missing table, not as a failed rejoin of a match.
     [Fact]
     public void JoiningATableByAMissingNameSaysThatItDoesNotExist()
     {

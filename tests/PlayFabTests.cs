@@ -133,9 +133,9 @@ public class PlayFabTests
         Assert.Contains("DiamondsCount/Text: 150", Host.Run("texts"));
     }
 
-    // A second account befriends the first; the friends list is read again after each change.
+    // A second account befriends the first; the friends list is read again (the removal is in ChatTests).
     [Fact]
-    public void FriendsAreAddedListedAndRemovedBetweenTwoAccounts()
+    public void FriendsAreAddedAndListedBetweenTwoAccounts()
     {
         LobbyTests.StartAsGuest();
         string first = PlayerProperties.PlayerProp.myName, firstId = PlayFabControls.PFC.PlayFabID;
@@ -148,12 +148,5 @@ public class PlayFabTests
         Host.Run("call CT_Chat.SetUpFriends true");
         Host.Run("wait 2");
         Assert.Equal(firstId, Assert.Single(CT_Chat.ChatInstance.statusOfFriends).PlayFabID);
-
-        Host.Run("call ProfilePanel.OpenFriendProfilePanel " + first + " " + firstId + " false");
-        Host.Run("call LobbyFriendsPanel.RemoveFriend");
-        Host.Run("wait 2");
-        Host.Run("call CT_Chat.SetUpFriends true");
-        Host.Run("wait 2");
-        Assert.Empty(CT_Chat.ChatInstance.statusOfFriends);
     }
 }

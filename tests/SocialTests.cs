@@ -69,10 +69,8 @@ public class SocialTests
     public void UnlinkingTheDeviceRecordsAPotentialOrphanedAccount()
     {
         LobbyTests.StartAsGuest();
-        int before = UnityEngine.Analytics.Analytics.Events.Count(e => e.Key == "OrphanedAccount");
-        Host.Run("call HelpBubbles.UnLinkAccountCreateNew");
-        Host.Run("wait 4");
-        Assert.Equal(before + 1, UnityEngine.Analytics.Analytics.Events.Count(e => e.Key == "OrphanedAccount"));
+        string printed = AdsTests.Printed(() => { Host.Run("call HelpBubbles.UnLinkAccountCreateNew"); Host.Run("wait 4"); });
+        Assert.Contains("Analytics: OrphanedAccount {", printed);
     }
 
     // The pop-ups for the tourney scores (24) and for a failed sign-in (25) lay beyond a table of 10;

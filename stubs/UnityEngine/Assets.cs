@@ -49,13 +49,10 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f, time;
         public bool mute, loop;
-        public readonly List<AudioClip> oneShots = new List<AudioClip>();
         float startedAt;
         // A clip that is not looped stops playing after its length.
         public bool isPlaying => playing && enabled && clip != null && (loop || Time.time - startedAt < clip.length);
         public void Play() { playing = clip != null; time = 0f; startedAt = Time.time; }
-        public void PlayOneShot(AudioClip c) => oneShots.Add(c);
-        public void PlayOneShot(AudioClip c, float volumeScale) => oneShots.Add(c);
         public void Stop() { playing = false; time = 0f; }
         public void Pause() => playing = false;
         public void UnPause() => playing = clip != null;

@@ -107,11 +107,6 @@ namespace UnityEngine
             foreach (var c in live.ToArray()) if (c is MonoBehaviour && !c.destroyed) Send(c, "OnApplicationQuit");
         }
 
-        public static void Pause(bool paused)
-        {
-            foreach (var c in live.ToArray()) if (c is MonoBehaviour && !c.destroyed) SendArgs(c, "OnApplicationPause", new object[] { paused });
-        }
-
         // ---- messages ----
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static MethodInfo FindMethod(Type t, string name, int argc)

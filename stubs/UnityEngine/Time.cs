@@ -6,16 +6,14 @@ namespace UnityEngine
     public static class Time
     {
         internal static double unscaledTimeD, scaledTimeD;
-        public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         public static float deltaTime { get; private set; } = 0.05f;
-        public static float unscaledDeltaTime { get; private set; } = 0.05f;
         public static float time => (float)scaledTimeD;
         public static float realtimeSinceStartup => (float)unscaledTimeD;
 
-        internal static void BeginFrame(float step) { unscaledDeltaTime = step; deltaTime = step * timeScale; frameCount++; }
-        internal static void EndFrame() { unscaledTimeD += unscaledDeltaTime; scaledTimeD += deltaTime; }
-        internal static void ResetState() { unscaledTimeD = scaledTimeD = 0; frameCount = 0; timeScale = 1f; deltaTime = unscaledDeltaTime = Engine.FrameStep; }
+        internal static void BeginFrame(float step) { deltaTime = step; frameCount++; }
+        internal static void EndFrame() { unscaledTimeD += deltaTime; scaledTimeD += deltaTime; }
+        internal static void ResetState() { unscaledTimeD = scaledTimeD = 0; frameCount = 0; deltaTime = Engine.FrameStep; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }

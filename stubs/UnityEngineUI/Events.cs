@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         List<Delegate> Listeners => (calls != null && ReferenceEquals(calls.owner, this) ? calls : calls = new Calls { owner = this }).list;
 
         protected void Add(Delegate call) { if (call != null) Listeners.Add(call); }
-        protected void Remove(Delegate call) => Listeners.RemoveAll(c => c.Equals(call));
         public void RemoveAllListeners() => Listeners.Clear();
         protected Delegate[] Snapshot() => Listeners.ToArray();
     }
@@ -24,7 +23,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke() { foreach (UnityAction c in Snapshot()) c(); }
     }
 
@@ -32,7 +30,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in Snapshot()) c(arg0); }
     }
 }
