@@ -53,8 +53,7 @@ public class SocialTests
         string before = AdsTests.Printed(() => { Host.Run("load AccessTokenMenu"); Host.Run("press Refresh Access Token"); Host.Run("wait 1"); });
         Assert.Contains("Error Response: | No current access token to refresh.", before);
 
-        Host.Run("load " + LevelManager.STARTSCREEN);
-        Host.Run("wait 3");
+        LobbyTests.StartAsGuest();
         Host.Run("call CTFacebook.FBLogin");
         Host.Run("wait 2");
         string token = Facebook.Unity.AccessToken.CurrentAccessToken.TokenString;
