@@ -50,8 +50,8 @@ namespace UnityEngine
 
         public static void RunSeconds(float seconds)
         {
-            double end = Time.unscaledTimeD + seconds - FrameStep * 0.001;
-            while (Time.unscaledTimeD < end) Frame();
+            double end = Time.timeD + seconds - FrameStep * 0.001;
+            while (Time.timeD < end) Frame();
         }
 
         public static void Frame()

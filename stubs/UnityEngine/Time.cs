@@ -5,15 +5,15 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double unscaledTimeD, scaledTimeD;
+        internal static double timeD;
         public static int frameCount { get; private set; }
         public static float deltaTime { get; private set; } = 0.05f;
-        public static float time => (float)scaledTimeD;
-        public static float realtimeSinceStartup => (float)unscaledTimeD;
+        public static float time => (float)timeD;
+        public static float realtimeSinceStartup => (float)timeD;
 
         internal static void BeginFrame(float step) { deltaTime = step; frameCount++; }
-        internal static void EndFrame() { unscaledTimeD += deltaTime; scaledTimeD += deltaTime; }
-        internal static void ResetState() { unscaledTimeD = scaledTimeD = 0; frameCount = 0; deltaTime = Engine.FrameStep; }
+        internal static void EndFrame() => timeD += deltaTime;
+        internal static void ResetState() { timeD = 0; frameCount = 0; deltaTime = Engine.FrameStep; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
