@@ -376,5 +376,4 @@ namespace UnityEngine
     }
 
     public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
-    public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 }
