@@ -11,6 +11,21 @@ public class PlayFabTests
 {
     const string Form = "set Canvas/HelpBubbles/HelpBubblePanel/CreateAccountPanel/";
 
+    // Fills the account panel's fields ("Field value") and sends it.
+    static void SendForm(params string[] fields)
+    {
+        foreach (string field in fields)
+            Host.Run(Form + field);
+        Host.Run("call HelpBubbles.SendCreateUserAccount");
+        Host.Run("wait 3");
+    }
+
+    static void RegisterRover()
+    {
+        Host.Run("call HelpBubbles.ToggleCreateNewAccount");
+        SendForm("UserName Rover", "UserPassword secret99", "UserEmail rover@example.com");
+    }
+
     [Fact]
     public void AGuestLoginCreatesTheAccountAndTheNextLoginFindsIt()
     {
@@ -50,20 +65,12 @@ public class PlayFabTests
     public void AWrongPasswordShowsTheInvalidPasswordMessage()
     {
         LobbyTests.StartAsGuest();
-        Host.Run("call HelpBubbles.ToggleCreateNewAccount");
-        Host.Run(Form + "UserName Rover");
-        Host.Run(Form + "UserPassword secret99");
-        Host.Run(Form + "UserEmail rover@example.com");
-        Host.Run("call HelpBubbles.SendCreateUserAccount");
-        Host.Run("wait 3");
+        RegisterRover();
         Assert.Contains("Welcome Rover!", Host.Run("texts"));
 
         Host.Run("call HelpBubbles.StartHelpCallback");
         Host.Run("call HelpBubbles.TogglePreviousUserAccount true");
-        Host.Run(Form + "UserName Rover");
-        Host.Run(Form + "UserPassword wrong99");
-        Host.Run("call HelpBubbles.SendCreateUserAccount");
-        Host.Run("wait 3");
+        SendForm("UserName Rover", "UserPassword wrong99");
         Assert.Contains("Invalid user name or password.", Host.Run("texts"));
     }
 
@@ -73,11 +80,7 @@ public class PlayFabTests
     public void LinkDeviceOnTheAlreadyLinkedPromptMovesTheDeviceToTheLoggedInAccount()
     {
         LobbyTests.StartAsGuest();
-        Host.Run("call HelpBubbles.ToggleCreateNewAccount");
-        foreach (string field in new[] { "UserName Rover", "UserPassword secret99", "UserEmail rover@example.com" })
-            Host.Run(Form + field);
-        Host.Run("call HelpBubbles.SendCreateUserAccount");
-        Host.Run("wait 3");
+        RegisterRover();
         string title = File.ReadAllText(Path.Combine(Application.persistentDataPath, "playfab_title_state.json"));
         Host.Run("quit");
 
@@ -85,10 +88,7 @@ public class PlayFabTests
         Host.Start();
         foreach (string line in new[] { "call HelpBubbles.AgreeTermsOfUse ok", "call HelpBubbles.UserGuest", "wait 3", "call HelpBubbles.CloseHelpBubble", "call HelpBubbles.TogglePreviousUserAccount true" })
             Host.Run(line);
-        Host.Run(Form + "UserName Rover");
-        Host.Run(Form + "UserPassword secret99");
-        Host.Run("call HelpBubbles.SendCreateUserAccount");
-        Host.Run("wait 3");
+        SendForm("UserName Rover", "UserPassword secret99");
         Assert.Contains("Link Device", Host.Run("texts"));
         Host.Run("call HelpBubbles.UnLinkAccountCreateNew");
         Host.Run("wait 4");
