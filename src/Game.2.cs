@@ -822,7 +822,6 @@ public partial class Game : MonoBehaviour
 				PlayerProperties.PlayerProp.MAX_ALL_PLAYERS = dealer.gamePlayers.Length;
 				InitialManager.MAX_HUMAN_PLAYERS = iHumanPlayers;
 				InitialManager.NUM_AI = PlayerProperties.PlayerProp.MAX_ALL_PLAYERS - InitialManager.MAX_HUMAN_PLAYERS;
-				scorekeeper.updateWinningScore();
 				scorekeeper.DisplayValues(true, -1);
 				playerComments.SetUpSinglePlayerDialoque();
 
@@ -871,6 +870,7 @@ public partial class Game : MonoBehaviour
 					PP.setupTableSinglePlayer(false);
 					TableTopChooser.TTC.SetUpTableTop();
 				}
+				scorekeeper.updateWinningScore();
 				// The load flags are cleared before FinishLoadGame runs, so it sees the game as a
 				// normal, non-reconnecting session.
 				PlayerProperties.PlayerProp.isCustomGame = false;

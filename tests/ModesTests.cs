@@ -164,6 +164,7 @@ public class ModesTests
         Run("call Game.UploadGameToCloud", "wait 2", "call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.LoadGameFromCloudSave", "wait 5");
         Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
         Assert.Equal(seats, Seats());
+        Assert.Contains(sheet.Trim(), Host.Run("texts"));
         Assert.All(Table.lastCardImages, image => Assert.True(image.activeSelf));
     }
 
