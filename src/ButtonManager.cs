@@ -617,7 +617,12 @@ public class ButtonManager : MonoBehaviour {
 		InfoPanels.SetActive(false);
 		toggleBackGround(false);
 
-		if (PlayerProperties.TAKE_TUTORIAL)
+		if (PlayerProperties.SINGLE_PLAYER && PlayerProperties.PlayerProp.currentTableLevel == 6)
+		{
+			StrikeConfirm.transform.Find("StrikeText").GetComponent<Text>().text = "You cannot Forfeit the Game while playing for your life.";
+			StrikeConfirm.transform.Find("StrikeButton").gameObject.SetActive(false);
+		}
+		else if (PlayerProperties.TAKE_TUTORIAL)
 		{
 			StrikeConfirm.transform.Find("StrikeText").GetComponent<Text>().text = "Forfeiting the game is disabled to preserve the continuity of the tutorial.";
 			StrikeConfirm.transform.Find("StrikeButton").gameObject.SetActive(false);
