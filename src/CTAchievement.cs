@@ -123,8 +123,8 @@ public class CTAchievement : MonoBehaviour
                     SinglePlayerAchievements[i].title = "Bags and Beyond";
                     SinglePlayerAchievements[i].description = "Bag out 20 times.";
                     SinglePlayerAchievements[i].percentID = "ACHIEVEMENT_ID_BAGS_AND_BEYOND";
-                    // This goal is 100, while the description says 20 times.
-                    SinglePlayerAchievements[i].totalGoal = 100;
+                    // This goal is 20, as the description says.
+                    SinglePlayerAchievements[i].totalGoal = 20;
                     break;
                 case 22:
                     SinglePlayerAchievements[i].title = "Achievement Posted";
