@@ -16,8 +16,8 @@ public class CTFacebook : MonoBehaviour
 
     void Awake()
     {
-        // Init runs only once per app session. Later instances only re-activate, and their login
-        // UI is refreshed from the login callback instead.
+        // Init runs only once per app session. Later instances only re-activate, and refresh their
+        // login UI here when a session is already logged in.
         if (!FB.IsInitialized)
         {
             FB.Init(FBInitCallBack, null);
@@ -25,6 +25,10 @@ public class CTFacebook : MonoBehaviour
         else
         {
             FB.ActivateApp();
+            if (FB.IsLoggedIn)
+            {
+                UpdateFBUI();
+            }
         }
     }
     void FBInitCallBack()
