@@ -403,11 +403,10 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 	#region IChatClientListener implementation
 	public void DebugReturn(ExitGames.Client.Photon.DebugLevel level, string message)
 	{
-		//If we fail to connect to chat, don't try again. We are effectively turning off chat until they want to manually reconnect.
-		connecting = false;
-
 		if(level == ExitGames.Client.Photon.DebugLevel.ERROR)
 		{
+			//If we fail to connect to chat, don't try again. We are effectively turning off chat until they want to manually reconnect.
+			connecting = false;
 			Debug.LogError(message);
 		}
 		else if(level == ExitGames.Client.Photon.DebugLevel.WARNING)
@@ -418,6 +417,9 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 		{
 			Debug.Log(message);
 		}
+
+		if(level != ExitGames.Client.Photon.DebugLevel.ERROR)
+			return;
 
 		HelpBubbles.HB.ShowGenericMessage("Failed to connected to friends. Please make sure you are connected to the internet and try again." + "\nError message: " + message);
 
