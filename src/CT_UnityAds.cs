@@ -520,9 +520,12 @@ public class CT_UnityAds : MonoBehaviour
     // Show the in-game rewarded video ad:
     public void ShowRewardedAd()
     {
-        // The background is toggled on even if no placement is ready, and then nothing calls
-        // HandleShowResult to turn it off.
-        ButtonManager.BM.toggleBackGround(true);
+        // The background is toggled on only when the matching placement is ready, since only then
+        // does HandleShowResult run to turn it off.
+        if (Advertisement.IsReady(PlayerProperties.GAMEMUTED ? "mutablerewardad" : "rewardedVideo"))
+        {
+            ButtonManager.BM.toggleBackGround(true);
+        }
 
         Debug.Log("Checking if ...Advertisement.IsReady.....................");
 
