@@ -418,7 +418,7 @@ public class CustomGameOptions : MonoBehaviour {
 	public void setupTableCustomGame(){
 		Dealer.WINNING_SCORE = int.Parse(WinningScore.text);
 		Dealer.DOUBLIN_WINS = int.Parse(TourneyWins.text);
-		if	((int)TourneyBagsSlider.value == 0){
+		if	(Dealer.BAGS_ADD_NEGATIVE_SCORE || (int)TourneyBagsSlider.value == 0){
 			Dealer.MAX_BAGS = 1000;
 			Dealer.BAGOUT_PENALTY = 0;
 		}else if ((int)TourneyBagsSlider.value == 1){
@@ -438,7 +438,7 @@ public class CustomGameOptions : MonoBehaviour {
 	public void setupTableRandomCustomGame(){
 		Dealer.WINNING_SCORE = int.Parse(WinningScore.text);
 		Dealer.DOUBLIN_WINS = int.Parse(TourneyWins.text);
-		if	((int)TourneyBagsSlider.value == 0){
+		if	(Dealer.BAGS_ADD_NEGATIVE_SCORE || (int)TourneyBagsSlider.value == 0){
 			Dealer.MAX_BAGS = 1000;
 			Dealer.BAGOUT_PENALTY = 0;
 		}else if ((int)TourneyBagsSlider.value == 1){

@@ -67,7 +67,8 @@ public class ModesTests
         Assert.True(start.interactable);
 
         const string panel = "Canvas/CustomOptionsPanel/";
-        StartTheCustomGame("set " + panel + "WinningScoreSlider 2", "set " + panel + "BagToggle true", "set " + panel + "JackHearts true",
+        // The bag limit chosen before the per-bag penalty was switched on gives way to it.
+        StartTheCustomGame("set " + panel + "WinningScoreSlider 2", "set " + panel + "TourneyBagsSlider 1", "set " + panel + "BagToggle true", "set " + panel + "JackHearts true",
             "call CustomGameOptions.setOpponent1", "call CustomGameOptions.setOpponents 4",
             "call CustomGameOptions.setOpponent2", "call CustomGameOptions.setOpponents 9");
         Assert.True(PlayerProperties.PlayerProp.isCustomGame);
@@ -75,6 +76,7 @@ public class ModesTests
         string screen = Host.Run("texts");
         Assert.Contains("Winning Score: 200", screen);
         Assert.Contains("CustomRulesPanel/NoBags/Text: -10", screen);
+        Assert.Equal((1000, 0), (Dealer.MAX_BAGS, Dealer.BAGOUT_PENALTY));
         Assert.Equal(("Jack_Hearts", 1), (Dealer.LOSE_BAG_NAME0, Dealer.MAX_JACKS));
         Assert.True(Play.Until(() => Table.SummaryPanel.activeSelf));
     }
