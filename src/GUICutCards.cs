@@ -25,13 +25,14 @@ public class GUICutCards : MonoBehaviour
     public float BidPos;
 
     /// <summary>
-    /// This initializer reads Screen.height when the component is created.
+    /// This is set from Screen.height in Start.
     /// </summary>
-    private float IconSPace = Screen.height * 2.5f / 100f;
+    private float IconSPace;
 
 	// Use this for initialization
 	void Start () 
     {
+        IconSPace = Screen.height * 2.5f / 100f;
         // Integer division happens before the value becomes a float, so for example a height of
         // 1015 gives 101, not 101.5.
         PlayerYSpace = Screen.height * 10 / 100;
