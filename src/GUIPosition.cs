@@ -22,13 +22,15 @@ public class GUIPosition : MonoBehaviour {
     public static float BidPos;
 
     /// <summary>
-    /// This initializer reads Screen.height when the component is created.
+    /// Set from Screen.height when the component starts.
     /// </summary>
-    private float IconSPace = Screen.height * 2.5f / 100f;
+    private float IconSPace;
 
 	// Use this for initialization
 	void Start () 
     {
+        IconSPace = Screen.height * 2.5f / 100f;
+
         // These fields are static, so the last GUIPosition to start sets them for every reader.
         PlayerYSpace = Screen.height * 10 / 100;
         PlayerXSpace = Screen.width * 10 / 100;
