@@ -767,6 +767,7 @@ public partial class Game : MonoBehaviour
 				// PlayersToBid is counted again from each player's bid type instead of using the
 				// saved value.
 				PlayersToBid = 0;
+				TOTAL_BID = 0;
 				i = 0;
 				for (i = 0; i < dealer.gamePlayers.Length; i++)
 				{
@@ -782,8 +783,7 @@ public partial class Game : MonoBehaviour
 					}
 					else
 					{
-						// TOTAL_BID is only added to here, never reset, so it builds on whatever
-						// value it had before the load.
+						// TOTAL_BID is reset before this loop and rebuilt from each player's bid.
 						TOTAL_BID += dealer.gamePlayers[i].getBid(); 
 					}
 					dealer.gamePlayers[i].setupAutoTricks();
