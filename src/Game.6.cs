@@ -465,7 +465,7 @@ public partial class Game : MonoBehaviour {
 							{			
 								playerScore = playerScore - player.getBags ();
 							}
-							if (WinningPlayer == null)
+							if (WinningPlayer == null && tiedScore == false)
 							{
 
 								WinningPlayer = player;
@@ -478,6 +478,7 @@ public partial class Game : MonoBehaviour {
 							}
 							else if(playerScore == highScore)
 							{
+								tiedScore = true;
 								WinningPlayer = null;
 							}
 						}
@@ -793,8 +794,8 @@ public partial class Game : MonoBehaviour {
 	}
 	/// <summary>
 	/// Updates the swashbuckling state from the human's overtricks: 0 or fewer keeps it going, 1
-	/// keeps it going only with a captured award, and more than 1 ends it unless SWASHBUCKLING is
-	/// already 2 or higher. An ad is queued when the streak is not going and no recall ad was
+	/// keeps it going with a captured award, and otherwise any overtrick ends it unless
+	/// SWASHBUCKLING is already 2 or higher. An ad is queued when the streak is not going and no recall ad was
 	/// watched. It returns true only when SWASHBUCKLING ends up positive.
 	/// </summary>
 	bool CheckForSwashbuckle(bool playerSet, int humanSwashBags, bool tourneyContinues, bool capturedAward) {
@@ -809,7 +810,7 @@ public partial class Game : MonoBehaviour {
 					SWASHBUCKLING = 1;
 				} else if (humanSwashBags == 1 && capturedAward) {
 					SWASHBUCKLING = 1;
-				} else if (humanSwashBags > 1 && SWASHBUCKLING < 2) {
+				} else if (humanSwashBags >= 1 && SWASHBUCKLING < 2) {
 					SWASHBUCKLING = -1;
 				}
 
