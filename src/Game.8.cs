@@ -310,7 +310,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
       }
     }
     
-    if (pTrickWinner.awardCardName == "alljacks") {
+    if (pTrickWinner.awardCardName == "alljacks" || awardWinner == "alljacks") {
       AwardAllJacksComments (pTrickWinner, commentMade);
     } else if (pTrickWinner.awardCardName == "bust") {
       AwardWasBusted (pTrickWinner, awardWinnerPlayer, commentMade);
@@ -627,10 +627,12 @@ public partial class Game : UnityEngine.MonoBehaviour {
         potentialScore = potentialScore * randNum - losingScore;
         UnityEngine.Debug.Log ("Winning Value: " + potentialScore + " for " + player.name + " Random Score: " + randNum);
         if (potentialScore > winningScore) {
+          tiedScores.Clear ();
           tiedScores.Add (player.getID ());
           winningScore = potentialScore;
           WinningPlayer = player;
         } else if (winningScore > 0 && potentialScore == winningScore) {
+          tiedScores.Add (player.getID ());
           tieExists = true;
         }
       }
@@ -639,8 +641,8 @@ public partial class Game : UnityEngine.MonoBehaviour {
     if (tieExists || WinningPlayer != null) {//Changed for a more even AI end game score result 
       int randIndex = 0;
       if (tieExists) {
-        // On a tie, the winner is drawn from the first two recorded leaders.
-        randIndex = UnityEngine.Random.Range (0, 2);//Tie exists no winner set the winner
+        // On a tie, the winner is drawn from the players tied for the lead.
+        randIndex = UnityEngine.Random.Range (0, tiedScores.Count);//Tie exists no winner set the winner
         WinningPlayer = dealer.gamePlayers [tiedScores [randIndex]];
       }
       randIndex = UnityEngine.Random.Range (losingScore, losingScore + 80); //Choose a score for each person 
@@ -742,8 +744,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
     }
     iHighCards [suit] = HighestCard;
 
-    // The owner is looked up by rank across the whole deck, and every card of that rank writes its
-    // own suit's owner slot.
+    // The owner is looked up by rank within this suit, and only this suit's owner slot is written.
     ChangeHighCardOwner (suit, HighestCard);
   }
 
@@ -761,7 +762,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
 
   public void ChangeHighCardOwner (int suit, int newRank) {
     for (int i = 0; i < dealer.Deck.Length; i++) {
-      if (dealer.Deck [i].getRank() == newRank) {
+      if (dealer.Deck [i].getRank() == newRank && dealer.Deck [i].getSuit() == suit) {
         iHighCardOwner [dealer.Deck[i].getSuit()] = dealer.Deck [i].getOwnerID();
       }
     }

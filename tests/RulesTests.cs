@@ -86,6 +86,18 @@ public class RulesTests
         var trumps = Held((lead + 1) % 3).Concat(Held((lead + 2) % 3)).Where(c => c.IsTrump).OrderBy(c => c.getRank()).ToList();
         PlayerCard high = trumps.Last(), low = trumps.First(c => c.OwnerID != high.OwnerID);
         Assert.Equal(high.OwnerID, PlayTrick(new[] { led, high, low }.ToDictionary(c => c.OwnerID)));
+
+        // A suit's top card falls with two low cards of other suits: that suit's high card passes
+        // on, and every suit's high card stays with the holder of its highest unplayed card.
+        PlayerCard ace = Dealer.CardDealer.Deck.First(c => !c.IsPlayed && c.getRank() == Dealer.HIGHEST_CARD_RANK);
+        var others = Enumerable.Range(0, 3).Where(s => s != ace.OwnerID)
+            .Select(s => Held(s).Where(c => c.getSuit() != ace.getSuit() && c.getRank() < Dealer.HIGHEST_CARD_RANK).OrderBy(c => c.getRank()).First());
+        PlayTrick(others.Append(ace).ToDictionary(c => c.OwnerID));
+        for (int suit = 0; suit < Dealer.NUM_SUITS; suit++)
+        {
+            PlayerCard top = Dealer.CardDealer.Deck.Where(c => !c.IsPlayed && c.getSuit() == suit).OrderBy(c => c.getRank()).Last();
+            Assert.Equal(top.OwnerID, Table.getHighCardOwnerID(suit));
+        }
     }
 
     [Fact]
