@@ -1070,6 +1070,8 @@ public class HelpBubbles : MonoBehaviour
             {
                 if (PlayerProperties.PlayerProp.myLogInInfo.logInType <= 0)
                     CreateAccountHelp();
+                else
+                    ToggleHelpBubble(false);
             }
             else
             {
