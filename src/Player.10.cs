@@ -263,12 +263,12 @@ public partial class Player : MonoBehaviour
                 // bid 3: the delta is 10 and the bid drops to 2 instead of rising.
                 return -1;
             }
-            if (scoreDelta <= 20)
+            if (scoreDelta > 0 && scoreDelta <= 20)
             {
                 Debug.Log("AI_ShouldBidToTie: " + scoreDelta);
                 // Integer division gives the tricks needed to tie, at ten points a trick. Example:
-                // a delta of 20 gives +2 and a delta of 15 gives +1. A delta of zero or a negative
-                // delta under -9 gives 0, which the caller reads as no tie.
+                // a delta of 20 gives +2 and a delta of 15 gives +1. A delta of zero or below
+                // gives 0, which the caller reads as no tie.
                 return scoreDelta / 10;
             }
         }
