@@ -1170,25 +1170,24 @@ public partial class Player : MonoBehaviour {
                 suitCardCount++;
                 suitGameCount++;
                 Debug.Log("Not take trick average: " + pCard.name + " High - Low: " + pCard.getNotTakeTrickChanceAverage() + " suitChance total: " + suitChance);
+            }
 
-                // A suit closes only when every card of it has been counted; bid cards count
-                // toward suitCardCount but not suitGameCount, so a suit that ends on a bid card is
-                // never closed and its chance carries into the next suit.
-                if (suitCardCount == getMySuitCount(suit)) {
-                    // Adds the mean not-take chance of the non-bid cards in this suit; e.g.
-                    // chances 0.6 and 0.2 over two counted cards add 0.4.
-                    total += suitChance / suitGameCount;
-                    // Any running total below the skill threshold aborts with -100 so the caller
-                    // treats the hand as one that should bid rather than go low.
-                    if (total < AI_getSuitLowBidValue()) {
-                        Debug.Log("@@@@@@@@@@@@@@@@@Suit: " + suit + " Want bid because of totalchance: " + total + " @@@@@@@@@@@@@");
-                        return -100f;
-                    }
-                    Debug.Log(">>>>>>>>>>>>>>>No Bag Average in : " + pCard.getCardSuitName() + " = " + suitChance / suitCardCount + " Total: " + total + "<<<<<<<<<<<<<<<<");
-                    suitChance = 0f;
-                    suitCardCount = 0;
-                    suitGameCount = 0;
+            // A suit closes only when every card of it has been counted; bid cards count
+            // toward suitCardCount but not suitGameCount, so the mean covers only non-bid cards.
+            if (suitCardCount == getMySuitCount(suit)) {
+                // Adds the mean not-take chance of the non-bid cards in this suit; e.g.
+                // chances 0.6 and 0.2 over two counted cards add 0.4.
+                total += suitChance / Math.Max(suitGameCount, 1);
+                // Any running total below the skill threshold aborts with -100 so the caller
+                // treats the hand as one that should bid rather than go low.
+                if (total < AI_getSuitLowBidValue()) {
+                    Debug.Log("@@@@@@@@@@@@@@@@@Suit: " + suit + " Want bid because of totalchance: " + total + " @@@@@@@@@@@@@");
+                    return -100f;
                 }
+                Debug.Log(">>>>>>>>>>>>>>>No Bag Average in : " + pCard.getCardSuitName() + " = " + suitChance / suitCardCount + " Total: " + total + "<<<<<<<<<<<<<<<<");
+                suitChance = 0f;
+                suitCardCount = 0;
+                suitGameCount = 0;
             }
 
 
