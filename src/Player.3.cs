@@ -112,6 +112,7 @@ public partial class Player : MonoBehaviour
 
 				suitCount++;
 				countSuit++;
+			}
 
 
 				// Only the non-bid cards are counted in countSuit, so the suit average divides by
@@ -119,7 +120,8 @@ public partial class Player : MonoBehaviour
 				// added to the total.
 				if (suitCount == getMySuitCount(currentSuit))
 				{
-					totalChance += (tempBagChance / countSuit);
+					if (countSuit > 0)
+						totalChance += (tempBagChance / countSuit);
 
 					// Any suit whose running total falls below the threshold makes the hand worth
 					// a bid right away; -100 flags that.
@@ -135,7 +137,6 @@ public partial class Player : MonoBehaviour
 
 
 				}
-			}
 		}
 
 		// Example: totals of 0.4 and 0.8 after reaching the fourth suit (currentSuit 3) give 1.2 /
@@ -486,6 +487,7 @@ public partial class Player : MonoBehaviour
 			// count 1, the second one counts.
 			for (int j = 0; j <= 6; j++)
 			{
+				matchingCardCount = 0;
 				foreach (PlayerCard card in hand)
 				{
 					if ( card.getSuit() == SPADES && card.isPlayed() == false )
