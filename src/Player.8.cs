@@ -52,18 +52,18 @@ public partial class Player : MonoBehaviour
                     if (hasMadeBid(true) || canGetMyBid)
                     { //if I have made bid, sluff high cards = get cheap bags
 
-                        iTakeLowSluffHight = card.getTakeLowSluffHighChance(powerful, isBid, false);
+                        return card.getTakeLowSluffHighChance(powerful, isBid, false);
                     }
                     else
                     {
 
-                        iTakeLowSluffHight = card.getTakeLowSluffLowChance(powerful, isBid, false, true, willTakeTrick);
+                        return card.getTakeLowSluffLowChance(powerful, isBid, false, true, willTakeTrick);
                     }
                 }
             }
 
             // SMART_SLUF is assumed to rank at or above EASY, so this block also runs for smart
-            // players and its returns replace any value set above.
+            // players whose card was not scored above.
             if (attributeSkill >= (int)Constants.AI_SmartLevels.EASY)
             {
 
