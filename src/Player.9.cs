@@ -1036,9 +1036,9 @@ public partial class Player : MonoBehaviour
             }
         }
 
-        // Only the second opponent's result survives here. When it is safe, it replaces any unsafe
-        // result from the first opponent.
-        if (!tourneyOpponents[1].hasMadeBid(allowedCheats))
+        // The second opponent is checked only when the first opponent's result is safe, so an
+        // unsafe result from the first opponent is kept.
+        if (playerMadeBidsAreSafe && !tourneyOpponents[1].hasMadeBid(allowedCheats))
         {
             if (Game.CardGame.getCardsLeftToPlay() - iNumAutoTricks < opponent2BidLeft)
             {
