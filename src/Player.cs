@@ -739,10 +739,7 @@ public partial class Player : MonoBehaviour
                     bool bSuitSet = false;
                     int[] suitValues = { 1000, 1000, 1000, 1000 };
                     bool[] bSuitHighCard = { true, true, true, true };
-                    // Here the flag is the negation of hasTrashSuit. The TAKE_ALL branch uses
-                    // hasTrashSuit directly, so the same name means opposite things in the two
-                    // branches.
-                    bool bPotentialBagsTaken = !hasTrashSuit();//if I hit my bid and I have a trash suit then I have potential bags taken
+                    bool bPotentialBagsTaken = hasTrashSuit();//if I hit my bid and I have a trash suit then I have potential bags taken
                     foreach (PlayerCard card in hand)
                     {
                         if (canPlayCard(card))
