@@ -470,7 +470,7 @@ public class PlayerCard : MonoBehaviour
                 }
 
 
-                if (Input.touches[0].phase == TouchPhase.Ended)
+                if (Input.touchCount == 0 || Input.touches[0].phase == TouchPhase.Ended)
                 {
                     if (isResized)
                     {
