@@ -2197,11 +2197,12 @@ public class PlayerProperties : MonoBehaviour
                     XPString += DOUBLE_TREASURE + 5 + "\n";
                 }
             }
-            // A pending CutItClose of 1 adds text but no experience.
+            // A pending CutItClose of 1 adds 50 experience, more than the plain award.
             if (lbScoreInfo.CutItClose == 0) {
                 XP += 10;
                 XPString += "Cut It Close: " + 10 + "\n";
             } else if (lbScoreInfo.CutItClose == 1) {
+                XP += 50;
                 XPString += SUPER_CUT_IT_CLOSE + 50 + "\n";
             }
 
