@@ -919,6 +919,7 @@ public class PlayerTaunts : MonoBehaviour {
                         // it is this client, the win goes to the first human among its tourney
                         // opponents, or stays with the local player if none is human.
                         if (Game.CardGame.NextPlayerToBid != Dealer.CardDealer.DEALER_LOCALPLAYERID) {
+                            winWithDisconnect = true;
                             if (PhotonNetwork.isMasterClient) {
                                 Game.CardGame.WinByForfiet(false, Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID]);
                             }
@@ -949,6 +950,7 @@ public class PlayerTaunts : MonoBehaviour {
             }
             else if (GetMultiBombTimer(disConnectedCode2) == 99 && PlayerTaunts.UseWinByForfiet) {
                 if (Game.CardGame.NextPlayerToBid != Dealer.CardDealer.DEALER_LOCALPLAYERID) {
+                    winWithDisconnect = true;
                     if (PhotonNetwork.isMasterClient) {
                         Game.CardGame.WinByForfiet(false, Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID]);
                     }
@@ -995,6 +997,7 @@ public class PlayerTaunts : MonoBehaviour {
                     float timerTime = GetMultiBombTimer(nextTimeCode);
                     if (timerTime == 99 && PlayerTaunts.UseWinByForfiet) {
                         if (Game.CardGame.NextPlayer != Dealer.CardDealer.DEALER_LOCALPLAYERID) {
+                            winWithDisconnect = true;
                             if (PhotonNetwork.isMasterClient) {
                                 Game.CardGame.WinByForfiet(false, Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID]);
                             }
@@ -1023,6 +1026,7 @@ public class PlayerTaunts : MonoBehaviour {
             }
             else if (GetMultiBombTimer(disConnectedCode2) == 99 && PlayerTaunts.UseWinByForfiet) {
                 if (Game.CardGame.NextPlayer != Dealer.CardDealer.DEALER_LOCALPLAYERID) {
+                    winWithDisconnect = true;
                     if (PhotonNetwork.isMasterClient) {
                         Game.CardGame.WinByForfiet(false, Dealer.CardDealer.gamePlayers[Dealer.CardDealer.DEALER_LOCALPLAYERID]);
                     }
@@ -1211,13 +1215,12 @@ public class PlayerTaunts : MonoBehaviour {
             Pos2Player.opponentIsTalking(active);
             bool showSpeaker = false;//setting visual to off to be handled later in the dialouge
 
-            // Emote code 11 is not a sprite index. It reads the text from the head of
-            // playerCommentsQue rather than from the text argument. This only works while the
-            // comment being shown has not yet been dequeued.
+            // Emote code 11 is not a sprite index. It shows the text argument in the speaker
+            // bubble.
             if (emote == 11) { //if emote == 11, show text at speaker pos
                 EmotePos2.SetActive(false);
                 showSpeaker = true;
-                SetUpChatBubble(playerCommentsQue.Peek().ClipComment, Pos);
+                SetUpChatBubble(text, Pos);
             }
             else if (emote == 12) {  //if emote == 12, show ai text at speaker pos
                 EmotePos2.SetActive(false);
@@ -1242,7 +1245,7 @@ public class PlayerTaunts : MonoBehaviour {
             if (emote == 11) { //if emote == 11, show text at speaker pos
                 EmotePos3.SetActive(false);
                 showSpeaker = true;
-                SetUpChatBubble(playerCommentsQue.Peek().ClipComment, Pos);
+                SetUpChatBubble(text, Pos);
             }
             else if (emote == 12) {  //if emote == 12, show ai text at speaker pos
                 EmotePos3.SetActive(false);
