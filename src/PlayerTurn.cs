@@ -43,13 +43,13 @@ public class PlayerTurn : MonoBehaviour
     }
 
     /// <summary>
-    /// This clears acivated, and nothing shown sets it true again, so Update does nothing after
+    /// This sets acivated, so Update runs after
     /// activation.
     /// </summary>
     public void doActivate()
     {
         this.Player = dealer.Players[PlayerID].GetComponent<Player>();
-        acivated = false;
+        acivated = true;
     }
 
   
