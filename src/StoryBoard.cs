@@ -270,13 +270,13 @@ public void Start(){
 		string TextImageTwo = "NONE";
         string ImageType = "NONE";
 		// If the quest text contains image info, decode it
-        if (questArray.Length > 1 && questArray[1].Substring(0, 5) == "IMAGE")
+        if (questArray.Length > 1 && (questArray[1].StartsWith("IMAGE") || questArray[1].StartsWith("INTROIMAGE") || questArray[1].StartsWith("TOPIMAGE")))
         {
-			if(questArray [1].Substring(0,10) == "INTROIMAGE")
+			if(questArray [1].StartsWith("INTROIMAGE"))
             {
 				ImageType = "IMAGEINTRO";
             }
-			else if(questArray [1].Substring(0,8) == "TOPIMAGE")
+			else if(questArray [1].StartsWith("TOPIMAGE"))
             {
 				ImageType = "IMAGETOP";
             }
@@ -529,9 +529,8 @@ public void Start(){
         string ImageTypeOne = "NONE";
         string TextImageTwo = "NONE";
 
-        // Throws if the string is shorter than five characters. An image marker here takes the
-        // place of the first text, and StoryText1 is cleared.
-        if (questArray[pageNum].Substring(0, 5) != "IMAGE")
+        // An image marker here takes the place of the first text, and StoryText1 is cleared.
+        if (!(questArray[pageNum].StartsWith("IMAGE") || questArray[pageNum].StartsWith("INTROIMAGE") || questArray[pageNum].StartsWith("TOPIMAGE")))
         {
             StoryText1.text = questArray[pageNum];
             StoryImageLarge2.enabled = false;
@@ -545,11 +544,11 @@ public void Start(){
         else
         {
 
-            if (questArray[pageNum].Substring(0, 10) == "INTROIMAGE")
+            if (questArray[pageNum].StartsWith("INTROIMAGE"))
             {
                 ImageTypeOne = "IMAGEINTRO";
             }
-            else if (questArray[pageNum].Substring(0, 8) == "TOPIMAGE")
+            else if (questArray[pageNum].StartsWith("TOPIMAGE"))
             {
                 ImageTypeOne = "IMAGETOP";
             }
@@ -558,14 +557,14 @@ public void Start(){
                 ImageTypeOne = "IMAGE";
             }
 
-            TextImageTwo = questArray[pageNum].Substring(questArray[pageNum].IndexOf(":") + 1);
+            string TextImageOne = questArray[pageNum].Substring(questArray[pageNum].IndexOf(":") + 1);
 
             // If this image info is for the first image box, load it
             if (ImageTypeOne != "NONE")
             {
                 if (ImageTypeOne == "IMAGE")
                 {
-                    StoryImageLarge1.sprite = Resources.Load<Sprite>(TextImageTwo);
+                    StoryImageLarge1.sprite = Resources.Load<Sprite>(TextImageOne);
                     StoryImageLarge1.enabled = true;
                     if (LevelManager.LM.IsAtStartScreen)
                     {
@@ -580,7 +579,7 @@ public void Start(){
                     if (LevelManager.LM.IsAtStartScreen)
                     {
                        
-                        IntroImage.sprite = Resources.Load<Sprite>(TextImageTwo);
+                        IntroImage.sprite = Resources.Load<Sprite>(TextImageOne);
                         StoryImageLarge1.enabled = false;
                         if (LevelManager.LM.IsAtStartScreen)
                         {
@@ -593,7 +592,7 @@ public void Start(){
                 {
                     if (LevelManager.LM.IsAtStartScreen)
                     {
-                        TopIntroImage.sprite = Resources.Load<Sprite>(TextImageTwo);
+                        TopIntroImage.sprite = Resources.Load<Sprite>(TextImageOne);
                         StoryImageLarge1.enabled = false;
                         this.IntroImage.enabled = false;
                         this.TopIntroImage.enabled = true;
@@ -617,12 +616,12 @@ public void Start(){
                 TextImageTwo = questArray[pageNum + 1].Substring(questArray[pageNum + 1].IndexOf(":") + 1);
             }
         }
-        // A text in the second slot hides the large image. An image marker in that slot empties
-        // StoryText2 instead.
+        // A text in the second slot hides the large image unless the first slot's image is in
+        // it. An image marker in that slot empties StoryText2 instead.
         if (TextImageTwo == "NONE" && questArray.Length > pageNum + 1)
         {
             StoryText2.text = questArray[(pageNum + 1)];
-            StoryImageLarge1.enabled = false;
+            StoryImageLarge1.enabled = ImageTypeOne == "IMAGE";
         }
         else
         {
@@ -803,9 +802,9 @@ public void Start(){
                 if (timeOut < Time.time)
                     break;
             }
-            CheckIfTourneyOver();
             yield return wait;
         }
+        CheckIfTourneyOver();
     }
 
     public void CheckIfTourneyOver()
