@@ -1113,7 +1113,7 @@ public class Tutorial : MonoBehaviour {
         // NextPlayer.
         int human = Game.CardGame.NextPlayer;
         human++;
-        if (human > Dealer.MAXPLAYERS)
+        if (human >= Dealer.MAXPLAYERS)
         {
             human = 0;
         }
