@@ -211,6 +211,7 @@ public partial class Game : MonoBehaviour {
                 int NUM_HUMAN_PLAYERS = 0;
                 dealer.SetUpPlayersAndSuffle(true, false);
                 this.PlayersToBid = 0;
+                TOTAL_BID = 0;
                 for (cc = 0; cc < dealer.gamePlayers.Length; cc++) {
                     if(dealer.gamePlayers[cc].getCardPlayed() != null) {
                         SetLoadCardPosition(dealer.gamePlayers[cc].GuiPos, dealer.gamePlayers[cc].getCardPlayed());
