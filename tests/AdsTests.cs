@@ -58,7 +58,7 @@ public class AdsTests
         Assert.Equal(1, Table.HandsPlayed);
     }
 
-    // The quit of a finished game showed the between-hands ad, whose end dealt a new hand.
+    // Quitting a finished game shows the placement video ad, then the start screen.
     [Fact]
     public void QuittingAFinishedGameShowsAnAdAndReachesTheStartScreen()
     {

@@ -55,7 +55,7 @@ public class ChatTests
         return first;
     }
 
-    // The global channel was never subscribed, so a message sent to it never came back.
+    // A message sent to the global channel comes back into the lobby's chat list.
     [Fact]
     public void AGlobalMessageComesBackIntoTheLobbysChatList()
     {
@@ -83,7 +83,7 @@ public class ChatTests
         Assert.Contains("FriendsPanel/PlayerList/" + first + "/FriendsImage/StatusImage/Text: Online", Host.Run("texts"));
     }
 
-    // The request's sender was not kept, so the refusal went to nobody.
+    // The refusal goes back to the friend who asked.
     [Fact]
     public void RefusingAFriendRequestAnswersTheFriendWhoAsked()
     {
@@ -115,9 +115,8 @@ public class ChatTests
         Assert.NotNull(friend.Got("GI", "Join"));
     }
 
-    // A removed friend stayed in the chat's list, so asking them again said "already friends"; the
-    // chat client was handed the PlayFab id for the name it held, so a friend added back never
-    // showed online.
+    // A removed friend leaves the chat's list, so they can be asked again; added back, they show
+    // online.
     [Fact]
     public void ARemovedFriendLeavesTheChatsFriendList()
     {

@@ -34,7 +34,7 @@ public class LobbyTests
         Assert.NotNull(LobbyButtons.LB);
         Assert.NotNull(CTLobbyManager.LM);
         Assert.Contains("Terms of Use", Host.Run("texts"));
-        // The start screen's opening music: the splash's music player had no clip to play.
+        // The start screen's opening music plays.
         Assert.True(MusicPlayer.musicPlayer.GetComponent<UnityEngine.AudioSource>().isPlaying);
 
         Host.Run("call HelpBubbles.AgreeTermsOfUse ok");
@@ -50,8 +50,7 @@ public class LobbyTests
         Assert.DoesNotContain("Terms of Use", Host.Run("texts"));
     }
 
-    // Back from the dealer picker the start screen loads the catalogs again: they were added a
-    // second time to the same dictionaries and threw.
+    // Back from the dealer picker the start screen loads the catalogs again.
     [Fact]
     public void TheStoreIsBuiltAgainAfterReturningFromTheDealerPicker()
     {

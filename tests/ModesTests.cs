@@ -116,7 +116,7 @@ public class ModesTests
     internal static string[] Seats() => Dealer.CardDealer.gamePlayers.Select(p => string.Join(" ", p.GetCutthroatName(), p.GuiPos, p.getPlayerScore(),
         p.getMyBidString(), p.getTricks(), p.getBags(), string.Join(",", Dealer.CardDealer.Deck.Where(c => c.OwnerID == p.ID && !c.IsPlayed).Select(c => c.name).OrderBy(n => n)))).ToArray();
 
-    // A tourney resumed from the start screen goes straight to the table, which never loaded its save.
+    // A tourney resumed from the start screen goes straight to the table, which loads its save.
     [Fact]
     public void ATourneyResumesAtTheTableWithTheSameHandScoresAndSeats()
     {
@@ -154,15 +154,14 @@ public class ModesTests
         Assert.Equal(1, Table.HandsPlayed);
         Assert.NotNull(Play.MyPlayableCard());
         Assert.Contains(sheet.Trim(), Host.Run("texts"));
-        // The last trick's cards are shown again (their rank labels were looked up while hidden).
+        // The last trick's cards are shown again.
         Assert.All(Table.lastCardImages, image => Assert.True(image.activeSelf));
 
         Run("call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.loadSinglePlayer Before.dat", "wait 2");
         Assert.Equal(seats, Seats());
         Assert.NotNull(Play.MyPlayableCard());
 
-        // The same moment uploaded to the cloud and loaded from the start screen (its last-trick
-        // labels were looked up while hidden and threw).
+        // The same moment uploaded to the cloud and loaded from the start screen.
         Run("call Game.UploadGameToCloud", "wait 2", "call ButtonManager.quiteToMainMenuNoSave", "wait 5", "call CTLobbyManager.LoadGameFromCloudSave", "wait 5");
         Assert.Equal(LevelManager.CUTTHROAT, SceneManager.GetActiveScene().name);
         Assert.Equal(seats, Seats());
@@ -387,8 +386,7 @@ public class ModesTests
         Assert.Equal(held - 1, Dealer.CardDealer.Deck.Count(c => c.OwnerID == me.ID && !c.IsPlayed));
     }
 
-    // The profile's pickers, from the store as a player buys: the catalogue's avatars and decks
-    // had no art, so the store listed none and the pickers offered none. An avatar and a deck
+    // The profile's pickers, from the store as a player buys. An avatar and a deck
     // bought with Spades are chosen, kept at the next start and used at the table; an unowned
     // avatar opens the store at it.
     [Fact]
@@ -433,8 +431,8 @@ public class ModesTests
         Assert.Same(back, GameObject.Find("CardDeckChooser/_cardObjects").GetComponent<CardModel>().cardBack);
     }
 
-    // A tourney game that does not end the tourney: its winner's win is kept in the profile (it
-    // was wiped with the state file at the game's end) and the next game starts from it.
+    // A tourney game that does not end the tourney: its winner's win is kept in the profile and
+    // the next game starts from it.
     [Fact]
     public void ATourneyGameWonCarriesItsWinIntoTheNextGameOfTheTourney()
     {

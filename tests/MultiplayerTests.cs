@@ -60,7 +60,7 @@ public class MultiplayerTests
         return path;
     }
 
-    // Picking a save, taking it back and picking it again chose "NoFile", which then failed to load.
+    // A save picked, taken back and picked again loads into a room.
     [Fact]
     public void ASavedMultiplayerGameIsListedItsRulesLoadIntoARoomAndItCanBeDeleted()
     {
@@ -89,8 +89,8 @@ public class MultiplayerTests
     static void LoadTheSave() => Run("call MultiLobbyButtons.ToggleLobbyManager", "call MultiLobbyButtons.OpenLoadGamePanel", "call MultiGameButton.SetSaveToLoad",
         "set MultiLobbyButtons/IF_MultiSaveRoomName Resume1", "call MultiLobbyButtons.CreateSaveRoom", "wait 5");
 
-    // A multiplayer save wrote the dealer's record, without cards, and threw when loaded; and at a
-    // multiplayer table the save returned before writing anything.
+    // A multiplayer save holds the game and loads back, and so does one made at the loaded
+    // multiplayer table.
     [Fact]
     public void AMultiplayerSaveLoadsWithTheSameHandsAndScores()
     {
@@ -112,7 +112,7 @@ public class MultiplayerTests
         Assert.Equal(seats, ModesTests.Seats());
     }
 
-    // The long ranked match was let through on the short match's price.
+    // The long ranked match is refused below its own fee; the short one opens a room of its type.
     [Fact]
     public void RankedMatchmakingOpensARoomOfItsTypeUnlessTheBalanceIsBelowThatTypesFee()
     {
@@ -142,8 +142,7 @@ public class MultiplayerTests
         Assert.Equal(new[] { PlayFabControls.PFC.PlayFabID, null, "-1" }, PhotonNetworkManager.PNM.gamePlayersNetworkID);
     }
 
-    // A match cut off by closing the app was looked for only on the start screen that a game
-    // returns to, not on the one that the app opens.
+    // A match cut off by closing the app is looked for on the start screen that the app opens.
     [Fact]
     public void AColdStartTriesToRejoinACutOffMatchAndForgetsItWhenItsRoomIsGone()
     {

@@ -60,7 +60,7 @@ public class PlayFabTests
         Assert.Contains("not enough Spades", Host.Run("texts"));
     }
 
-    // On the first start screen ("ForwardStart") neither the welcome nor the message showed.
+    // On the first start screen ("ForwardStart"): the welcome, then the invalid-password message.
     [Fact]
     public void AWrongPasswordShowsTheInvalidPasswordMessage()
     {
@@ -74,8 +74,8 @@ public class PlayFabTests
         Assert.Contains("Invalid user name or password.", Host.Run("texts"));
     }
 
-    // A registered account logs in on a second device that a guest holds: Link Device unlinked
-    // this device from the logged-in account, which did not hold it, and so failed.
+    // A registered account logs in on a second device that a guest holds: Link Device moves the
+    // device to the logged-in account.
     [Fact]
     public void LinkDeviceOnTheAlreadyLinkedPromptMovesTheDeviceToTheLoggedInAccount()
     {
@@ -99,7 +99,7 @@ public class PlayFabTests
         Assert.Equal("Rover", PlayerProperties.PlayerProp.myName);
     }
 
-    // The 500-point ranked match was charged at the 200-point price, which the title refuses.
+    // The 500-point ranked match is charged its own price, not the 200-point one.
     [Fact]
     public void TheLongRankedMatchIsChargedItsOwnFee()
     {
@@ -109,8 +109,8 @@ public class PlayFabTests
         Assert.Equal(100 - PlayFabControls.multiplayerMatches["LongGame"].matchPrice, PlayerProperties.PlayerProp.myStats.playCurrency);
     }
 
-    // Nothing began the daily challenge; one found done at login paid its reward, then threw on the
-    // price list that was not loaded yet, and the lobby kept the old Diamonds count.
+    // A paid ranked search begins the daily challenge; one found done at login pays its reward into
+    // the lobby's Diamonds.
     [Fact]
     public void APaidRankedSearchBeginsTheDailyChallengeAndOneFoundDoneAtLoginPaysIntoTheLobby()
     {

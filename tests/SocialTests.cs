@@ -16,7 +16,7 @@ public class SocialTests
         return got;
     }
 
-    // The queues were never sent: nothing called their check on sign-in.
+    // Achievements and scores queued while signed out are sent at sign-in.
     [Fact]
     public void AnAchievementAndATourneyScoreReportedWhileSignedOutAreSentAfterSignIn()
     {
@@ -45,7 +45,7 @@ public class SocialTests
         Assert.Contains("Facebook/myProfileName: " + System.Environment.UserName, Host.Run("texts"));
     }
 
-    // Nothing made the SDK sample's menus: the host opens their scenes and presses their buttons.
+    // The SDK sample's menus: the host opens their scenes and presses their buttons.
     [Fact]
     public void TheSampleMenusRefreshTheAccessTokenBeforeAndAfterALoginAndGetTheAppLink()
     {
@@ -72,8 +72,8 @@ public class SocialTests
         Assert.Contains("Analytics: OrphanedAccount {", printed);
     }
 
-    // The pop-ups for the tourney scores (24) and for a failed sign-in (25) lay beyond a table of 10;
-    // the retry did not post the queued scores.
+    // The pop-ups for the tourney scores (24) and for a failed sign-in (25); the retry posts the
+    // queued scores.
     [Fact]
     public void RetryingTheTourneyScoresShowsTheFailedSignInPopUp()
     {

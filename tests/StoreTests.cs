@@ -19,7 +19,7 @@ public class StoreTests
         Host.Run("wait 3");
     }
 
-    // The refusal left the wait overlay over the store: it was taken down only when the player cancelled.
+    // A refusal takes down the wait overlay over the store.
     [Fact]
     public void AnUnpaidPurchaseIsRefusedCreditsNothingAndTakesDownTheWaitOverlay()
     {
@@ -30,7 +30,7 @@ public class StoreTests
         Assert.Equal(100, PlayerProperties.PlayerProp.myStats.playCurrency);
     }
 
-    // The receipt went to the title with the price 0 (PurchaseData dropped it).
+    // The receipt reaches the title with the pack's price.
     [Fact]
     public void AnApprovedPurchaseIsValidatedAndCreditsThePackWithItsPrice()
     {
