@@ -123,7 +123,6 @@ public class CTAchievement : MonoBehaviour
                     SinglePlayerAchievements[i].title = "Bags and Beyond";
                     SinglePlayerAchievements[i].description = "Bag out 20 times.";
                     SinglePlayerAchievements[i].percentID = "ACHIEVEMENT_ID_BAGS_AND_BEYOND";
-                    // This goal is 20, as the description says.
                     SinglePlayerAchievements[i].totalGoal = 20;
                     break;
                 case 22:

@@ -1036,8 +1036,7 @@ public partial class Player : MonoBehaviour
             }
         }
 
-        // The second opponent is checked only when the first opponent's result is safe, so an
-        // unsafe result from the first opponent is kept.
+        // The second opponent is checked only while the first opponent's result is safe.
         if (playerMadeBidsAreSafe && !tourneyOpponents[1].hasMadeBid(allowedCheats))
         {
             if (Game.CardGame.getCardsLeftToPlay() - iNumAutoTricks < opponent2BidLeft)

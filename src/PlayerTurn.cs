@@ -43,8 +43,7 @@ public class PlayerTurn : MonoBehaviour
     }
 
     /// <summary>
-    /// This sets acivated, so Update runs after
-    /// activation.
+    /// Binds this seat's player and lets Update run.
     /// </summary>
     public void doActivate()
     {
