@@ -208,7 +208,7 @@ public class Dealer : MonoBehaviour
         SetUpDeck(true);
         for (int i = GetSortedPlayers(false).Count; i < MAXPLAYERS; i++)
         {
-            GameObject seat = Instantiate(InitialManager.IM.CardPlayer, SEAT_POSITION, Quaternion.identity) as GameObject;
+            GameObject seat = Instantiate(InitialManager.IM.CardPlayer, SEAT_POSITION, Quaternion.identity);
             seat.GetComponent<Player>().setReadyForPlay(SEAT_POSITION, i, false, "-1");
         }
         SeatPlayers();

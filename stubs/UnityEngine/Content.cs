@@ -92,7 +92,7 @@ namespace UnityEngine
                 var child = new GameObject(name, owner != null && owner.isAsset);
                 if (owner != null) child.transform.SetParent(owner.transform, false);
                 if (t == typeof(GameObject)) return child;
-                return typeof(Transform).IsAssignableFrom(t) ? child.AddComponent(t) : child.AddComponent(t);
+                return child.AddComponent(t);
             }
             try { var o = (Object)Activator.CreateInstance(t, true); o.name = name; return o; } catch { return null; }
         }
