@@ -101,7 +101,7 @@ public class AdsTests
         Host.Run("call CT_UnityAds.ShowAdType " + (int)CT_UnityAds.UnityAdType.AD_SUIT_COUNT);
         for (int frame = 0; frame < 5 && !Host.Run("texts").Contains("RecallTypeText: Suit Count"); frame++) Engine.Frame();
         string texts = Host.Run("texts");
-        for (int suit = 0; suit < 4; suit++)
+        for (int suit = 0; suit < Dealer.NUM_SUITS; suit++)
             Assert.Contains("UnityAds/Card" + suit + "Text: " + Table.getSuitCount(suit), texts);
         Assert.Equal(CT_UnityAds.RECALL_WAIT, Game.recallAdPlayed);
         Assert.True(PlayerProperties.PlayerProp.WATCHED_RECALL_AD);

@@ -34,7 +34,7 @@ public class ModesTests
         Assert.Equal(Tutorial.TutorialStage.TUTORIALSTAGE_LEADPLAY, PlayerProperties.TUTORIAL_STAGE);
         Assert.True(Play.Until(() => Table.bidpanel.activeSelf, 30));
         // Grandfather's first hand: only six to eight.
-        Assert.Equal(new[] { 6, 7, 8 }, Enumerable.Range(0, 15).Where(b => Interactable("Bid" + b)));
+        Assert.Equal(new[] { 6, 7, 8 }, Enumerable.Range(0, Dealer.SHOOT_MOON_BID + 1).Where(b => Interactable("Bid" + b)));
     }
 
     // From the custom options (open to a player past the first chapter) through the dealer picker.

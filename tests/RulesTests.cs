@@ -57,10 +57,10 @@ public class RulesTests
         Assert.Equal(Enumerable.Range(0, Dealer.MAX_NUM_CARDS), deck.Select(c => c.DeckID));
         Assert.All(deck, c => Assert.Equal(c.getSuit() == Dealer.TRUMP_SUIT, c.IsTrump));
         // Each seat's hand is the 17 cards dealt to it, so the three hands share none.
-        Assert.Equal(3, Seats.Length);
+        Assert.Equal(Dealer.MAXPLAYERS, Seats.Length);
         foreach (Player seat in Seats)
         {
-            Assert.Equal(17, seat.hand.Length);
+            Assert.Equal(Dealer.MAXCARDS_INHAND, seat.hand.Length);
             Assert.Equal(Held(seat.ID).Select(c => c.DeckID), seat.hand.Select(c => c.DeckID).OrderBy(id => id));
         }
     }
@@ -73,7 +73,7 @@ public class RulesTests
         // the higher card of the led suit takes it.
         int lead = Table.NextPlayer;
         var untrumped = (from a in Held(lead) where !a.IsTrump
-                         from f in Enumerable.Range(0, 3).Where(s => s != lead)
+                         from f in Enumerable.Range(0, Dealer.MAXPLAYERS).Where(s => s != lead)
                          from b in Held(f) where b.getSuit() == a.getSuit() && b.getRank() > a.getRank()
                          from c in Held(3 - lead - f) where !c.IsTrump && c.getSuit() != a.getSuit() && c.getRank() > b.getRank()
                          select new[] { a, b, c }).First();
@@ -83,14 +83,14 @@ public class RulesTests
         // highest trump the followers hold, the other his lowest; the highest trump takes it.
         lead = Table.NextPlayer;
         PlayerCard led = Held(lead).Where(c => !c.IsTrump).OrderBy(c => c.getRank()).Last();
-        var trumps = Held((lead + 1) % 3).Concat(Held((lead + 2) % 3)).Where(c => c.IsTrump).OrderBy(c => c.getRank()).ToList();
+        var trumps = Held((lead + 1) % Dealer.MAXPLAYERS).Concat(Held((lead + 2) % Dealer.MAXPLAYERS)).Where(c => c.IsTrump).OrderBy(c => c.getRank()).ToList();
         PlayerCard high = trumps.Last(), low = trumps.First(c => c.OwnerID != high.OwnerID);
         Assert.Equal(high.OwnerID, PlayTrick(new[] { led, high, low }.ToDictionary(c => c.OwnerID)));
 
         // A suit's top card falls with two low cards of other suits: that suit's high card passes
         // on, and every suit's high card stays with the holder of its highest unplayed card.
         PlayerCard ace = Dealer.CardDealer.Deck.First(c => !c.IsPlayed && c.getRank() == Dealer.HIGHEST_CARD_RANK);
-        var others = Enumerable.Range(0, 3).Where(s => s != ace.OwnerID)
+        var others = Enumerable.Range(0, Dealer.MAXPLAYERS).Where(s => s != ace.OwnerID)
             .Select(s => Held(s).Where(c => c.getSuit() != ace.getSuit() && c.getRank() < Dealer.HIGHEST_CARD_RANK).OrderBy(c => c.getRank()).First());
         PlayTrick(others.Append(ace).ToDictionary(c => c.OwnerID));
         for (int suit = 0; suit < Dealer.NUM_SUITS; suit++)
