@@ -416,8 +416,8 @@ public partial class Player : MonoBehaviour {
 		// Leader Boards
 		if (Dealer.MAXPLAYERS == 3) {
 			// In three-player games a trick past the bid is a bag, except for shoot-the-moon or
-			// when the bag limit is over ten.
-			if (iTrickCount > getBid () && myBidType != MyBidTypes.BIDTYPE_SHOOT_MOON && Dealer.MAX_BAGS <= Dealer.TEN_BAGS) {
+			// when the bag limit is over ten and no per-bag penalty is on.
+			if (iTrickCount > getBid () && myBidType != MyBidTypes.BIDTYPE_SHOOT_MOON && (Dealer.MAX_BAGS <= Dealer.TEN_BAGS || Dealer.BAGS_ADD_NEGATIVE_SCORE)) {
 				changeBags (iChange);
 			} else {
 				TookTrick = true;

@@ -142,6 +142,12 @@ public class RulesTests
             Assert.Equal(-10, Dealer.CATCH_BAG_PENALTY);
             Seats[0].ResetStartingValues(false);
             Assert.Equal(40 + 30 - 2 * 10, Tally(Seats[0], 3, 5));
+            // A custom table's -10/Bag toggle leaves the bag limit off; its bags still count.
+            Dealer.MAX_BAGS = 1000;
+            Dealer.BAGOUT_PENALTY = 0;
+            Seats[1].ResetStartingValues(false);
+            Assert.Equal(-50 + 40 - 2 * 10, Tally(Seats[1], 4, 6));
+            Assert.Equal(2, Seats[1].getBags());
         }
         finally
         {
