@@ -683,6 +683,7 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 				
 				if (messageType == "FR" || messageType == "FC") 
 				{
+					conversingFriendID = toPlayerID;
 					CTPrivateMessage privMsg = new CTPrivateMessage (PlayerProperties.PlayerProp.myName, message, true, messageType);
 					string jsonReceipt = JsonUtility.ToJson (privMsg);
 					chatClient.SendPrivateMessage (toPlayerID, jsonReceipt);
@@ -868,9 +869,9 @@ public class CT_Chat : MonoBehaviour, IChatClientListener
 					}
 				
 
-				} else if (receipt.messageType == "FC")
+				} else if (receipt.messageType == "FC" && senderID == conversingFriendID)
 				{
-
+					//Only the player that my own friend request went to can confirm it
 					if (!LevelManager.LM.IsAtStartScreen) 
 					{
 						//confirm Add as friend. Build friends list while in game

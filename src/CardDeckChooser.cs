@@ -38,7 +38,7 @@ public class CardDeckChooser : MonoBehaviour
 	/// <summary>
 	/// Returns false in story mode, for a null, empty or "Default" id, and when the load throws.
 	/// </summary>
-	public bool SetMultiCardBack(string deckID, Sprite cardBack)
+	public bool SetMultiCardBack(string deckID, ref Sprite cardBack)
 	{
 		if (PlayerProperties.PlayerProp.IsStoryMode())
 		{

@@ -239,7 +239,6 @@ public partial class Game : MonoBehaviour {
                             dealer.gamePlayers[cc].changePlayerSuitCount(dealer.gamePlayers[cc].hand[player_card].getSuit(), 1);
                         }
                     }
-                    Dealer.CardDealer.GAMESPLAYED += dealer.gamePlayers[cc].getDoublins(); //game played used to bid higher for high bids
                 }//end for loop
                 PlayerProperties.PlayerProp.MAX_ALL_PLAYERS = dealer.gamePlayers.Length;
                 InitialManager.MAX_HUMAN_PLAYERS = NUM_HUMAN_PLAYERS;
@@ -461,7 +460,6 @@ public partial class Game : MonoBehaviour {
                 if (dealer.Players[cc].GetComponent<Player>().IsHuman && dealer.Players[cc].GetComponent<Player>().GuiPos == 1) {
                     dealer.DEALER_LOCALPLAYERID = (byte)dealer.Players[cc].GetComponent<Player>().ID;
                 }
-                Dealer.CardDealer.GAMESPLAYED += dealer.Players[cc].GetComponent<Player>().getDoublins();
                 if (IsUsingPlayerHealth()) {
                     float pHealth = ((float)dealer.Players[cc].GetComponent<Player>().PlayerHealth)/100;
                     Debug.Log("hhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhhh: " +pHealth);

@@ -186,18 +186,18 @@ public partial class Game : MonoBehaviour
                 // Win Streak add a count
                 PlayerProperties.PlayerProp.myStats.streakWins++;
                 Debug.Log("PlayerProperties.PlayerProp.myStats.streakWins: " + PlayerProperties.PlayerProp.myStats.streakWins);
-                // Stores odd streaks as 2. A win that leaves an even count keeps it, so 1 becomes
-                // 2 and 3 becomes 4, but a win that leaves an odd count resets it to 2.
+                // Each win adds 2 to the count, so 1 becomes 2 and 3 becomes 4; a win that leaves
+                // an odd count (no ranked purchase marked the match) adds the other 1 as well.
                 if (PlayerProperties.PlayerProp.myStats.streakWins % 2 == 0)
                 {
                     PlayFabControls.PFC.UpdatePlayerStatistic(PlayerProperties.PlayerProp.myStats.streakWins, "SW");
                 }
                 else
                 {
-                    // Reached when the incremented count is odd, such as 1 or 3. It is forced to 2
-                    // before being pushed, so the "SW" statistic only ever receives even values
+                    // Reached when the incremented count is odd, such as 1 or 3. It becomes 2 or
+                    // 4 before being pushed, so the "SW" statistic only ever receives even values
                     // here.
-                    PlayerProperties.PlayerProp.myStats.streakWins = 2;
+                    PlayerProperties.PlayerProp.myStats.streakWins++;
                     PlayFabControls.PFC.UpdatePlayerStatistic(PlayerProperties.PlayerProp.myStats.streakWins, "SW");
                 }
                 // check for daily ach complete

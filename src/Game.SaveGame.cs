@@ -814,9 +814,6 @@ public partial class Game : MonoBehaviour
 						}
 
 					}
-					// Each player's doublins are added to GAMESPLAYED on top of the restored
-					// value.
-					Dealer.CardDealer.GAMESPLAYED += dealer.gamePlayers[i].getDoublins();
 				}
 
 				PlayerProperties.PlayerProp.MAX_ALL_PLAYERS = dealer.gamePlayers.Length;

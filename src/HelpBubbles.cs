@@ -1477,8 +1477,8 @@ public class HelpBubbles : MonoBehaviour
             HelpBubblePanel.transform.Find("ConfirmCancelPanel/Text").gameObject.GetComponent<Text>().text = "Join Game?";
             HelpBubblePanel.transform.Find("ConfirmCancelPanel").gameObject.SetActive(true);
             HelpBubblePanel.transform.Find("ConfirmCancelPanel/OptionsPanel/CancelButton").GetComponent<ConfirmButton>().SetupConfimButton(CloseConfirmPanel, "nojoin");
-            // The confirm button passes friendName through as the string argument.
-            HelpBubblePanel.transform.Find("ConfirmCancelPanel/OptionsPanel/ConfirmButton").GetComponent<ConfirmButton>().SetupConfimButton(DoJoinFriendsRoom, friendName);
+            // The confirm button passes the room owner's chat ID through as the string argument.
+            HelpBubblePanel.transform.Find("ConfirmCancelPanel/OptionsPanel/ConfirmButton").GetComponent<ConfirmButton>().SetupConfimButton(DoJoinFriendsRoom, friendID);
             helpText.text = friendName + " has asked you to join their game.";
             ToggleHelpBubble(true);
         }

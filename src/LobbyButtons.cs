@@ -446,8 +446,8 @@ public class LobbyButtons : MonoBehaviour {
     }
 
     /// <summary>
-    /// Rules text is rebuilt only while the info panels are open. They are hidden during the
-    /// rebuild and then shown again with the rules page selected.
+    /// Rules text is rebuilt in the new language. Open info panels are hidden during the rebuild
+    /// and then shown again with the rules page selected.
     /// </summary>
     private void ReloadRules()
     {
@@ -457,6 +457,10 @@ public class LobbyButtons : MonoBehaviour {
             ChangeTranslationText();
             DisplayRules();
            InfoPanels.SetActive(true);
+        }
+        else
+        {
+            ChangeTranslationText();
         }
     }
 

@@ -304,20 +304,19 @@ public class LobbyFriendsPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Connected enables the hide toggle and disables the invite button; disconnected does the
-    /// reverse.
+    /// Connected enables the hide toggle and the invite button; disconnected disables both.
     /// </summary>
     public void SetUpLogIn()
     {
         if (CT_Chat.ChatInstance.isConnectedToChat)
         {
             transform.Find("StatusPanel/StatusOptions/Invisible").GetComponent<Button>().interactable = true;
-            transform.Find("StatusPanel/StatusOptions/Invite").GetComponent<Button>().interactable = false;
+            transform.Find("StatusPanel/StatusOptions/Invite").GetComponent<Button>().interactable = true;
         }
         else
         {
             transform.Find("StatusPanel/StatusOptions/Invisible").GetComponent<Button>().interactable = false;
-            transform.Find("StatusPanel/StatusOptions/Invite").GetComponent<Button>().interactable = true;
+            transform.Find("StatusPanel/StatusOptions/Invite").GetComponent<Button>().interactable = false;
         }
     }
 

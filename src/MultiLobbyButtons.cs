@@ -45,6 +45,7 @@ public class MultiLobbyButtons : MonoBehaviour
     private const int BLANK_CHARACTER_PANEL = 12;
     private string AIOpponentsName = string.Empty;
     private bool AIPlayer;
+    private Coroutine waitLobbyCreateRoom;
     [SerializeField]
     private Text WinningScore;
     [SerializeField]
@@ -594,7 +595,7 @@ public class MultiLobbyButtons : MonoBehaviour
             PhotonNetwork.offlineMode = false;
             // With an AI opponent chosen, the room holds one fewer human, for example 3 - 1 = 2
             // human slots and 1 AI.
-            StartCoroutine(WaitJoinLobbyCreateRoom(IF_NameTheRoom.text, T_SetPrivate.isOn, AIPlayer ? MaxHumanPlayers - 1 : MaxHumanPlayers, AIPlayer ? 1 : 0, AIOpponentsName));
+            waitLobbyCreateRoom = StartCoroutine(WaitJoinLobbyCreateRoom(IF_NameTheRoom.text, T_SetPrivate.isOn, AIPlayer ? MaxHumanPlayers - 1 : MaxHumanPlayers, AIPlayer ? 1 : 0, AIOpponentsName));
         }
     }
 
@@ -630,7 +631,7 @@ public class MultiLobbyButtons : MonoBehaviour
                 PhotonNetwork.LeaveRoom();
             }
             PhotonNetwork.offlineMode = false;
-            StartCoroutine(WaitJoinLobbyCreateSavedRoom());
+            waitLobbyCreateRoom = StartCoroutine(WaitJoinLobbyCreateSavedRoom());
         }
     }
 
@@ -661,6 +662,11 @@ public class MultiLobbyButtons : MonoBehaviour
     public void CancelRoom()
     {
         ToggleWaitingPanel(string.Empty);
+        // A room still waiting on the lobby is not made.
+        if (waitLobbyCreateRoom != null)
+        {
+            StopCoroutine(waitLobbyCreateRoom);
+        }
         if (PhotonNetwork.inRoom)
         {
             PhotonNetwork.Disconnect();
@@ -1762,8 +1768,8 @@ public class MultiLobbyButtons : MonoBehaviour
         else
         {
             // When already connected, the requested type is stored on the network manager before
-            // disconnecting. SetupRandomMatchmaking then resets connectToSQLServer to -1 and calls
-            // ConnectUsingSettings again.
+            // disconnecting. SetupRandomMatchmaking then leaves the connect to
+            // OnDisconnectedFromPhoton, which reconnects with that type once the disconnect is done.
             PhotonNetworkManager.PNM.connectToSQLServer = rankedMatchType;
             PhotonNetwork.Disconnect();
             SetupRandomMatchmaking(rankedMatchType);
@@ -1824,9 +1830,13 @@ public class MultiLobbyButtons : MonoBehaviour
         // The lobby is not auto-joined here, unlike WaitJoinLobbyCreateRoom, which waits on
         // insideLobby.
         PhotonNetwork.autoJoinLobby = false;
-        // -1 clears any type stored by DoRandomMatchmaking before the new connection starts.
-        PhotonNetworkManager.PNM.connectToSQLServer = -1;//signifying it is not true
-        PhotonNetwork.ConnectUsingSettings("F6");
+        // A type stored by DoRandomMatchmaking means a disconnect is still pending; its callback
+        // connects. Otherwise -1 marks that none is stored before the new connection starts.
+        if (PhotonNetworkManager.PNM.connectToSQLServer <= 0)
+        {
+            PhotonNetworkManager.PNM.connectToSQLServer = -1;//signifying it is not true
+            PhotonNetwork.ConnectUsingSettings("F6");
+        }
     }
 
     /// <summary>

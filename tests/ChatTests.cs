@@ -83,6 +83,24 @@ public class ChatTests
         Assert.Contains("FriendsPanel/PlayerList/" + first + "/FriendsImage/StatusImage/Text: Online", Host.Run("texts"));
     }
 
+    // A friend's confirm adds them only after the player's own request went to them.
+    [Fact]
+    public void AConfirmAddsTheFriendOnlyWhenItAnswersThePlayersRequest()
+    {
+        string first = TwoAccountsAndChatAtStartScreen();
+        Friend friend = new Friend(first);
+        friend.Send(Me, first, "FC");
+        Host.Run("wait 2");
+        Assert.Empty(CT_Chat.ChatInstance.statusOfFriends);
+
+        Host.Run("call CT_Chat.SendPlayerRequest " + first + " FR FR");
+        Host.Run("wait 1");
+        Assert.NotNull(friend.Got("FR", "FR"));
+        friend.Send(Me, first, "FC");
+        Host.Run("wait 2");
+        Assert.Equal(first, Assert.Single(CT_Chat.ChatInstance.statusOfFriends).chatName);
+    }
+
     // The refusal goes back to the friend who asked.
     [Fact]
     public void RefusingAFriendRequestAnswersTheFriendWhoAsked()
@@ -157,6 +175,9 @@ public class ChatTests
         friend.Client.Service();
         Assert.Equal(ChatUserStatus.Online, friend.Status[Me]);
 
+        // Connected, the status buttons take a tap.
+        Host.Run("call ProfilePanel.RefreshLogInStatus");
+        Assert.True(((Component)Object.FindObjectOfType(typeof(LobbyFriendsPanel), true)).transform.Find("StatusPanel/StatusOptions/Invite").GetComponent<UnityEngine.UI.Button>().interactable);
         Host.Run("call LobbyFriendsPanel.ChangeStatus Invisible");
         Host.Run("wait 1");
         friend.Client.Service();

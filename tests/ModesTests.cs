@@ -120,9 +120,10 @@ public class ModesTests
     [Fact]
     public void ATourneyResumesAtTheTableWithTheSameHandScoresAndSeats()
     {
-        StartTheTourney(0);
+        StartTheTourney(1);
         Assert.True(Play.Until(() => Table.HandsPlayed == 1 && Dealer.CardDealer.gamePlayers.Sum(p => p.getTricks()) == 2 && Play.MyPlayableCard() != null));
         string[] seats = Seats();
+        int gamesPlayed = Dealer.CardDealer.GAMESPLAYED;
         Run("quit");
 
         Host.Start();
@@ -131,6 +132,8 @@ public class ModesTests
         Assert.True(PlayerProperties.PlayerProp.isLeaderBoardGame);
         Assert.Equal(seats, Seats());
         Assert.Equal(1, Table.HandsPlayed);
+        // The games that the seats' wins stand for are counted once.
+        Assert.Equal(gamesPlayed, Dealer.CardDealer.GAMESPLAYED);
     }
 
     [Fact]

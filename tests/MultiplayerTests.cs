@@ -44,6 +44,10 @@ public class MultiplayerTests
         Run("call MultiLobbyButtons.CancelRoom", "wait 1");
         Assert.False(PhotonNetwork.connected);
         Assert.False(MultiLobbyButtons.MLB.IsWaitingPanelActive());
+
+        // A table cancelled while the lobby is still being reached is not made.
+        Run("set MultiLobbyButtons/IF_NameTheRoom Table2", "call MultiLobbyButtons.CreateRoom", "call MultiLobbyButtons.CancelRoom", "wait 2");
+        Assert.False(PhotonNetwork.inRoom);
     }
 
     // A manual save of a table for two humans, as RpcManualSaveGame names it (seconds since 1970).

@@ -51,6 +51,7 @@ namespace UnityEngine
             var args = m.GetParameters().Length == 0 ? null : new[] { value };
             return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
         }
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, co => ReferenceEquals(co, routine));
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
